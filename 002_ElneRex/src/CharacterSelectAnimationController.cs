@@ -1,6 +1,4 @@
 using UnityEngine;
-using FullInspector;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Fires the character-select Animator triggers; all calls are no-ops until an Animator is

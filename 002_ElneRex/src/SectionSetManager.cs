@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using VacuumShaders;
 
 [System.Serializable]
 public class cCollectionSetTypeWeighting

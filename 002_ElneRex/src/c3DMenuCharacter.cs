@@ -188,7 +188,7 @@ public class c3DMenuCharacter : MonoBehaviour {
 		return m_Character == m_CharacterSelected;
 	}
 	
-	public void ChangeCharacter(int newCharacter, bool fidgetOnArrival)
+	public void ChangeCharacter(int newCharacter, bool fidgetOnArrival = false)
 	{
 		// Check if characters match
 		if( m_RunnerObject && m_CharacterSelected == newCharacter )

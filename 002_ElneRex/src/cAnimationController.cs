@@ -779,7 +779,7 @@ public class cAnimationController : MonoBehaviour
         }
     }
 
-    public void TriggerGameStarted( bool instant )
+    public void TriggerGameStarted( bool instant = false )
     {
         if (m_CharacterAnimator == null)
         {

@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using cSection;
-using VacuumShaders.CurvedWorld;
+using static cSection;
 
 public class cAsyncAssetsManager : MonoBehaviour {
 	private ResourceRequest m_AssetRequest;

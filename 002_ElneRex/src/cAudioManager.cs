@@ -1353,7 +1353,9 @@ public class cAudioManager : MonoBehaviour
         CHARACTER_RILEY_DEATH_LAND_2,
         CHARACTER_RILEY_DEATH_LAND_3,
         CHARACTER_RILEY_DEATH_LAND_4,
-        NOT_SET
+        NOT_SET,
+        KID_SHOT_BY_1, KID_SHOT_BY_2, KID_SHOT_BY_3, KID_SHOT_BY_4, // no clip path: not loaded, so they play nothing
+        ADULT_SHOT_BY_1, ADULT_SHOT_BY_2, ADULT_SHOT_BY_3, ADULT_SHOT_BY_4
     }
 
     /// <summary>

@@ -18,7 +18,9 @@ public class cBoostsManager : MonoBehaviour {
 		BOOST_CLOAK,
 		BOOST_MULTIPLIER,
 
-		BOOST_COUNT
+		BOOST_COUNT,
+		COUNT_GADGET_BOOSTS = BOOST_COUNT, // every boost above has a gadget pickup in m_Pickups
+		BOOST_DRONE // the drone is not run by this manager
 	}
 	
 	public enum eMagnet

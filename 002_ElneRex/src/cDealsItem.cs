@@ -155,7 +155,7 @@ public class cDealsItem : cStoreItem {
 
         // Deal contents are awarded after the base purchase handling, and only when the deal lists
         // items.
-        cDealsManager.GetInstance().AwardDealItems(m_DealsItem);
+        cDealsManager.GetInstance().AwardDealItems(m_DealsItem, false);
 
         if (m_ButtonAction == eButtonAction.PURCHASE) {
             m_DealsItem.RequestRefresh(true);

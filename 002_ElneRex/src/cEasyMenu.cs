@@ -345,7 +345,7 @@ public class cEasyMenu : MonoBehaviour
         cGameManager.GetInstance().m_bGamePausedByPlayer = false;
         cGameManager.GetInstance().m_InputManager.ResetInput();
 
-        cGameManager.GetInstance().m_StartCounter.StartCounter();
+        cGameManager.GetInstance().m_StartCounter.StartCounter(true, false);
 
         ElneRex.cFatStoreManager.GetInstance().LevelUpStartLevel("mainLevel");
 

@@ -982,7 +982,7 @@ public class cGameManager : MonoBehaviour {
 
         if (m_CharacterController.m_CharacterSelected == cCharacterManager.eRunner.DrQuantumFinger)
         {
-            m_AudioManager.TryPlaySound(cAudioManager.eSound.WHEELCHAIR_LOOP, overrideVolume:null, bLooping:true);
+            m_AudioManager.TryPlaySound(cAudioManager.eSound.WHEELCHAIR_LOOP, null, true);
         }
 
         m_BoostsManager.OnRunStart();
@@ -1499,7 +1499,7 @@ public class cGameManager : MonoBehaviour {
 
             if (m_CharacterController.m_CharacterSelected == cCharacterManager.eRunner.DrQuantumFinger)
             {
-                m_AudioManager.TryPlaySound(cAudioManager.eSound.WHEELCHAIR_LOOP, overrideVolume: null, bLooping: true);
+                m_AudioManager.TryPlaySound(cAudioManager.eSound.WHEELCHAIR_LOOP, null, true);
             }
 
             // The drone button is shown again only if uses remain. Death hid it.
@@ -1740,7 +1740,7 @@ public class cGameManager : MonoBehaviour {
 
         if (GetInstance().m_CharacterController.m_CharacterSelected == cCharacterManager.eRunner.DrQuantumFinger)
         {
-            GetInstance().m_AudioManager.TryPlaySound(cAudioManager.eSound.WHEELCHAIR_LOOP, overrideVolume: null, bLooping: true);
+            GetInstance().m_AudioManager.TryPlaySound(cAudioManager.eSound.WHEELCHAIR_LOOP, null, true);
         }
 
         GetInstance().m_BoostsManager.OnRunStart();

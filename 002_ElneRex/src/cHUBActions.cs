@@ -358,9 +358,9 @@ public class cHUBActions : MonoBehaviour
 						}
 					}
 				}
-				if (FFSocial.cFacebookManager.GetInstance())
+				if (ZendeNor.cFacebookManager.GetInstance())
 				{
-					FFSocial.cFacebookManager.GetInstance().ProcessLoginRewards();
+					ZendeNor.cFacebookManager.GetInstance().ProcessLoginRewards();
 				}
 			}
 		}

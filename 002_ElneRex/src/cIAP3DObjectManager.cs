@@ -1,5 +1,4 @@
 using UnityEngine;
-using VacuumShaders.CurvedWorld;
 
 /// <summary>
 /// Persistent singleton holding the cameras that render the gems and microfilms previews. Both

@@ -1,5 +1,4 @@
 using UnityEngine;
-using VacuumShaders.CurvedWorld;
 
 /// <summary>
 /// Shows the chosen preview camera while this object is enabled and hides it when disabled.

@@ -355,7 +355,7 @@ public class cMissionEndGameChecks : MonoBehaviour
             // when the social "Main" high score is no greater than the lifetime points total. The
             // comparison is against ALL_TIME points, so it has to run after EndGameStatsUpdate has
             // added this run's points.
-            if (FFSocial.cSocialPlayerManager.GetInstance().GetMe().GetHighscore("Main") <= l_cSaveDataComponent_Stats.GetIntStat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME))
+            if (ZendeNor.cSocialPlayerManager.GetInstance().GetMe().GetHighscore("Main") <= l_cSaveDataComponent_Stats.GetIntStat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME))
             {
                 l_cAchievementManager.SetAchievementProgress(cAchievements.eAchievements.ACHIEVEMENT_GOLDFINGER, 1.0f, false);
             }
@@ -381,7 +381,7 @@ public class cMissionEndGameChecks : MonoBehaviour
         }
 
         //Facebook
-        if (FFSocial.cSocialPlayerManager.GetInstance().IsConnetedToFacebook())
+        if (ZendeNor.cSocialPlayerManager.GetInstance().IsConnetedToFacebook())
         {
             l_cAchievementManager.SetAchievementProgress(cAchievements.eAchievements.ACHIEVEMENT_FRIENDLY_AGENT, 1.0f, false);
         }
@@ -402,12 +402,12 @@ public class cMissionEndGameChecks : MonoBehaviour
         // The result is one of "Native", "FB", "Native+FB" or "None".
         string _sSocial = string.Empty;
 
-        if (FFSocial.cSocialPlayerManager.GetInstance().IsConnectedToSocialService(FFSocial.eSocialType.SOCIAL_NATIVE))
+        if (ZendeNor.cSocialPlayerManager.GetInstance().IsConnectedToSocialService(ZendeNor.eSocialType.SOCIAL_NATIVE))
         {
             _sSocial += "Native";
         }
 
-        if (FFSocial.cSocialPlayerManager.GetInstance().IsConnectedToSocialService(FFSocial.eSocialType.SOCIAL_FACEBOOK))
+        if (ZendeNor.cSocialPlayerManager.GetInstance().IsConnectedToSocialService(ZendeNor.eSocialType.SOCIAL_FACEBOOK))
         {
             // The "+" separator is added only when Native was already appended, giving
             // "Native+FB".

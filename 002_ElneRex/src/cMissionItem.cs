@@ -241,7 +241,7 @@ public class cMissionItem : cStoreItem
         if ( m_iMissionID == -1)
             return;
 
-        cMission mission = ElneRex.cMissionManager.GetInstance().GetMissionFromID(m_iMissionID);
+        cMission mission = cMissionManager.GetInstance().GetMissionFromID(m_iMissionID);
         if (mission != null)
         {
             string valToReplace = m_OriginalDescription.Replace("[RemainingCount]", mission.GetRemainingCount().ToString());

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MadLevelManager;
 
 /// <summary>
 /// Pause or resume, for example when focus changes. Resuming never overrides a pause made by the

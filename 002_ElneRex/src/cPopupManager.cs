@@ -123,7 +123,7 @@ public class cPopupManager : MonoBehaviour
         cFatStoreManager.OnSoomlaSyncStarted += cStorePopupController.startOfSyncAction;
         cFatStoreManager.OnSoomlaSyncFinished += cStorePopupController.endOfSyncAction;
 
-        FFSocial.cFacebookManager.OnManualFBLoginCall += cStorePopupController.manualFBLoginAction;
+        ZendeNor.cFacebookManager.OnManualFBLoginCall += cStorePopupController.manualFBLoginAction;
     }
 
     // Update is called once per frame

@@ -65,7 +65,7 @@ public class cPopupMysteryBriefcase : cPopupBase
 
         string jackpotTitle = string.Empty;
         int jackpotPrizeAmount = 0;
-        cMysteryBoxManager.GetInstance().GetPrizeDetails(m_JackpotPrize, ref jackpotTitle, ref jackpotPrizeAmount);
+        cMysteryBoxManager.GetInstance().GetPrizeDetails(m_JackpotPrize, out jackpotTitle, out jackpotPrizeAmount);
         jackpotTitle += "!";
 
         m_JackpotTitleText.SetText(jackpotTitle);
@@ -141,7 +141,7 @@ public class cPopupMysteryBriefcase : cPopupBase
         string prizeName = string.Empty;
         int prizeAmount = 0;
 
-        cMysteryBoxManager.GetInstance().GetPrizeDetails(prize, ref prizeName, ref prizeAmount);
+        cMysteryBoxManager.GetInstance().GetPrizeDetails(prize, out prizeName, out prizeAmount);
         m_PrizeBoxes[prizeIndex].ChangeAmount(prizeAmount);
         m_PrizeBoxes[prizeIndex].ChangeTitle(prizeName);
     }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using TMPro;
 
-using FullSerializer;
 
 /// <summary>
 /// Shown if the store is in the middle of syncing to the soomla store.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using TMPro;
 
-using FullSerializer;
 
 /// <summary>
 /// Shown while waiting; blocks other input until it closes or times out.

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using TMPro;
 
-using FFSocial;
+using ZendeNor;
 
 /// <summary>
 /// Shows last week's friend leaderboard and works out the player's placing and reward.

@@ -66,7 +66,7 @@ public class cSaveDataComponent_Stats : cSaveDataComponent
     /// A current-game increment is also applied to period index 2, so that period gathers every
     /// current-game change.
     /// </summary>
-    public void IncrementStat(cStatsEnum.eIntStats intStat, cStatsEnum.eStatPeriod period, int amount = 1)
+    public void IncrementStat(cStatsEnum.eIntStats intStat, cStatsEnum.eStatPeriod period = cStatsEnum.eStatPeriod.STATPERIOD_CURRENT_GAME, int amount = 1)
     {
         if(m_SaveData != null)
         {

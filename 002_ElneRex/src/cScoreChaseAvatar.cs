@@ -1,5 +1,5 @@
 using UnityEngine;
-using FFSocial;
+using ZendeNor;
 
 /// <summary>
 /// Shows, during a run, the next leaderboard player whose score is above the current score, either

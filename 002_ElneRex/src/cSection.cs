@@ -131,6 +131,7 @@ public class cSection : MonoBehaviour {
 	public enum eSectionType
 	{
 		TYPE_STRAIGHT = 0,
+		TYPE_BASE = TYPE_STRAIGHT, // the straight (non-turn) section
 		TYPE_TURN_RIGHT,
 		TYPE_TURN_LEFT,
 		TYPE_TURN_BOTH

@@ -1370,8 +1370,8 @@ public class cSectionsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Ready only when no mesh is loading, every pooled piece is READY and every piece in the scene
-    /// has reached FINALIZE_IN_SCENE.
+    /// Ready only when no mesh is loading, every pooled piece has reached PRE_GAME_COMPLETE and every
+    /// piece in the scene IN_GAME_GEMS (its gems wait for the runner to come near).
     /// </summary>
     public bool IsEnvironmentLoaded()
     {
@@ -1384,7 +1384,7 @@ public class cSectionsManager : MonoBehaviour
         {
             for (int k = 0; k < m_SectionsPool[i].Count; k++)
             {
-                if (m_SectionsPool[i][k] && m_SectionsPool[i][k].m_LoadingProgress < cSection.eLoadingState.READY)
+                if (m_SectionsPool[i][k] && m_SectionsPool[i][k].m_LoadingProgress < cSection.eProgress.PRE_GAME_COMPLETE)
                 {
                     return false;
                 }
@@ -1395,7 +1395,7 @@ public class cSectionsManager : MonoBehaviour
         {
             for (int i = 0; i < m_SectionOnScene.Length; i++)
             {
-                if (m_SectionOnScene[i] != null && m_SectionOnScene[i].m_LoadingProgress < cSection.eLoadingState.FINALIZE_IN_SCENE)
+                if (m_SectionOnScene[i] != null && m_SectionOnScene[i].m_LoadingProgress < cSection.eProgress.IN_GAME_GEMS)
                 {
                     return false;
                 }

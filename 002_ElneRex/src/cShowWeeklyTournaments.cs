@@ -1,5 +1,5 @@
 using UnityEngine;
-using FFSocial;
+using ZendeNor;
 
 /// <summary>
 /// Opens the weekly results popup while the social manager says to, without queuing it twice.

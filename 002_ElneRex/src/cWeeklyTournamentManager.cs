@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
-using FFSocial;
+using ZendeNor;
 using ElneRex;
 
 public class cWeeklyTournamentManager : MonoBehaviour {

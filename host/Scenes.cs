@@ -1,0 +1,609 @@
+// The scenes the game expects, built in code (the repository has no scene files): the boot scene and "MainScene".
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using ElneRex;
+
+/// <summary>
+/// Builds the objects each scene must hold, as the game's scripts look them up (by type, name or
+/// tag), with the inspector values they read. Every root is created inactive, filled, and then
+/// activated in the order the scripts need, so that Awake and Start run in that order.
+/// </summary>
+public static class Scenes
+{
+    /// <summary>
+    /// The engine's part before the first frame: the game plays as a phone (touch input) and
+    /// "MainScene" is known by name to Application.LoadLevelAsync.
+    /// </summary>
+    public static void Register()
+    {
+        Application.platform = RuntimePlatform.Android;
+        Application.RegisterScene("MainScene", BuildMainScene);
+        RegisterPrefabs();
+    }
+
+    #region Boot scene
+
+    /// <summary>
+    /// The first scene: the loading overlay with its progress, the store, the save system and the
+    /// managers that live through every scene. The overlay loads "MainScene" once the store is up.
+    /// </summary>
+    public static void BuildBoot()
+    {
+        List<GameObject> order = new List<GameObject>();
+
+        // Loading overlay: cGameInit sits inside the loading screen so it survives the scene switch.
+        GameObject overlay = Build.Root("FullscreenUI", "FullscreenUI");
+        Build.Add<Canvas>(overlay);
+        Build.Add<CanvasGroup>(overlay);
+        Build.Add<GraphicRaycaster>(overlay);
+        cLoadingScreen loading = Build.Add<cLoadingScreen>(overlay);
+        loading.m_LoadingScreen = Build.Child("LoadingScreen", overlay);
+        loading.m_WhiteScreen = Build.Child("WhiteScreen", overlay, false);
+        cGameInit init = Build.Child<cGameInit>("GameInit", loading.m_LoadingScreen);
+        init.m_Text = Build.Child<TextMeshProUGUI>("Text", init.gameObject);
+        init.m_ProgressBar = Build.Child<Image>("ProgressBar", init.gameObject);
+        order.Add(overlay);
+
+        // Store (Soomla) with its event handlers.
+        GameObject store = Build.Root("Store");
+        Build.Add<cFatStoreManager>(store);
+        Build.Add<StoreEventHandler_ConflictResolver>(store);
+        Build.Add<StoreEventHandler_Reporter>(store);
+        order.Add(store);
+
+        // Save system.
+        GameObject save = Build.Root("SaveData");
+        Build.Add<cSaveDataManager>(save);
+        Build.Add<cSaveDataComponent_Player>(save);
+        Build.Add<cSaveDataComponent_Stats>(save);
+        order.Add(save);
+
+        // Outside services (stand-ins): ads, device, social sign-in, remote data.
+        order.Add(Manager<AdFrameworkManager>("AdFrameworkManager"));
+        order.Add(Manager<FatApp>("FatApp"));
+        order.Add(Manager<ZendeNor.cSocialPlayerManager>("SocialPlayerManager"));
+        order.Add(Manager<ZendeNor.cFacebookManager>("FacebookManager"));
+        order.Add(Manager<ZendeNor.cGameCenterManager>("GameCenterManager"));
+        order.Add(Manager<cRemoteDataManager>("RemoteDataManager"));
+        order.Add(Manager<cFFDatabaseController>("FFDatabaseController"));
+        order.Add(Manager<cDownloadPreviousSaveData>("DownloadPreviousSaveData"));
+
+        // Persistent managers.
+        GameObject analytics = Build.Root("AnalyticsManager");
+        cAnalyticsManager analyticsManager = Build.Add<cAnalyticsManager>(analytics);
+        analyticsManager.m_Interface = Build.Add<AnalyticsInterface>(analytics);
+        order.Add(analytics);
+
+        GameObject characters = Build.Root("CharacterManager");
+        Build.Add<cCharacterManager>(characters).m_CharacterItemIDs = CharacterItemIDs();
+        order.Add(characters);
+
+        order.Add(Manager<cCharacterPerkManager>("CharacterPerkManager"));
+        order.Add(Manager<cMissionManager>("MissionManager"));
+        order.Add(Manager<cDailyPlayManager>("DailyPlayManager"));
+        order.Add(Manager<cDailyChallengeManager>("DailyChallengeManager"));
+        order.Add(Manager<cSuggestedPurchaseManager>("SuggestedPurchaseManager"));
+        order.Add(Manager<cUnlockedItemManager>("UnlockedItemManager"));
+        order.Add(Manager<cStartingAreaManager>("StartingAreaManager"));
+        order.Add(Manager<cNewItemNotificationManager>("NewItemNotificationManager"));
+        order.Add(Manager<cAchievementManager>("AchievementManager"));
+
+        GameObject localNotifications = Manager<cLocalNotificationManagerRules_Dash>("LocalNotificationManager");
+        Build.Add<cLocalNotificationManager>(localNotifications);
+        order.Add(localNotifications);
+
+        GameObject rateMe = Manager<cRateMeRules_Dash>("RateMeManager");
+        Build.Add<cRateMeManager>(rateMe);
+        order.Add(rateMe);
+
+        GameObject tournament = Manager<cWeeklyTournamentManager>("WeeklyTournamentManager");
+        tournament.GetComponent<cWeeklyTournamentManager>().m_WeeklyTournamentRewards = new cWeeklyTournamentManager.cWeeklyTournamentRewards[] { new cWeeklyTournamentManager.cWeeklyTournamentRewards() };
+        order.Add(tournament);
+
+        GameObject wallpaper = Manager<cWallpaperPreview>("WallpaperPreview");
+        Build.Art(wallpaper.GetComponent<cWallpaperPreview>());
+        order.Add(wallpaper);
+
+        GameObject highscore = Manager<cInGameHighscore>("InGameHighscore");
+        Build.Art(highscore.GetComponent<cInGameHighscore>());
+        order.Add(highscore);
+
+        GameObject multiplier = Manager<cInGameMultiplierDisplay>("InGameMultiplierDisplay");
+        Build.Art(multiplier.GetComponent<cInGameMultiplierDisplay>());
+        order.Add(multiplier);
+
+        GameObject uiCameras = Manager<cUICameraManager>("UICameraManager");
+        Build.Art(uiCameras.GetComponent<cUICameraManager>());
+        order.Add(uiCameras);
+
+        GameObject menu = Build.Root("EasyMenu");
+        cEasyMenu easyMenu = Build.Add<cEasyMenu>(menu);
+        // One entry per page type: cEasyMenu.SwitchPage changes page only to a listed type.
+        for (cEasyMenu.ePage page = cEasyMenu.ePage.PAGE_NONE; page <= cEasyMenu.ePage.PAGE_PAUSE; page++)
+        {
+            cEasyMenuPage entry = new cEasyMenuPage();
+            entry.m_PageType = page;
+            easyMenu.m_EasyMenuPages.Add(entry);
+        }
+        Build.Blanks(easyMenu, "m_TopBar");
+        order.Add(menu);
+
+        GameObject deals = Build.Root("DealsManager");
+        Build.Add<cDealsManager>(deals).m_DealItemsEditor = Deals();
+        Build.Add<cStarterPackPrompt>(deals);
+        order.Add(deals);
+
+        GameObject notifications = Build.Root("NotificationManager");
+        Build.Add<Canvas>(notifications);
+        cNotificationManager notificationManager = Build.Add<cNotificationManager>(notifications);
+        notificationManager.m_MissionNotification = Build.Art(Build.Child<cMissionNotification>("MissionNotification", notifications));
+        notificationManager.m_AchievementNotification = Build.Art(Build.Child<cAchievementNotification>("AchievementNotification", notifications));
+        notificationManager.m_MissionSetCompleteNotification = Build.Art(Build.Child<cMissionSetCompleteNotification>("MissionSetCompleteNotification", notifications));
+        notificationManager.m_MoneyRewardNotification = Build.Art(Build.Child<cMoneyRewardNotification>("MoneyRewardNotification", notifications));
+        notificationManager.m_FacebookWelcomeNotification = Build.Art(Build.Child<cFacebookWelcomeNotification>("FacebookWelcomeNotification", notifications));
+        notificationManager.m_DailyChallengeNotification = Build.Art(Build.Child<cDailyChallengeNotification>("DailyChallengeNotification", notifications));
+        order.Add(notifications);
+
+        GameObject popups = Build.Root("PopupManager");
+        Build.Add<GraphicRaycaster>(popups);
+        cPopupManager popupManager = Build.Add<cPopupManager>(popups);
+        GameObject popupCanvas = Build.Child("Popups", popups);
+        Build.Add<Canvas>(popupCanvas);
+        popupManager.m_PopupsAttachedTo = popupCanvas.transform;
+        order.Add(popups);
+
+        foreach (GameObject root in order)
+        {
+            root.SetActive(true);
+        }
+    }
+
+    /// <summary>
+    /// The store's item id of each runner, indexed by cCharacterManager.eRunner.
+    /// </summary>
+    static string[] CharacterItemIDs()
+    {
+        string[] ids = new string[(int)cCharacterManager.eRunner.CHARACTER_COUNT];
+        ids[(int)cCharacterManager.eRunner.AgentDash] = FatStore.AGENT_DASH_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.AgentDash_Groovy] = FatStore.GROOVY_OUTFIT_DASH_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.AgentDash_Tuxedo] = FatStore.DINNER_JACKET_DASH_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.AgentDash_Tacticalturtleneck] = FatStore.SPY_GEAR_DASH_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.JoannaGoodtug] = FatStore.JOANNA_GOODTUG_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.JoannaGoodtug_flying] = FatStore.AVIATOR_GOODTUG_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.JoannaGoodtug_catsuit] = FatStore.CATGIRL_GOODTUG_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.JoannaGoodtug_groovy] = FatStore.RETRO_GOODTUG_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.JoannaGoodtug_swimsuit] = FatStore.BIKINI_GOODTUG_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.DrQuantumFinger] = FatStore.DR__QUANTUMFINGER_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.ViscountVoodoo] = FatStore.VISCOUNT_VOODOO_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.Bobajob] = FatStore.BOBAJOB_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.JawBone] = FatStore.JAWBONE_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.TheQueen] = FatStore.THE_QUEEN_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.DashJr] = FatStore.DASH_JUNIOR_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.AgentRiley] = FatStore.RILEY_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.AgentDash_Gold] = FatStore.GOLDEN_DASH_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.JoannaGoodtug_gold] = FatStore.GOLDEN_GOODTUG_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.DashJr_kungfu] = FatStore.DASH_JUNIOR_KUNGFU_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.DashJr_future] = FatStore.DASH_JUNIOR_FUTURE_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.AgentRiley_camo] = FatStore.RILEY_CAMO_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.AgentRiley_retro] = FatStore.RILEY_RETRO_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.AgentDash_blocky] = FatStore.BLOCKY_DASH_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.AgentRiley_blocky] = FatStore.RILEY_BLOCKY_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.AgentDash_Swimsuit] = FatStore.AGENT_DASH_SWIMSUIT_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.JawBone_Wrestler] = FatStore.JAWBONE_WRESTLER_GOOD_ITEM_ID;
+        ids[(int)cCharacterManager.eRunner.Bobajob_Formal] = FatStore.BOBAJOB_FORMAL_GOOD_ITEM_ID;
+        return ids;
+    }
+
+    /// <summary>
+    /// The four packs of the store's deals page, each kept until bought, with what it gives.
+    /// </summary>
+    static List<cDealsManager.cDealsManagerItem> Deals()
+    {
+        List<cDealsManager.cDealsManagerItem> deals = new List<cDealsManager.cDealsManagerItem>();
+        deals.Add(Deal(FatStore.STARTER_PACK_GOOD_ITEM_ID, FatStore.DEALSTARTER_GEMS_GOOD_ITEM_ID, FatStore.DEALSTARTER_MICROFILMS_GOOD_ITEM_ID, FatStore.DEALSTARTER_AIRDROP_GOOD_ITEM_ID, FatStore.DEALSTARTER_CONTINUES_GOOD_ITEM_ID));
+        deals.Add(Deal(FatStore.VALUE_PACK_GOOD_ITEM_ID, FatStore.DEALVALUE_GEMS_GOOD_ITEM_ID, FatStore.DEALVALUE_MICROFILMS_GOOD_ITEM_ID, FatStore.DEALVALUE_AIRDROP_GOOD_ITEM_ID, FatStore.DEALVALUE_CONTINUES_GOOD_ITEM_ID));
+        deals.Add(Deal(FatStore.PREMIUM_PACK_GOOD_ITEM_ID, FatStore.DEALPREMIUM_GEMS_GOOD_ITEM_ID, FatStore.DEALPREMIUM_MICROFILMS_GOOD_ITEM_ID, FatStore.DEALPREMIUM_AIRDROP_GOOD_ITEM_ID, FatStore.DEALPREMIUM_CONTINUES_GOOD_ITEM_ID));
+        deals.Add(Deal(FatStore.BARGAIN_PACK_GOOD_ITEM_ID, FatStore.DEALBARGAIN_GEMS_GOOD_ITEM_ID, FatStore.DEALBARGAIN_MICROFILMS_GOOD_ITEM_ID, FatStore.DEALBARGAIN_CONTINUES_GOOD_ITEM_ID));
+        return deals;
+    }
+
+    static cDealsManager.cDealsManagerItem Deal(string dealId, params string[] itemIds)
+    {
+        cDealsManager.cDealsManagerItem deal = new cDealsManager.cDealsManagerItem();
+        deal.m_DealType = cDealsManager.eDealType.DEAL_PERMANENT;
+        deal.m_SoomlaDealId = dealId;
+        foreach (string itemId in itemIds)
+        {
+            cDealsManager.cDealsManagerItem.cDealItems item = new cDealsManager.cDealsManagerItem.cDealItems();
+            item.m_ItemSoomlaId = itemId;
+            deal.m_DealItems.Add(item);
+        }
+        return deal;
+    }
+
+    static GameObject Manager<T>(string name) where T : Component
+    {
+        GameObject go = Build.Root(name);
+        Build.Add<T>(go);
+        return go;
+    }
+
+    #endregion
+
+    #region MainScene
+
+    /// <summary>
+    /// The game scene: the game manager first, then the runner, camera, track, pools, audio,
+    /// input, boosts, light and the UI pages with the buttons that carry the jobs.
+    /// </summary>
+    public static void BuildMainScene()
+    {
+        List<GameObject> order = new List<GameObject>();
+
+        // Game manager: Awake copies the tweakables asset and reads the light-map manager beside it.
+        GameObject game = Build.Root("GameManager");
+        Build.Add<cLightmapManager>(game);
+        cGameManager gameManager = Build.Add<cGameManager>(game);
+        gameManager.m_Tweakables = TweakablesAsset();
+        order.Add(game);
+
+        // The curved-world shader settings the camera's curve manager writes into.
+        order.Add(Manager<VacuumShaders.CurvedWorld.CurvedWorld_GlobalController>("CurvedWorld_GlobalController"));
+
+        // Main camera (animated rig) under the follow object.
+        GameObject rig = Build.Root("CameraRig");
+        Build.Add<cCameraFollow>(rig);
+        GameObject cameraObject = Build.Child("Main Camera", rig);
+        cameraObject.tag = "MainCamera";
+        Build.Add<Camera>(cameraObject);
+        Build.Add<Animator>(cameraObject);
+        cCurvedWorldManager curve = Build.Add<cCurvedWorldManager>(cameraObject);
+        curve.m_FogPerEnvironment = Fog();
+        Build.Add<cCameraManager>(cameraObject);
+        order.Add(rig);
+
+        // Pools before the track: cSectionsManager.Awake finds the pool manager.
+        order.Add(Manager<cPoolManager>("PoolManager"));
+
+        // Track: sections and their collection sets.
+        GameObject sections = Build.Root("SectionsManager");
+        // The collection sets asset is blank (the set list is content not in the repository): the track has no gems or obstacles.
+        Build.Add<cSectionSetManager>(sections).m_SectionSets = ScriptableObject.CreateInstance<cSectionSets>();
+        Build.Add<cSectionsManager>(sections);
+        order.Add(sections);
+
+        order.Add(Manager<cMysteryBoxManager>("MysteryBoxManager"));
+
+        GameObject iapObjects = Manager<cIAP3DObjectManager>("IAP3DObjectManager");
+        Build.Art(iapObjects.GetComponent<cIAP3DObjectManager>());
+        order.Add(iapObjects);
+
+        GameObject audio = Build.Root("AudioManager");
+        cAudioManager audioManager = Build.Add<cAudioManager>(audio);
+        audioManager.m_MusicSource = new AudioSource[] { Build.Child<AudioSource>("Music_0", audio), Build.Child<AudioSource>("Music_1", audio) };
+        order.Add(audio);
+
+        // The runner: the character prefab is loaded into m_RunnerHolder; the drone follows it.
+        GameObject runner = Build.Root("Runner", "Player");
+        cCharacterController character = Build.Add<cCharacterController>(runner);
+        Build.Add<cAnimationController>(runner);
+        character.m_RunnerHolder = Build.Child("RunnerHolder", runner);
+        Build.Blanks(character, "m_DisintegrateEffect", "m_WaterSplash", "m_ToxicSplash", "m_LavaSplash", "m_SloMoEffects");
+        character.m_AnimationBlendHelper = Linear();
+        character.m_LaneMovementHelper = Linear();
+        character.m_JetpackMovementHelper = Linear();
+        GameObject drone = Build.Child("Drone", runner);
+        Build.Add<cDroneAnimator>(drone).m_LaneSwitch = Linear();
+        cDrone droneScript = Build.Add<cDrone>(drone);
+        Build.Blanks(droneScript, "m_DestroyObstacleEffect", "m_DroneLensBeam", "m_DroneObject");
+        character.m_Drone = droneScript;
+        order.Add(runner);
+
+        order.Add(Manager<cInputManager>("InputManager"));
+
+        GameObject boosts = Build.Root("BoostsManager");
+        cBoostsManager boostsManager = Build.Add<cBoostsManager>(boosts);
+        Build.Blanks(boostsManager, "m_PickupEffect");
+        Boost(boosts, cBoostsManager.eBoosts.BOOST_MAGNET, FatStore.MAGNET_GOOD_ITEM_ID);
+        Boost(boosts, cBoostsManager.eBoosts.BOOST_JETPACK, FatStore.JETPACK_GOOD_ITEM_ID);
+        Boost(boosts, cBoostsManager.eBoosts.BOOST_SLOMO, FatStore.SLOWMO_GOOD_ITEM_ID);
+        Boost(boosts, cBoostsManager.eBoosts.BOOST_CLOAK, FatStore.CLOAK_GOOD_ITEM_ID);
+        Boost(boosts, cBoostsManager.eBoosts.BOOST_MULTIPLIER, FatStore.MULTIPLIER_GADGET_GOOD_ITEM_ID);
+        for (cBoostsManager.eBoosts type = cBoostsManager.eBoosts.BOOST_MAGNET; type < cBoostsManager.eBoosts.BOOST_COUNT; type++)
+        {
+            Build.Child<cGenericPickup>("Pickup_" + type, boosts).m_Type = type;
+        }
+        order.Add(boosts);
+
+        GameObject light = Build.Root("Directional Light", "Main_Directional_Light");
+        Build.Add<Light>(light);
+        Build.Add<cLightAdjustment>(light).m_LightsPerScene = Lights();
+        order.Add(light);
+
+        order.Add(BuildUI());
+
+        foreach (GameObject root in order)
+        {
+            root.SetActive(true);
+        }
+    }
+
+    /// <summary>
+    /// The tweakables asset: a prefab whose copy sets the game's tuning values.
+    /// </summary>
+    static Object TweakablesAsset()
+    {
+        GameObject asset = Build.Root("Tweakables");
+        Build.Add<cTweakables>(asset);
+        PlayerLoopStandIn.MarkAsPrefab(asset);
+        asset.SetActive(true);
+        return asset;
+    }
+
+    /// <summary>
+    /// A straight 0..1 curve, where the inspector holds the lane-switch and blend curves.
+    /// </summary>
+    static AnimationCurve Linear()
+    {
+        return new AnimationCurve(new Keyframe(0.0f, 0.0f, 1.0f, 1.0f), new Keyframe(1.0f, 1.0f, 1.0f, 1.0f));
+    }
+
+    static cCurvedWorldManager.cFogForScene[] Fog()
+    {
+        cCurvedWorldManager.cFogForScene[] fog = new cCurvedWorldManager.cFogForScene[(int)cSectionsManager.eEnvironment.COUNT];
+        for (int i = 0; i < fog.Length; i++)
+        {
+            fog[i] = new cCurvedWorldManager.cFogForScene();
+            fog[i].m_Environment = (cSectionsManager.eEnvironment)i;
+        }
+        return fog;
+    }
+
+    static cLightForScene[] Lights()
+    {
+        cLightForScene[] lights = new cLightForScene[(int)cSectionsManager.eEnvironment.COUNT];
+        for (int i = 0; i < lights.Length; i++)
+        {
+            lights[i] = new cLightForScene();
+            lights[i].m_Environment = (cSectionsManager.eEnvironment)i;
+            lights[i].m_AmbientLightColour = Color.white;
+            lights[i].m_DirectionalLight = Color.white;
+        }
+        return lights;
+    }
+
+    static void Boost(GameObject boosts, cBoostsManager.eBoosts type, string storeItem)
+    {
+        cBoost boost = Build.Child<cBoost>("Boost_" + type, boosts);
+        boost.m_BoostType = type;
+        boost.m_StoreItemName = storeItem;
+    }
+
+    #endregion
+
+    #region Prefabs
+
+    /// <summary>
+    /// The prefabs the scripts load by path and cannot do without, built blank (no meshes): the
+    /// runners ("Characters/&lt;runner&gt;") and the track sections
+    /// ("Environments/&lt;ENV&gt;/env_&lt;ENV&gt;_section...") with the values their inspector holds.
+    /// </summary>
+    static void RegisterPrefabs()
+    {
+        for (cCharacterManager.eRunner runner = (cCharacterManager.eRunner)0; runner < cCharacterManager.eRunner.CHARACTER_COUNT; runner++)
+        {
+            GameObject prefab = RunnerPrefab(runner.ToString());
+            Resources.RegisterAsset("Characters/" + runner, prefab);
+            prefab.SetActive(true);
+        }
+        for (cSectionsManager.eEnvironment env = (cSectionsManager.eEnvironment)0; env < cSectionsManager.eEnvironment.COUNT; env++)
+        {
+            string prefix = "Environments/" + env + "/env_" + env + "_section";
+            for (int number = 0; number <= 19; number++)
+            {
+                SectionPrefab(prefix + number.ToString("00"), env, number, cSection.eSectionType.TYPE_STRAIGHT, cSection.eBaseBridgeType.A);
+            }
+            SectionPrefab(prefix + "_turn01", env, 1, cSection.eSectionType.TYPE_TURN_BOTH, cSection.eBaseBridgeType.A);
+            SectionPrefab(prefix + "_turn02", env, 2, cSection.eSectionType.TYPE_TURN_LEFT, cSection.eBaseBridgeType.A);
+            SectionPrefab(prefix + "_turn03", env, 3, cSection.eSectionType.TYPE_TURN_RIGHT, cSection.eBaseBridgeType.A);
+            for (int number = 1; number <= 3; number++)
+            {
+                SectionPrefab(prefix + "_transition_a" + number.ToString("00"), env, number, cSection.eSectionType.TYPE_STRAIGHT, cSection.eBaseBridgeType.A);
+                SectionPrefab(prefix + "_transition_b" + number.ToString("00"), env, number, cSection.eSectionType.TYPE_STRAIGHT, cSection.eBaseBridgeType.B);
+                SectionPrefab(prefix + "_transition_c" + number.ToString("00"), env, number, cSection.eSectionType.TYPE_STRAIGHT, cSection.eBaseBridgeType.C);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A runner: its Animator (moved by RunnerAnimator, standing in for the controller asset),
+    /// cRunner with the attach points, colliders and animation times the scripts read.
+    /// </summary>
+    static GameObject RunnerPrefab(string name)
+    {
+        GameObject prefab = Build.Root(name);
+        Build.Add<Animator>(prefab);
+        Build.Add<RunnerAnimator>(prefab);
+        cRunner runner = Build.Add<cRunner>(prefab);
+        runner.m_FootstepEffects = Build.Add<cCharacterAnimationEvents>(prefab);
+        for (int i = 0; i < runner.m_GadgetAttachPoint.Length; i++)
+        {
+            runner.m_GadgetAttachPoint[i] = Build.Child(((cRunner.eGadgetAttachPoint)i).ToString(), prefab);
+        }
+        for (int i = 0; i < runner.m_fAnimationTime.Length; i++)
+        {
+            runner.m_fAnimationTime[i] = 1.5f;
+        }
+        Build.Blanks(runner, "m_RunnerMesh", "m_PlayerCollider", "m_GemMagnetTrigger", "m_GemJetpackTrigger");
+        runner.m_PlayerCollider.SetActive(true);
+        return prefab;
+    }
+
+    /// <summary>
+    /// A track section: its environment, number, shape and bridge type; no meshes, lights or sets.
+    /// </summary>
+    static void SectionPrefab(string path, cSectionsManager.eEnvironment env, int number, cSection.eSectionType type, cSection.eBaseBridgeType bridge)
+    {
+        GameObject prefab = Build.Root(path.Substring(path.LastIndexOf('/') + 1));
+        cSection section = Build.Add<cSection>(prefab);
+        section.m_EnvironmentType = env;
+        section.m_NextSectionEnvironmentType = env;
+        section.m_SectionNumberFromName = number;
+        section.m_Type = type;
+        section.m_BaseBridgeType = bridge;
+        section.m_SectionName = prefab.name;
+        Resources.RegisterAsset(path, prefab);
+        prefab.SetActive(true);
+    }
+
+    #endregion
+
+    #region UI
+
+    /// <summary>
+    /// The UI manager and its page groups. The pages and the buttons are named as the code asks
+    /// for them; `press &lt;name&gt;` finds a button by its object name.
+    /// </summary>
+    static GameObject BuildUI()
+    {
+        GameObject ui = Build.Root("UIManager");
+        cUIManager uiManager = Build.Add<cUIManager>(ui);
+        uiManager.m_UICamera = Build.Child<Camera>("UICamera", ui);
+
+        // Main menu: tapping anywhere outside the buttons starts a run.
+        GameObject hub = Page(Group(ui, "HUB", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL), "HUB");
+        Build.Add<cHUBActions>(hub);
+        GameObject tapArea = Build.Child("TapArea", hub);
+        Build.Add<RectTransform>(tapArea);
+        Build.Add<cTapToPlay>(tapArea).m_TapArea = tapArea.GetComponent<RectTransform>();
+        GameObject hubButtons = Build.Child("HUB_Buttons", hub);
+        GameButton(hubButtons, "Play", cButton.eButton.TAP_TO_PLAY);
+        GameButton(hubButtons, "Shop", cButton.eButton.SHOP);
+        GameButton(hubButtons, "Missions", cButton.eButton.SHOW_MISSIONS);
+        GameButton(hubButtons, "Gems", cButton.eButton.SHOW_IAP_GEMS);
+        GameButton(hubButtons, "Microfilms", cButton.eButton.SHOW_IAP_MICROFILMS);
+        GameButton(hubButtons, "Music", cButton.eButton.TOGGLE_MUSIC);
+        GameButton(hubButtons, "Sound", cButton.eButton.TOGGLE_SOUND);
+        GameButton(hubButtons, "Credits", cButton.eButton.CREDITS);
+
+        // In game: HUD values, the run's buttons and bars, the 3-2-1-GO counter.
+        GameObject inGameGroup = Group(ui, "InGame", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL);
+        GameObject inGame = Page(inGameGroup, "InGame");
+        TextValue(inGame, "Distance", cTextValue.eType.TYPE_DISTANCE);
+        TextValue(inGame, "Score", cTextValue.eType.TYPE_SCORE);
+        TextValue(inGame, "Gems", cTextValue.eType.TYPE_GEMS);
+        TextValue(inGame, "Multiplier", cTextValue.eType.TYPE_MULTIPLIER);
+        IngameButton(inGame, "Pause", cButton.eButton.INGAME_PAUSE);
+        IngameButton(inGame, "SloMo", cButton.eButton.INGAME_SLOMO);
+        IngameButton(inGame, "AirDrop", cButton.eButton.INGAME_AIRDROP).GetComponent<Button>().onClick.AddListener(() => cEasyMenu.GetInstance().ButtonAirDropPressed());
+        IngameButton(inGame, "Plus5Multiplier", cButton.eButton.INGAME_PLUS_5_MULTIPLIER);
+        IngameButton(inGame, "BuyDrone", cButton.eButton.INGAME_BUY_DRONE);
+        IngameButton(inGame, "UseDrone", cButton.eButton.INGAME_USE_DRONE);
+        for (cIngameProgressBar.eProgressBar type = (cIngameProgressBar.eProgressBar)0; type < cIngameProgressBar.eProgressBar.COUNT; type++)
+        {
+            Build.Art(Build.Child<cIngameProgressBar>("Bar_" + type, inGame)).m_Type = type;
+        }
+        // The counter lives on the always-active group; its images on the (hidden until shown) page.
+        GameObject counterPage = Page(inGameGroup, "ingame_321GO_Page", false);
+        cStartCounter counter = Build.Add<cStartCounter>(inGameGroup);
+        for (int i = 0; i < counter.m_pImage.Length; i++)
+        {
+            counter.m_pImage[i] = Build.Art(Build.Child<cStartCounterImageScale>("Counter_" + (3 - i), counterPage, false));
+        }
+        foreach (string hint in new string[] { "Tutorial_SwipeLeft", "Tutorial_SwipeRight", "Tutorial_SwipeUp", "Tutorial_SwipeDown", "Tutorial_Tap", "Tutorial_Drone" })
+        {
+            Page(inGameGroup, hint, false);
+        }
+        Page(inGameGroup, "ingame_TapToShootPage", false);
+        Page(inGameGroup, "ingame_BaseDestroyedPage", false);
+
+        // End of a run: game over (continue), then the results.
+        GameObject resultsGroup = Group(ui, "Results", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL);
+        Page(resultsGroup, "GameOver");
+        GameObject results = Page(resultsGroup, "Results_Results");
+        MenuButton(results, "Retry", () => cEasyMenu.GetInstance().ButtonResultsRestartPressed());
+        MenuButton(results, "Menu", () => cEasyMenu.GetInstance().ButtonRestartPressed());
+
+        // Overlays.
+        GameObject pause = Page(Group(ui, "pause_ui", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY), "pause_ui_page");
+        MenuButton(pause, "Resume", () => cEasyMenu.GetInstance().ButtonResumePressed());
+        GameButton(pause, "Home", cButton.eButton.PAUSE_HOME);
+        GameObject settings = Group(ui, "settings_ui", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY);
+        Page(settings, "Settings");
+        Page(settings, "Credits");
+        GameObject storePages = Group(ui, "StorePages", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY);
+        Page(storePages, "gadget");
+        Page(storePages, "Store_White_Background_Bottom");
+        Page(storePages, "Gradient_BG_Gems");
+        Page(storePages, "Gradient_BG_Microfilms");
+        Page(Group(ui, "Missions", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY), "Mission_Objectives");
+        Page(Group(ui, "TopBarHolder", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL), "Top_Bar_Hub");
+
+        return ui;
+    }
+
+    static GameObject Group(GameObject ui, string name, cUIPageGroup.eGroupType type)
+    {
+        GameObject go = Build.Child(name, ui);
+        cUIPageGroup group = Build.Add<cUIPageGroup>(go);
+        group.m_GroupName = name;
+        group.m_GroupType = type;
+        return go;
+    }
+
+    static GameObject Page(GameObject group, string name, bool rootPage = true)
+    {
+        GameObject go = Build.Child(name, group, false);
+        Build.Add<CanvasGroup>(go);
+        cUIPage page = Build.Add<cUIPage>(go);
+        page.m_PageName = name;
+        page.m_bRootPage = rootPage;
+        return go;
+    }
+
+    /// <summary>
+    /// A UI button whose click calls cButton.ButtonPressed, as the game's buttons are wired.
+    /// </summary>
+    static GameObject GameButton(GameObject parent, string name, cButton.eButton type)
+    {
+        GameObject go = Build.Child(name, parent);
+        cButton button = Build.Add<cButton>(go);
+        button.m_ButtonType = type;
+        Build.Add<Button>(go).onClick.AddListener(button.ButtonPressed);
+        return go;
+    }
+
+    /// <summary>
+    /// A button of the run's HUD: shown and hidden through cEasyMenu by its type.
+    /// </summary>
+    static GameObject IngameButton(GameObject parent, string name, cButton.eButton type)
+    {
+        GameObject go = GameButton(parent, name, type);
+        cIngameButton ingame = Build.Add<cIngameButton>(go);
+        ingame.m_Type = type;
+        ingame.m_Canvas = Build.Add<Canvas>(go);
+        ingame.m_Raycaster = Build.Add<GraphicRaycaster>(go);
+        ingame.m_Animation = Build.Add<Animation>(go);
+        ingame.m_Text = Build.Child<TextMeshProUGUI>("Text", go);
+        return go;
+    }
+
+    static GameObject MenuButton(GameObject parent, string name, UnityEngine.Events.UnityAction action)
+    {
+        GameObject go = Build.Child(name, parent);
+        Build.Add<Button>(go).onClick.AddListener(action);
+        return go;
+    }
+
+    static void TextValue(GameObject parent, string name, cTextValue.eType type)
+    {
+        GameObject go = Build.Child(name, parent, false);
+        Build.Add<TextMeshProUGUI>(go);
+        Build.Add<cTextValue>(go).m_TextType = type;
+        go.SetActive(true);
+    }
+
+    #endregion
+}

@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The start as the program joins it: the host's scene builders, the frame step and the touch
+/// screen, on a fresh data folder.
+/// </summary>
+public class HostTests
+{
+    static void StartGame()
+    {
+        PlayerLoopStandIn.Reset();
+        string data = Path.Combine(Path.GetTempPath(), "host-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(data);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
+        Scenes.Register();
+        Scenes.BuildBoot();
+    }
+
+    [Fact]
+    public void BootReachesTheMainMenu()
+    {
+        StartGame();
+
+        Assert.True(Program.Boot(60.0f));
+        Assert.Equal("MainScene", Application.loadedLevelName);
+        Assert.True(cUIManager.GetInstance().IsPageVisible("HUB"));
+        Assert.False(cGameManager.GetInstance().IsRunnerMode());
+    }
+
+    [Fact]
+    public void ATapStartsARunWhoseDistanceGrows()
+    {
+        StartGame();
+        Assert.True(Program.Boot(60.0f));
+
+        Program.Tap();
+        Program.Wait(4.0f);
+
+        Assert.True(cGameManager.GetInstance().IsRunnerMode());
+        Assert.True(cUIManager.GetInstance().IsPageVisible("InGame"));
+        float distance = cGameManager.GetInstance().m_fDistancePerRun;
+        Program.Wait(1.0f);
+        Assert.True(cGameManager.GetInstance().m_fDistancePerRun > distance);
+    }
+}
