@@ -20,6 +20,8 @@ public static class Scenes
     {
         Application.platform = RuntimePlatform.Android;
         Application.RegisterScene("MainScene", BuildMainScene);
+        // The game keeps its sounds under Audio/ and loads the ambiences untyped (cAudioManager.ChangeAmbient).
+        Resources.RegisterAssetType("Audio/", typeof(AudioClip));
         RegisterPrefabs();
     }
 
@@ -102,21 +104,13 @@ public static class Scenes
         tournament.GetComponent<cWeeklyTournamentManager>().m_WeeklyTournamentRewards = new cWeeklyTournamentManager.cWeeklyTournamentRewards[] { new cWeeklyTournamentManager.cWeeklyTournamentRewards() };
         order.Add(tournament);
 
-        GameObject wallpaper = Manager<cWallpaperPreview>("WallpaperPreview");
-        Build.Art(wallpaper.GetComponent<cWallpaperPreview>());
-        order.Add(wallpaper);
+        order.Add(Manager<cWallpaperPreview>("WallpaperPreview", true));
 
-        GameObject highscore = Manager<cInGameHighscore>("InGameHighscore");
-        Build.Art(highscore.GetComponent<cInGameHighscore>());
-        order.Add(highscore);
+        order.Add(Manager<cInGameHighscore>("InGameHighscore", true));
 
-        GameObject multiplier = Manager<cInGameMultiplierDisplay>("InGameMultiplierDisplay");
-        Build.Art(multiplier.GetComponent<cInGameMultiplierDisplay>());
-        order.Add(multiplier);
+        order.Add(Manager<cInGameMultiplierDisplay>("InGameMultiplierDisplay", true));
 
-        GameObject uiCameras = Manager<cUICameraManager>("UICameraManager");
-        Build.Art(uiCameras.GetComponent<cUICameraManager>());
-        order.Add(uiCameras);
+        order.Add(Manager<cUICameraManager>("UICameraManager", true));
 
         GameObject menu = Build.Root("EasyMenu");
         cEasyMenu easyMenu = Build.Add<cEasyMenu>(menu);
@@ -152,6 +146,7 @@ public static class Scenes
         GameObject popupCanvas = Build.Child("Popups", popups);
         Build.Add<Canvas>(popupCanvas);
         popupManager.m_PopupsAttachedTo = popupCanvas.transform;
+        Popups(popupCanvas);
         order.Add(popups);
 
         foreach (GameObject root in order)
@@ -223,10 +218,55 @@ public static class Scenes
         return deal;
     }
 
-    static GameObject Manager<T>(string name) where T : Component
+    /// <summary>
+    /// A root object with one component; art: its art fields get blank placeholders.
+    /// </summary>
+    /// <summary>
+    /// The popups the code opens by name, each with a Close button (as its close button would be
+    /// wired) and the answer buttons of the prompts.
+    /// </summary>
+    static void Popups(GameObject parent)
+    {
+        cPopupNotEnoughGems gems = Popup<cPopupNotEnoughGems>(parent, "popup_not_enough_gems");
+        MenuButton(gems.gameObject, "Cancel", gems.CancelPopUp);
+        cPopupNotEnoughGems microfilms = Popup<cPopupNotEnoughGems>(parent, "popup_not_enough_microfilms");
+        MenuButton(microfilms.gameObject, "Cancel", microfilms.CancelPopUp);
+        cPopupsStarterPackPrompt starter = Popup<cPopupsStarterPackPrompt>(parent, "popup_StarterDeal");
+        MenuButton(starter.gameObject, "NoThanks", starter.IgnorePurchase);
+        cPopupsValuePackPrompt value = Popup<cPopupsValuePackPrompt>(parent, "popup_ValueDeal");
+        MenuButton(value.gameObject, "NoThanks", value.IgnorePurchase);
+        cPopupsPremiumPackPrompt premium = Popup<cPopupsPremiumPackPrompt>(parent, "popup_PremiumDeal");
+        MenuButton(premium.gameObject, "NoThanks", premium.IgnorePurchase);
+        cPopupsBargainPackPrompt bargain = Popup<cPopupsBargainPackPrompt>(parent, "popup_BargainDeal");
+        MenuButton(bargain.gameObject, "NoThanks", bargain.IgnorePurchase);
+        Popup<cPopupDealsPurchase>(parent, "popup_Deals_Purchase");
+        Popup<cPopupUnlockedMessage>(parent, "popup_unlocked_message");
+        Popup<cPopupRateMePrompt>(parent, "popup_RateMe");
+        Popup<cPopupLocalNotificationPermissions>(parent, "popup_LocalNotificationPermissions");
+        cPopupFFMessage message = Popup<cPopupFFMessage>(parent, "popup_FF_Message");
+        MenuButton(message.gameObject, "OK", message.ButtonPressed);
+        Popup<cPopupWait>(parent, "popup_Wait");
+        Popup<cPopupSync>(parent, "popup_Sync");
+    }
+
+    static T Popup<T>(GameObject parent, string name) where T : cPopupBase
+    {
+        GameObject go = Build.Child(name, parent, false);
+        // The open and close animations (clips are art): a popup closes when its close animation ends.
+        Build.Add<Animation>(go);
+        T popup = Build.Art(Build.Add<T>(go));
+        popup.m_CloseButton = MenuButton(go, "Close", () => popup.ClosePopup(false)).GetComponent<Button>();
+        return popup;
+    }
+
+    static GameObject Manager<T>(string name, bool art = false) where T : Component
     {
         GameObject go = Build.Root(name);
-        Build.Add<T>(go);
+        T component = Build.Add<T>(go);
+        if (art)
+        {
+            Build.Art(component);
+        }
         return go;
     }
 
@@ -270,15 +310,13 @@ public static class Scenes
         // Track: sections and their collection sets.
         GameObject sections = Build.Root("SectionsManager");
         // The collection sets asset is blank (the set list is content not in the repository): the track has no gems or obstacles.
-        Build.Add<cSectionSetManager>(sections).m_SectionSets = ScriptableObject.CreateInstance<cSectionSets>();
+        Build.Add<cSectionSetManager>(sections).m_SectionSets = Build.Serialized(ScriptableObject.CreateInstance<cSectionSets>());
         Build.Add<cSectionsManager>(sections);
         order.Add(sections);
 
         order.Add(Manager<cMysteryBoxManager>("MysteryBoxManager"));
 
-        GameObject iapObjects = Manager<cIAP3DObjectManager>("IAP3DObjectManager");
-        Build.Art(iapObjects.GetComponent<cIAP3DObjectManager>());
-        order.Add(iapObjects);
+        order.Add(Manager<cIAP3DObjectManager>("IAP3DObjectManager", true));
 
         GameObject audio = Build.Root("AudioManager");
         cAudioManager audioManager = Build.Add<cAudioManager>(audio);
@@ -470,13 +508,17 @@ public static class Scenes
     {
         GameObject ui = Build.Root("UIManager");
         cUIManager uiManager = Build.Add<cUIManager>(ui);
+        // A screen-space UI: the camera sees one pixel per unit, the screen centred on the origin.
         uiManager.m_UICamera = Build.Child<Camera>("UICamera", ui);
+        uiManager.m_UICamera.orthographic = true;
+        uiManager.m_UICamera.orthographicSize = Screen.height * 0.5f;
+        uiManager.m_UICamera.transform.localPosition = new Vector3(0.0f, 0.0f, -100.0f);
 
         // Main menu: tapping anywhere outside the buttons starts a run.
         GameObject hub = Page(Group(ui, "HUB", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL), "HUB");
-        Build.Add<cHUBActions>(hub);
+        Build.Art(Build.Add<cHUBActions>(hub));
         GameObject tapArea = Build.Child("TapArea", hub);
-        Build.Add<RectTransform>(tapArea);
+        Build.Add<RectTransform>(tapArea).sizeDelta = new Vector2(Screen.width, Screen.height);
         Build.Add<cTapToPlay>(tapArea).m_TapArea = tapArea.GetComponent<RectTransform>();
         GameObject hubButtons = Build.Child("HUB_Buttons", hub);
         GameButton(hubButtons, "Play", cButton.eButton.TAP_TO_PLAY);
@@ -497,10 +539,11 @@ public static class Scenes
         TextValue(inGame, "Multiplier", cTextValue.eType.TYPE_MULTIPLIER);
         IngameButton(inGame, "Pause", cButton.eButton.INGAME_PAUSE);
         IngameButton(inGame, "SloMo", cButton.eButton.INGAME_SLOMO);
-        IngameButton(inGame, "AirDrop", cButton.eButton.INGAME_AIRDROP).GetComponent<Button>().onClick.AddListener(() => cEasyMenu.GetInstance().ButtonAirDropPressed());
-        IngameButton(inGame, "Plus5Multiplier", cButton.eButton.INGAME_PLUS_5_MULTIPLIER);
-        IngameButton(inGame, "BuyDrone", cButton.eButton.INGAME_BUY_DRONE);
         IngameButton(inGame, "UseDrone", cButton.eButton.INGAME_USE_DRONE);
+        // The run-start offers are store items: use one owned, or buy one with gems.
+        IngameStoreItem<cStoreItemAirdrop>(inGame, "AirDrop", cButton.eButton.INGAME_AIRDROP, FatStore.AIRDROP_GOOD_ITEM_ID);
+        IngameStoreItem<cStoreItemMultiplier>(inGame, "Plus5Multiplier", cButton.eButton.INGAME_PLUS_5_MULTIPLIER, FatStore.FIVEX_MULTIPLIER_GOOD_ITEM_ID);
+        IngameStoreItem<cDroneStoreItemInGame>(inGame, "BuyDrone", cButton.eButton.INGAME_BUY_DRONE, FatStore.STANDARD_DRONE_GOOD_ITEM_ID);
         for (cIngameProgressBar.eProgressBar type = (cIngameProgressBar.eProgressBar)0; type < cIngameProgressBar.eProgressBar.COUNT; type++)
         {
             Build.Art(Build.Child<cIngameProgressBar>("Bar_" + type, inGame)).m_Type = type;
@@ -581,13 +624,31 @@ public static class Scenes
     static GameObject IngameButton(GameObject parent, string name, cButton.eButton type)
     {
         GameObject go = GameButton(parent, name, type);
+        HUDButton(go, type);
+        return go;
+    }
+
+    /// <summary>
+    /// A HUD button that is a store item: its click buys or uses the item.
+    /// </summary>
+    static void IngameStoreItem<T>(GameObject parent, string name, cButton.eButton type, string itemId) where T : cStoreItem
+    {
+        GameObject go = Build.Child(name, parent, false);
+        T item = Build.Art(Build.Add<T>(go));
+        item.m_SoomlaItemID = itemId;
+        Build.Add<Button>(go).onClick.AddListener(item.PurchaseItem);
+        HUDButton(go, type);
+        go.SetActive(true);
+    }
+
+    static void HUDButton(GameObject go, cButton.eButton type)
+    {
         cIngameButton ingame = Build.Add<cIngameButton>(go);
         ingame.m_Type = type;
         ingame.m_Canvas = Build.Add<Canvas>(go);
         ingame.m_Raycaster = Build.Add<GraphicRaycaster>(go);
         ingame.m_Animation = Build.Add<Animation>(go);
         ingame.m_Text = Build.Child<TextMeshProUGUI>("Text", go);
-        return go;
     }
 
     static GameObject MenuButton(GameObject parent, string name, UnityEngine.Events.UnityAction action)

@@ -52,8 +52,9 @@ public class cTweakables : MonoBehaviour
     // A drag shorter than this (pixels) is a tap, a longer one a swipe.
     private static float m_fMinimalSwipeLength = 50.0f;
 
-    // Score and gems.
-    public static float m_ScorePerMeter = 1.0f;
+    // Score and gems. Score is added per frame's step and truncated to whole points, so the score
+    // per metre must turn a step (about 0.4 m at 25 m/s and 60 fps) into several points.
+    public static float m_ScorePerMeter = 10.0f;
     public static float m_ScorePerShotPistolDefault = 10.0f;
     public static int m_NumberOfShots = 10;
     public static int m_WhiteGemsScore = 10;

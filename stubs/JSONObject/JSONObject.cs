@@ -4,15 +4,13 @@ using System.Text.Json;
 
 public class JSONObject
 {
-    public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL }
+    enum eType { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL }
 
     readonly Dictionary<string, JSONObject> m_Fields = new Dictionary<string, JSONObject>();
-    readonly List<JSONObject> m_List = new List<JSONObject>();
 
-    public Type type { get; private set; }
+    eType m_Type;
+
     public float n { get; private set; }
-    public string str { get; private set; }
-    public bool b { get; private set; }
 
     /// <summary>Parses the JSON text; text that is not JSON gives a NULL node.</summary>
     public JSONObject(string json)
@@ -26,7 +24,7 @@ public class JSONObject
         }
         catch (JsonException)
         {
-            type = Type.NULL;
+            m_Type = eType.NULL;
         }
     }
 
@@ -40,33 +38,30 @@ public class JSONObject
         switch (e.ValueKind)
         {
             case JsonValueKind.Object:
-                type = Type.OBJECT;
+                m_Type = eType.OBJECT;
                 foreach (JsonProperty p in e.EnumerateObject()) m_Fields[p.Name] = new JSONObject(p.Value);
                 break;
             case JsonValueKind.Array:
-                type = Type.ARRAY;
-                foreach (JsonElement item in e.EnumerateArray()) m_List.Add(new JSONObject(item));
+                m_Type = eType.ARRAY;
                 break;
             case JsonValueKind.Number:
-                type = Type.NUMBER;
+                m_Type = eType.NUMBER;
                 n = (float)e.GetDouble();
                 break;
             case JsonValueKind.String:
-                type = Type.STRING;
-                str = e.GetString();
+                m_Type = eType.STRING;
                 break;
             case JsonValueKind.True:
             case JsonValueKind.False:
-                type = Type.BOOL;
-                b = e.GetBoolean();
+                m_Type = eType.BOOL;
                 break;
             default:
-                type = Type.NULL;
+                m_Type = eType.NULL;
                 break;
         }
     }
 
-    public bool IsNumber { get { return type == Type.NUMBER; } }
+    public bool IsNumber { get { return m_Type == eType.NUMBER; } }
 
     /// <summary>The field's node, or null when this is not an object or has no such field.</summary>
     public JSONObject this[string key]

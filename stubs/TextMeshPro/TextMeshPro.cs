@@ -9,21 +9,20 @@ namespace TMPro
 {
     public struct TMP_LineInfo
     {
-        public int characterCount;
         public float lineLength;
     }
 
     public class TMP_TextInfo
     {
         public TMP_LineInfo[] lineInfo = new TMP_LineInfo[1];
-        public int lineCount;
     }
 
     public abstract class TMP_Text : MaskableGraphic
     {
-        string m_Text = "";
+        // TextMesh Pro's default point size; no font is loaded to measure with.
+        const float kFontSize = 36f;
 
-        public float fontSize { get; set; } = 36f;
+        string m_Text = "";
 
         /// <summary>Set whenever the text changes; cleared when the mesh is rebuilt (ForceMeshUpdate).</summary>
         public bool hasChanged { get; set; }
@@ -99,12 +98,10 @@ namespace TMPro
         {
             string[] lines = StripTags(text ?? "").Split('\n');
             TMP_TextInfo info = new TMP_TextInfo();
-            info.lineCount = lines.Length;
             info.lineInfo = new TMP_LineInfo[lines.Length];
             for (int i = 0; i < lines.Length; i++)
             {
-                info.lineInfo[i].characterCount = lines[i].Length;
-                info.lineInfo[i].lineLength = lines[i].Length * fontSize * 0.5f;
+                info.lineInfo[i].lineLength = lines[i].Length * kFontSize * 0.5f;
             }
             return info;
         }

@@ -1,4 +1,4 @@
-// Stands in for Unity's animation types (Animation, AnimationState, AnimationClip, Animator, AnimatorStateInfo, RuntimeAnimatorController, AnimationCurve, Keyframe): nothing is posed; what is played is recorded and timed by the game clock, parameters are kept, curves are evaluated for real.
+// Stands in for Unity's animation types (Animation, AnimationState, AnimationClip, Animator, AnimatorStateInfo, AnimationCurve, Keyframe): nothing is posed; what is played is recorded and timed by the game clock, parameters are kept, curves are evaluated for real.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,34 +35,19 @@ namespace UnityEngine
 
         public AnimationClip clip { get; private set; }
         public string name { get; private set; }
-        public float speed { get; set; } = 1f;
-        public float length { get { return clip != null ? clip.length : 0f; } }
-        public WrapMode wrapMode { get; set; }
+        internal float Length { get { return clip != null ? clip.length : 0f; } }
 
         internal bool Loops
         {
             get
             {
-                WrapMode w = wrapMode != WrapMode.Default ? wrapMode : (clip != null ? clip.wrapMode : WrapMode.Default);
+                WrapMode w = clip != null ? clip.wrapMode : WrapMode.Default;
                 return w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever;
             }
         }
 
-        /// <summary>Seconds into the clip.</summary>
-        public float time
-        {
-            get { return m_Playing ? (Time.time - m_StartTime) * speed : 0f; }
-            set { m_StartTime = Time.time - (speed != 0f ? value / speed : 0f); }
-        }
-
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
-        }
-
         /// <summary>The game-clock time at which a non-looping play ends.</summary>
-        internal float EndTime { get { return m_StartTime + (speed != 0f ? length / Math.Abs(speed) : float.PositiveInfinity); } }
+        internal float EndTime { get { return m_StartTime + Length; } }
     }
 
     /// <summary>
@@ -75,7 +60,6 @@ namespace UnityEngine
         [CoreNotCloned] readonly List<AnimationState> m_Queue = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
 
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -203,10 +187,6 @@ namespace UnityEngine
 
     #region Animator
 
-    public class RuntimeAnimatorController : Object
-    {
-    }
-
     public struct AnimatorStateInfo
     {
         internal int m_FullPath;
@@ -244,13 +224,10 @@ namespace UnityEngine
 
         // a copy made by Instantiate starts from defaults, as in Unity
         [CoreNotCloned] readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
-        [CoreNotCloned] readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
         [CoreNotCloned] readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
         [CoreNotCloned] readonly Dictionary<int, LayerState> m_Layers = new Dictionary<int, LayerState>();
 
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         #region Parameters
 
@@ -268,11 +245,6 @@ namespace UnityEngine
         public void SetFloat(int id, float value) { m_Floats[id] = value; }
         public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public float GetFloat(int id) { float v; return m_Floats.TryGetValue(id, out v) ? v : 0f; }
-
-        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
-        public void SetInteger(int id, int value) { m_Ints[id] = value; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-        public int GetInteger(int id) { int v; return m_Ints.TryGetValue(id, out v) ? v : 0; }
 
         #endregion
 

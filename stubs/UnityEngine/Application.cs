@@ -17,8 +17,6 @@ namespace UnityEngine
         internal bool m_IsDone;
         public bool isDone { get { return m_IsDone; } }
         public float progress { get { return m_IsDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; }
-        public AsyncOperation() { allowSceneActivation = true; }
     }
 
     public static class Application
@@ -133,8 +131,6 @@ namespace UnityEngine
             CorePng.WriteBlank(filename, Screen.width * scale, Screen.height * scale);
         }
 
-        public static void CaptureScreenshot(string filename) { CaptureScreenshot(filename, 1); }
-
         #endregion
     }
 
@@ -145,13 +141,11 @@ namespace UnityEngine
 
         public static int width { get { return s_Width; } }
         public static int height { get { return s_Height; } }
-        public static bool fullScreen { get; set; }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             s_Width = width;
             s_Height = height;
-            fullScreen = fullscreen;
         }
     }
 

@@ -12,7 +12,6 @@ namespace UnityEngine
     public static class AudioListener
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     /// <summary>
@@ -30,7 +29,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool ignoreListenerVolume { get; set; }
 
@@ -110,13 +108,6 @@ namespace UnityEngine
             if (!m_Playing || m_Paused) return;
             m_PausedAt = Clock - m_StartClock;
             m_Paused = true;
-        }
-
-        public void UnPause()
-        {
-            if (!m_Paused) return;
-            m_StartClock = Clock - m_PausedAt;
-            m_Paused = false;
         }
     }
 }

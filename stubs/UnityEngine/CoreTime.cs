@@ -9,7 +9,6 @@ namespace UnityEngine
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         /// <summary>Stand-in: the sum of the frames' real lengths as given to the player loop.</summary>
         public static float realtimeSinceStartup { get; private set; }
@@ -31,7 +30,6 @@ namespace UnityEngine
         internal static void Advance(float unscaled)
         {
             frameCount++;
-            unscaledDeltaTime = unscaled;
             unscaledTime += unscaled;
             realtimeSinceStartup += unscaled;
             deltaTime = unscaled * s_TimeScale;
@@ -42,7 +40,6 @@ namespace UnityEngine
         {
             time = 0f;
             deltaTime = 0f;
-            unscaledDeltaTime = 0f;
             unscaledTime = 0f;
             realtimeSinceStartup = 0f;
             frameCount = 0;
@@ -55,7 +52,6 @@ namespace UnityEngine
     {
         static System.Random s_Random = new System.Random();
 
-        public static int seed { set { s_Random = new System.Random(value); } }
 
         /// <summary>min inclusive, max exclusive (min when they are equal or crossed, as Unity).</summary>
         public static int Range(int min, int max)

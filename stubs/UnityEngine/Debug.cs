@@ -22,7 +22,6 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { Write("Warning", message); }
         public static void LogError(object message) { Write("Error", message); }
         public static void LogError(object message, Object context) { Write("Error", message); }
-        public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
         public static void LogException(Exception exception) { Write("Exception", exception); }
         public static void LogException(Exception exception, Object context) { Write("Exception", exception); }
         public static void DrawLine(Vector3 start, Vector3 end) { }

@@ -59,7 +59,6 @@ namespace UnityEngine
 
         public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
         public int layer { get; set; }
-        public bool isStatic { get; set; }
 
         public bool CompareTag(string tag) { return m_Tag == tag; }
 
@@ -92,10 +91,7 @@ namespace UnityEngine
                 return ReplaceTransform(componentType);
             }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
-            }
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             Component c = CreateComponentRaw(componentType);
             c.SyncState();
             return c;
@@ -137,6 +133,7 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>By the type's name (Unity's string form).</summary>
         public Component GetComponent(string type)
         {
             foreach (Component c in m_Components)
@@ -226,7 +223,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
         public static GameObject FindGameObjectWithTag(string tag)
         {

@@ -1,6 +1,6 @@
 // Stands in for UnityEngine.Input, Touch, TouchPhase and KeyCode: what the player does is set by the host before a frame.
 // Host-facing (not in Unity): Input.SetTouches(params Touch[]) - the touches of the next frame only (cleared after it);
-// Input.SetMousePosition(Vector3); Input.SetMouseButton(int, bool) and Input.SetKey(KeyCode, bool) - held until changed, "Down"/"Up" true for one frame.
+// Input.SetMousePosition(Vector3); Input.SetMouseButton(int, bool) and Input.SetKey(KeyCode, bool) - held until changed, GetKeyDown/GetMouseButtonDown/Up true for one frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,9 +9,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        A = 97, D = 100, S = 115, W = 119,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
+        None = 0, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
     }
 
     public struct Touch
@@ -32,12 +30,10 @@ namespace UnityEngine
         static readonly bool[] s_MouseUp = new bool[3];
         static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
 
         public static bool multiTouchEnabled { get; set; }
 
         public static int touchCount { get { return s_Touches.Length; } }
-        public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 
         public static Touch GetTouch(int index)
         {
@@ -51,9 +47,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && s_MouseDown[button]; }
         public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && s_MouseUp[button]; }
 
-        public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
 
         #region Host entries
 
@@ -72,7 +66,7 @@ namespace UnityEngine
         {
             if (held == s_Keys.Contains(key)) return;
             if (held) { s_Keys.Add(key); s_KeysDown.Add(key); }
-            else { s_Keys.Remove(key); s_KeysUp.Add(key); }
+            else s_Keys.Remove(key);
         }
 
         #endregion
@@ -82,7 +76,6 @@ namespace UnityEngine
             s_Touches = new Touch[0];
             for (int i = 0; i < 3; i++) { s_MouseDown[i] = false; s_MouseUp[i] = false; }
             s_KeysDown.Clear();
-            s_KeysUp.Clear();
         }
 
         internal static void ResetStandIn()

@@ -108,7 +108,6 @@ namespace UnityEngine
     {
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 
-        public static void print(object message) { Debug.Log(message); }
 
         #region Coroutines
 

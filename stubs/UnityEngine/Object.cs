@@ -53,34 +53,15 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            return CoreCloner.Clone(original, null, false, Vector3.zero, Quaternion.identity, false);
+            return CoreCloner.Clone(original, false, Vector3.zero, Quaternion.identity);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return CoreCloner.Clone(original, null, true, position, rotation, false);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return CoreCloner.Clone(original, parent, true, position, rotation, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return CoreCloner.Clone(original, parent, false, Vector3.zero, Quaternion.identity, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return CoreCloner.Clone(original, parent, false, Vector3.zero, Quaternion.identity, instantiateInWorldSpace);
+            return CoreCloner.Clone(original, true, position, rotation);
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
 
         #endregion
 
@@ -156,7 +137,7 @@ namespace UnityEngine
     /// <summary>Instantiate's copy: the GameObject, its children and its components' fields, with references inside the copy remapped.</summary>
     internal static class CoreCloner
     {
-        public static Object Clone(Object original, Transform parent, bool setPose, Vector3 position, Quaternion rotation, bool worldStays)
+        public static Object Clone(Object original, bool setPose, Vector3 position, Quaternion rotation)
         {
             if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject;
@@ -168,8 +149,6 @@ namespace UnityEngine
             GameObject copy = CopyTree(srcGo, map);
             copy.name = srcGo.name + "(Clone)";
             Transform t = copy.transform;
-            if (worldStays) { t.position = srcGo.transform.position; t.rotation = srcGo.transform.rotation; }
-            if (parent != null) t.SetParentNoActivation(parent, worldStays);
             if (setPose) { t.position = position; t.rotation = rotation; }
 
             // fields of every copied component, references into the copied tree remapped

@@ -32,9 +32,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         /// <summary>The local box the shape fills (centre and size before the transform); a plain collider is a point.</summary>
         internal virtual void LocalBox(out Vector3 center, out Vector3 size)
@@ -90,10 +87,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public bool detectCollisions { get; set; } = true;
-        public Vector3 velocity { get; set; }
         public CollisionDetectionMode collisionDetectionMode { get; set; }
     }
 

@@ -196,8 +196,8 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) { Set(name, value); }
         public float GetFloat(string name) { return Get(name, 0f); }
-        public void SetColor(string name, Color value) { Set(name, value); }
-        public Color GetColor(string name) { return Get(name, Color.white); }
+        void SetColor(string name, Color value) { Set(name, value); }
+        Color GetColor(string name) { return Get(name, Color.white); }
 
         void Set(string name, object value)
         {
@@ -290,8 +290,6 @@ namespace UnityEngine
         public static int antiAliasing { get; set; }
         public static int masterTextureLimit { get; set; }
 
-        public static int GetQualityLevel() { return s_Level; }
-
         public static void SetQualityLevel(int index, bool applyExpensiveChanges)
         {
             s_Level = Mathf.Clamp(index, 0, s_Names.Length - 1);
@@ -304,21 +302,17 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public bool isPaused { get; private set; }
-        public float time { get; set; }
+        bool m_Paused;
 
+        public bool isPlaying { get; private set; }
+        public float time { get; private set; }
+
+        /// <summary>Plays from the start, or on from where Simulate left it.</summary>
         public void Play()
         {
-            if (!isPaused) time = 0f;
+            if (!m_Paused) time = 0f;
             isPlaying = true;
-            isPaused = false;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
-            isPaused = false;
+            m_Paused = false;
         }
 
         /// <summary>Moves the system on by t seconds (from 0 when restart) and leaves it paused, as Unity does.</summary>
@@ -326,7 +320,7 @@ namespace UnityEngine
         {
             time = restart ? t : time + t;
             isPlaying = false;
-            isPaused = true;
+            m_Paused = true;
         }
     }
 

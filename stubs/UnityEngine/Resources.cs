@@ -1,6 +1,7 @@
 // Stands in for UnityEngine.Resources, ResourceRequest, TextAsset and ScriptableObject: text assets read from <program folder>/Resources/<path>.*,
 // anything else a blank placeholder of the asked type (untyped: a GameObject prefab template named after the path).
-// Host-facing (not in Unity): Resources.RegisterAsset(path, asset) - an asset built in code that Load/LoadAsync return for that path (a GameObject becomes a prefab template).
+// Host-facing (not in Unity): Resources.RegisterAsset(path, asset) - an asset built in code that Load/LoadAsync return for that path (a GameObject becomes a prefab template);
+// Resources.RegisterAssetType(folder, type) - what kind of art an untyped load below that folder gives (e.g. "Audio/" -> AudioClip) instead of a GameObject.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,7 +16,6 @@ namespace UnityEngine
         public TextAsset() { m_Bytes = new byte[0]; }
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
         public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
-        public byte[] bytes { get { return m_Bytes; } }
         public override string ToString() { return text; }
     }
 
@@ -42,6 +42,19 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
         static readonly Dictionary<string, Object> s_Registered = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Type> s_FolderTypes = new Dictionary<string, Type>();
+
+        /// <summary>Host entry: an untyped load of a path starting with the folder gives a blank placeholder of this type.</summary>
+        public static void RegisterAssetType(string folder, Type type) { s_FolderTypes[folder] = type; }
+
+        static Type FolderType(string path)
+        {
+            Type best = null;
+            int bestLength = -1;
+            foreach (KeyValuePair<string, Type> pair in s_FolderTypes)
+                if (path.StartsWith(pair.Key, StringComparison.Ordinal) && pair.Key.Length > bestLength) { best = pair.Value; bestLength = pair.Key.Length; }
+            return best;
+        }
 
         /// <summary>Host entry: what Load returns for the path (when the asked type fits), before files and placeholders.</summary>
         public static void RegisterAsset(string path, Object asset)
@@ -79,6 +92,7 @@ namespace UnityEngine
                 text.name = Path.GetFileName(path);
                 return text;
             }
+            if ((type == null || type == typeof(Object)) && file == null) type = FolderType(path);
             if (type == null || type == typeof(Object) || type == typeof(GameObject))
             {
                 GameObject prefab = new GameObject(Path.GetFileName(path), true);
@@ -103,15 +117,11 @@ namespace UnityEngine
             return null;
         }
 
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-
         /// <summary>Stand-in: loaded at once; the request reports done.</summary>
-        public static ResourceRequest LoadAsync(string path, Type type)
+        public static ResourceRequest LoadAsync(string path)
         {
             ResourceRequest r = new ResourceRequest();
-            r.m_Asset = Load(path, type == typeof(Object) ? null : type);
+            r.m_Asset = Load(path, null);
             r.m_IsDone = true;
             return r;
         }
@@ -135,6 +145,7 @@ namespace UnityEngine
         {
             s_Loaded.Clear();
             s_Registered.Clear();
+            s_FolderTypes.Clear();
         }
     }
 }

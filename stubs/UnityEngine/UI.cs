@@ -100,9 +100,7 @@ namespace UnityEngine.UI
         public Color normalColor { get; set; }
         public Color highlightedColor { get; set; }
         public Color pressedColor { get; set; }
-        public Color disabledColor { get; set; }
         public float colorMultiplier { get; set; }
-        public float fadeDuration { get; set; }
 
         public static ColorBlock defaultColorBlock
         {
@@ -112,9 +110,7 @@ namespace UnityEngine.UI
                 c.normalColor = new Color32(255, 255, 255, 255);
                 c.highlightedColor = new Color32(245, 245, 245, 255);
                 c.pressedColor = new Color32(200, 200, 200, 255);
-                c.disabledColor = new Color32(200, 200, 200, 128);
                 c.colorMultiplier = 1f;
-                c.fadeDuration = 0.1f;
                 return c;
             }
         }
@@ -125,7 +121,7 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
 
-        /// <summary>Interactable itself, and no CanvasGroup above it (up to one that ignores its parents) forbids interaction.</summary>
+        /// <summary>Interactable itself, and no enabled CanvasGroup on it or above it forbids interaction.</summary>
         public virtual bool IsInteractable()
         {
             if (!interactable) return false;
@@ -134,7 +130,6 @@ namespace UnityEngine.UI
                 CanvasGroup group = t.GetComponent<CanvasGroup>();
                 if (group == null || !group.enabled) continue;
                 if (!group.interactable) return false;
-                if (group.ignoreParentGroups) break;
             }
             return true;
         }
@@ -166,8 +161,6 @@ namespace UnityEngine.UI
         float m_MaxValue = 1f;
         float m_Value;
 
-        public bool wholeNumbers { get; set; }
-
         public float minValue
         {
             get { return m_MinValue; }
@@ -180,15 +173,13 @@ namespace UnityEngine.UI
             set { m_MaxValue = value; this.value = m_Value; }
         }
 
-        /// <summary>Kept between minValue and maxValue (rounded when wholeNumbers), as Unity does.</summary>
+        /// <summary>Kept between minValue and maxValue, as Unity does.</summary>
         public virtual float value
         {
             get { return m_Value; }
             set
             {
-                float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-                if (wholeNumbers) v = (float)System.Math.Round(v);
-                m_Value = v;
+                m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue);
             }
         }
     }

@@ -78,7 +78,8 @@ namespace UnityEngine
             float distance = Vector3.Dot(rect.position - ray.origin, normal) / denom;
             if (distance < 0f) return false;
             Vector3 local = rect.InverseTransformPoint(ray.GetPoint(distance));
-            return rect.rect.Contains(new Vector2(local.x, local.y));
+            Rect r = rect.rect;
+            return local.x >= r.x && local.x < r.x + r.width && local.y >= r.y && local.y < r.y + r.height;
         }
 
         /// <summary>The rect as drawn; without pixel snapping it is the rect itself.</summary>
@@ -101,7 +102,6 @@ namespace UnityEngine
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
     public class RectOffset

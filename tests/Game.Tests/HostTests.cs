@@ -9,7 +9,10 @@ using Xunit;
 /// </summary>
 public class HostTests
 {
-    static void StartGame()
+    /// <summary>
+    /// A fresh start. playedTutorial: as after a first start (the first one runs the tutorial).
+    /// </summary>
+    static void StartGame(bool playedTutorial)
     {
         PlayerLoopStandIn.Reset();
         string data = Path.Combine(Path.GetTempPath(), "host-tests-" + Guid.NewGuid().ToString("N"));
@@ -17,12 +20,13 @@ public class HostTests
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
         Scenes.Register();
         Scenes.BuildBoot();
+        cSaveDataComponent_Player.GetInstance().GetSaveData().SetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_SETTINGS_PLAYED_TUTORIAL, playedTutorial);
     }
 
     [Fact]
     public void BootReachesTheMainMenu()
     {
-        StartGame();
+        StartGame(true);
 
         Assert.True(Program.Boot(60.0f));
         Assert.Equal("MainScene", Application.loadedLevelName);
@@ -31,9 +35,19 @@ public class HostTests
     }
 
     [Fact]
+    public void TheFirstStartRunsTheTutorial()
+    {
+        StartGame(false);
+
+        Assert.True(Program.Boot(60.0f));
+        Assert.True(Program.IsInTutorial());
+        Assert.False(cUIManager.GetInstance().IsPageVisible("HUB"));
+    }
+
+    [Fact]
     public void ATapStartsARunWhoseDistanceGrows()
     {
-        StartGame();
+        StartGame(true);
         Assert.True(Program.Boot(60.0f));
 
         Program.Tap();

@@ -39,6 +39,22 @@ public class MendsTests : IDisposable
         return new GameObject(name).AddComponent<T>();
     }
 
+    /// <summary>The game manager with its audio, not started (no frame is stepped after it).</summary>
+    static cGameManager AddGameManager()
+    {
+        GameObject game = new GameObject("GameManager");
+        game.SetActive(false);
+        cGameManager gameManager = game.AddComponent<cGameManager>();
+        gameManager.m_Tweakables = new GameObject("Tweakables");
+        GameObject audio = new GameObject("Audio");
+        audio.SetActive(false);
+        gameManager.m_AudioManager = audio.AddComponent<cAudioManager>();
+        gameManager.m_AudioManager.m_MusicSource = new AudioSource[] { new GameObject("Music_0").AddComponent<AudioSource>(), new GameObject("Music_1").AddComponent<AudioSource>() };
+        game.SetActive(true);
+        audio.SetActive(true);
+        return gameManager;
+    }
+
     // cPopupMysteryBriefcase.cs:68,144 - GetPrizeDetails(prize, out name, out amount)
     [Fact]
     public void MysteryBriefcaseShowsEachPrizeWithItsStoreNameAndAmount()
@@ -95,13 +111,7 @@ public class MendsTests : IDisposable
         new GameObject("DealsManager").AddComponent<cDealsManager>().m_DealItemsEditor = new List<cDealsManager.cDealsManagerItem> { deal };
         PlayerLoopStandIn.Step(kFrame);                     // store initialised, deals registered
 
-        // The purchase feedback plays a sound through the game manager.
-        GameObject game = new GameObject("GameManager");
-        game.SetActive(false);
-        cGameManager gameManager = game.AddComponent<cGameManager>();
-        gameManager.m_Tweakables = new GameObject("Tweakables");
-        gameManager.m_AudioManager = new GameObject("Audio").AddComponent<cAudioManager>();
-        game.SetActive(true);
+        AddGameManager();                                   // the purchase feedback plays a sound through it
 
         GameObject button = new GameObject("DealButton");
         button.SetActive(false);
@@ -124,6 +134,50 @@ public class MendsTests : IDisposable
         Assert.Equal(50000, store.GetItemBalance(FatStore.GEMS_CURRENCY_ITEM_ID));
         Assert.Equal(100, store.GetItemBalance(FatStore.MICROFILMS_CURRENCY_ITEM_ID));
         Assert.Equal(10, store.GetItemBalance(FatStore.AIRDROP_GOOD_ITEM_ID));
+    }
+
+    // cSection.cs:1367,1391 - the spawnable gadgets are the boosts below COUNT_GADGET_BOOSTS
+    [Fact]
+    public void ASectionPlacesTheOneGadgetPickupNotAlreadyOutAndNoneWhenAllAreOut()
+    {
+        cGameManager gameManager = AddGameManager();
+        new GameObject("CharacterPerkManager").AddComponent<cCharacterPerkManager>();
+        GameObject boosts = new GameObject("BoostsManager");
+        boosts.SetActive(false);
+        cBoostsManager boostsManager = boosts.AddComponent<cBoostsManager>();
+        boostsManager.m_PickupEffect = new GameObject("PickupEffect");
+        for (cBoostsManager.eBoosts type = cBoostsManager.eBoosts.BOOST_MAGNET; type < cBoostsManager.eBoosts.BOOST_COUNT; type++)
+        {
+            GameObject pickup = new GameObject("Pickup_" + type);
+            pickup.transform.SetParent(boosts.transform, false);
+            pickup.AddComponent<cGenericPickup>().m_Type = type;
+        }
+        boosts.SetActive(true);                             // pickups registered and hidden
+        gameManager.m_BoostsManager = boostsManager;
+
+        cSection section = new GameObject("env_section01").AddComponent<cSection>();
+        section.m_SectionSets = new GameObject("Sets");
+        section.m_SectionSets.transform.SetParent(section.transform, false);
+        cSetItem spot = new cSetItem();
+        spot.BuildSetItem("Pickup", "Sets", cSectionSetManager.eSetObjectType.OBJECT_GADGET, 0.0f, 1.0f, 10.0f);
+
+        for (int i = 0; i < (int)cBoostsManager.eBoosts.BOOST_MULTIPLIER; i++)
+        {
+            boostsManager.m_Pickups[i].gameObject.SetActive(true);      // already out on other sections
+        }
+        gameManager.m_fNextGadgetPossibleIn = 0.0f;
+
+        Assert.True(section.TryPlacingGadget(spot));
+        GameObject multiplier = boostsManager.m_Pickups[(int)cBoostsManager.eBoosts.BOOST_MULTIPLIER].gameObject;
+        Assert.True(multiplier.activeSelf);
+        Assert.Same(section.m_SectionSets.transform, multiplier.transform.parent);
+        Assert.Equal(new Vector3(0.0f, 1.0f, 10.0f), multiplier.transform.localPosition);
+        Assert.Equal(cTweakables.m_PickupSpawnDistance, gameManager.m_fNextGadgetPossibleIn);
+
+        cSection next = new GameObject("env_section02").AddComponent<cSection>();
+        next.m_SectionSets = new GameObject("Sets");
+        gameManager.m_fNextGadgetPossibleIn = 0.0f;
+        Assert.False(next.TryPlacingGadget(spot));         // all five gadgets are out
     }
 
     // cSectionsManager.cs:1387,1398 - the loading stages compared are eProgress values

@@ -7,6 +7,7 @@ using Xunit;
 public class SaveTests : IDisposable
 {
     private readonly string m_DataDir = Path.Combine(Path.GetTempPath(), "savetests-" + Guid.NewGuid().ToString("N"));
+    private readonly string m_OldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
 
     public SaveTests()
     {
@@ -16,6 +17,7 @@ public class SaveTests : IDisposable
     public void Dispose()
     {
         PlayerLoopStandIn.Reset();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_OldDataDir);
         if (Directory.Exists(m_DataDir))
             Directory.Delete(m_DataDir, true);
     }
@@ -57,10 +59,16 @@ public class SaveTests : IDisposable
     [Fact]
     public void MissionCompletesAfterItsCountOfEventsAndTheSetPaysItsRewards()
     {
+        // A returning player, so the start goes to the main menu rather than the tutorial run.
+        StartBootScene();
+        cSaveDataComponent_Player.GetInstance().GetSaveData().SetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_SETTINGS_PLAYED_TUTORIAL, true);
+        cSaveDataManager.GetInstance().SaveGame();
+
         PlayerLoopStandIn.Reset();
         Scenes.Register();
         Scenes.BuildBoot();
         Assert.True(Program.Boot(60.0f));
+        Assert.True(Program.IsInMenu());
 
         cMissionManager missions = cMissionManager.GetInstance();
         Assert.Equal(1, missions.GetSaveData().m_CurrentSet);
@@ -74,7 +82,7 @@ public class SaveTests : IDisposable
             cMission other = missions.GetActiveMission(i);
             if (other != visitGadgets)
             {
-                missions.OnEvent(FindEventType(other), other.GetRemainingCount());
+                missions.OnEvent(FindEventType(other), other.GetRemainingCount(), true);
                 Assert.True(other.IsComplete());
             }
         }

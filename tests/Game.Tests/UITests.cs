@@ -1,4 +1,6 @@
 // Pages (cUIManager, cUIPageGroup, cUIPage) and the tutorial (cTutorialManager through cInputManager).
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -78,20 +80,25 @@ public class UITests
     }
 
     [Fact]
-    public void TutorialWaitingForASwipeLeftIgnoresASwipeRightAndRunsOnAfterTheSwipeLeft()
+    public void FirstBootTutorialWaitingForASwipeLeftIgnoresASwipeRightAndRunsOnAfterTheSwipeLeft()
     {
         FreshWorld();
+        string data = Path.Combine(Path.GetTempPath(), "ui-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(data);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
         Scenes.Register();
         Scenes.BuildBoot();
         Assert.True(Program.Boot(60.0f));
 
-        cGameManager.GetInstance().TryStartTutorial(false);
-        Program.Wait(1.0f);
+        // No save yet: the first start is the tutorial run, which stops at its first step.
         cTutorialManager tutorial = cGameManager.GetInstance().m_TutorialManager;
         Assert.True(tutorial.m_bTutorialEnabled);
-
-        tutorial.m_WaitForInput = cTutorialManager.eInput.SWIPE_LEFT;
-        tutorial.SetTutorialStage(cTutorialManager.eStage.WAIT_FOR_INPUT);
+        for (float t = 0.0f; t < 20.0f && tutorial.m_Stage != cTutorialManager.eStage.WAIT_FOR_INPUT; t += FRAME)
+        {
+            Program.Step();
+        }
+        Assert.Equal(cTutorialManager.eStage.WAIT_FOR_INPUT, tutorial.m_Stage);
+        Assert.Equal(cTutorialManager.eInput.SWIPE_LEFT, tutorial.m_WaitForInput);
         Assert.True(cGameManager.GetInstance().IsGamePaused());
 
         Program.Swipe(new Vector2(1.0f, 0.0f));
