@@ -39,8 +39,10 @@ public class RunnerAnimator : MonoBehaviour
             // One frame later, so the new runner is asked for before the old one goes.
             Enter("Unload Runner");
         }
-        else if (Trigger("TriggerGameStarted") || Trigger("TriggerGameStartedInstant"))
+        else if (In("Initial Empty State") && (Trigger("TriggerGameStarted") || Trigger("TriggerGameStartedInstant")))
         {
+            // Taken only from the empty start state; elsewhere (the tutorial starts straight in
+            // "_run") the trigger stays set, as a trigger no transition uses does in Unity.
             Enter("_idle");
         }
         else if (Trigger("DeathHit") || Trigger("DeathStumble") || Trigger("DeathSlide") || Trigger("DeathFall") || Trigger("TriggerDeathWater"))

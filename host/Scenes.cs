@@ -22,7 +22,7 @@ public static class Scenes
         Application.RegisterScene("MainScene", BuildMainScene);
         // The game keeps its sounds under Audio/ and loads the ambiences untyped (cAudioManager.ChangeAmbient).
         Resources.RegisterAssetType("Audio/", typeof(AudioClip));
-        RegisterPrefabs();
+        Track.RegisterPrefabs();
     }
 
     #region Boot scene
@@ -309,8 +309,8 @@ public static class Scenes
 
         // Track: sections and their collection sets.
         GameObject sections = Build.Root("SectionsManager");
-        // The collection sets asset is blank (the set list is content not in the repository): the track has no gems or obstacles.
-        Build.Add<cSectionSetManager>(sections).m_SectionSets = Build.Serialized(ScriptableObject.CreateInstance<cSectionSets>());
+        // The collection sets asset, built from the game's set list (XMLs/setlist.xml) as the editor builds it.
+        Track.SectionSets(Build.Add<cSectionSetManager>(sections));
         Build.Add<cSectionsManager>(sections);
         order.Add(sections);
 
@@ -351,7 +351,7 @@ public static class Scenes
         Boost(boosts, cBoostsManager.eBoosts.BOOST_MULTIPLIER, FatStore.MULTIPLIER_GADGET_GOOD_ITEM_ID);
         for (cBoostsManager.eBoosts type = cBoostsManager.eBoosts.BOOST_MAGNET; type < cBoostsManager.eBoosts.BOOST_COUNT; type++)
         {
-            Build.Child<cGenericPickup>("Pickup_" + type, boosts).m_Type = type;
+            Track.GadgetPickup(boosts, type);
         }
         order.Add(boosts);
 
@@ -417,83 +417,8 @@ public static class Scenes
         cBoost boost = Build.Child<cBoost>("Boost_" + type, boosts);
         boost.m_BoostType = type;
         boost.m_StoreItemName = storeItem;
-    }
-
-    #endregion
-
-    #region Prefabs
-
-    /// <summary>
-    /// The prefabs the scripts load by path and cannot do without, built blank (no meshes): the
-    /// runners ("Characters/&lt;runner&gt;") and the track sections
-    /// ("Environments/&lt;ENV&gt;/env_&lt;ENV&gt;_section...") with the values their inspector holds.
-    /// </summary>
-    static void RegisterPrefabs()
-    {
-        for (cCharacterManager.eRunner runner = (cCharacterManager.eRunner)0; runner < cCharacterManager.eRunner.CHARACTER_COUNT; runner++)
-        {
-            GameObject prefab = RunnerPrefab(runner.ToString());
-            Resources.RegisterAsset("Characters/" + runner, prefab);
-            prefab.SetActive(true);
-        }
-        for (cSectionsManager.eEnvironment env = (cSectionsManager.eEnvironment)0; env < cSectionsManager.eEnvironment.COUNT; env++)
-        {
-            string prefix = "Environments/" + env + "/env_" + env + "_section";
-            for (int number = 0; number <= 19; number++)
-            {
-                SectionPrefab(prefix + number.ToString("00"), env, number, cSection.eSectionType.TYPE_STRAIGHT, cSection.eBaseBridgeType.A);
-            }
-            SectionPrefab(prefix + "_turn01", env, 1, cSection.eSectionType.TYPE_TURN_BOTH, cSection.eBaseBridgeType.A);
-            SectionPrefab(prefix + "_turn02", env, 2, cSection.eSectionType.TYPE_TURN_LEFT, cSection.eBaseBridgeType.A);
-            SectionPrefab(prefix + "_turn03", env, 3, cSection.eSectionType.TYPE_TURN_RIGHT, cSection.eBaseBridgeType.A);
-            for (int number = 1; number <= 3; number++)
-            {
-                SectionPrefab(prefix + "_transition_a" + number.ToString("00"), env, number, cSection.eSectionType.TYPE_STRAIGHT, cSection.eBaseBridgeType.A);
-                SectionPrefab(prefix + "_transition_b" + number.ToString("00"), env, number, cSection.eSectionType.TYPE_STRAIGHT, cSection.eBaseBridgeType.B);
-                SectionPrefab(prefix + "_transition_c" + number.ToString("00"), env, number, cSection.eSectionType.TYPE_STRAIGHT, cSection.eBaseBridgeType.C);
-            }
-        }
-    }
-
-    /// <summary>
-    /// A runner: its Animator (moved by RunnerAnimator, standing in for the controller asset),
-    /// cRunner with the attach points, colliders and animation times the scripts read.
-    /// </summary>
-    static GameObject RunnerPrefab(string name)
-    {
-        GameObject prefab = Build.Root(name);
-        Build.Add<Animator>(prefab);
-        Build.Add<RunnerAnimator>(prefab);
-        cRunner runner = Build.Add<cRunner>(prefab);
-        runner.m_FootstepEffects = Build.Add<cCharacterAnimationEvents>(prefab);
-        for (int i = 0; i < runner.m_GadgetAttachPoint.Length; i++)
-        {
-            runner.m_GadgetAttachPoint[i] = Build.Child(((cRunner.eGadgetAttachPoint)i).ToString(), prefab);
-        }
-        for (int i = 0; i < runner.m_fAnimationTime.Length; i++)
-        {
-            runner.m_fAnimationTime[i] = 1.5f;
-        }
-        Build.Blanks(runner, "m_RunnerMesh", "m_PlayerCollider", "m_GemMagnetTrigger", "m_GemJetpackTrigger");
-        runner.m_PlayerCollider.SetActive(true);
-        return prefab;
-    }
-
-    /// <summary>
-    /// A track section: its environment, number, shape and bridge type; no meshes, lights or sets.
-    /// </summary>
-    static void SectionPrefab(string path, cSectionsManager.eEnvironment env, int number, cSection.eSectionType type, cSection.eBaseBridgeType bridge)
-    {
-        GameObject prefab = Build.Root(path.Substring(path.LastIndexOf('/') + 1));
-        cSection section = Build.Add<cSection>(prefab);
-        section.m_EnvironmentType = env;
-        section.m_NextSectionEnvironmentType = env;
-        section.m_SectionNumberFromName = number;
-        section.m_Type = type;
-        section.m_BaseBridgeType = bridge;
-        section.m_SectionName = prefab.name;
-        Resources.RegisterAsset(path, prefab);
-        prefab.SetActive(true);
+        // Seconds the gadget lasts at store upgrade level 0..6 (inspector values).
+        boost.m_fTime = new float[] { 10.0f, 12.0f, 14.0f, 16.0f, 18.0f, 20.0f, 22.0f };
     }
 
     #endregion
@@ -568,6 +493,7 @@ public static class Scenes
         GameObject results = Page(resultsGroup, "Results_Results");
         MenuButton(results, "Retry", () => cEasyMenu.GetInstance().ButtonResultsRestartPressed());
         MenuButton(results, "Menu", () => cEasyMenu.GetInstance().ButtonRestartPressed());
+        Track.RunEnd(resultsGroup);
 
         // Overlays.
         GameObject pause = Page(Group(ui, "pause_ui", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY), "pause_ui_page");
@@ -583,6 +509,8 @@ public static class Scenes
         Page(storePages, "Gradient_BG_Microfilms");
         Page(Group(ui, "Missions", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY), "Mission_Objectives");
         Page(Group(ui, "TopBarHolder", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL), "Top_Bar_Hub");
+        Store.BuildPages(ui);
+        Menus.BuildMenus(ui);
 
         return ui;
     }

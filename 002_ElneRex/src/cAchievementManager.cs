@@ -24,6 +24,9 @@ public class cAchievementManager : MonoBehaviour
         {
             m_Instance = this;
             DontDestroyOnLoad(gameObject);
+
+            if (cGameInit.m_Instance)
+                cGameInit.m_Instance.UpdateLoadingProgress();
         }
         else
         {

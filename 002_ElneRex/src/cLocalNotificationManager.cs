@@ -40,6 +40,9 @@ public class cLocalNotificationManager : MonoBehaviour
         {
             m_Instance = this;
             DontDestroyOnLoad(gameObject);
+
+            if (cGameInit.m_Instance)
+                cGameInit.m_Instance.UpdateLoadingProgress();
         }
         else
         {

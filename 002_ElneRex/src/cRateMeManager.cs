@@ -41,6 +41,9 @@ public class cRateMeManager : MonoBehaviour
         {
             m_Instance = this;
             DontDestroyOnLoad(gameObject);
+
+            if (cGameInit.m_Instance)
+                cGameInit.m_Instance.UpdateLoadingProgress();
         }
         else
         {

@@ -81,7 +81,7 @@ public class cResultsUpdateCurrency : MonoBehaviour
 	private void ChangeCurrency(string currencyId,int amount)
     {		
 		// A negative amount takes currency away, capped at the current balance; zero or positive
-		// amounts are granted through analytics as free currency.
+		// amounts are given as free currency (the store reports the gift to analytics).
 		if(amount<0)
         {
 			int availableAmount=ElneRex.cFatStoreManager.GetInstance().GetItemBalance(currencyId);
@@ -93,7 +93,7 @@ public class cResultsUpdateCurrency : MonoBehaviour
 		}
         else
         {
-			cAnalyticsManager.GetInstance().GiveCurrencyForFree(currencyId,amount,"Results");
+			ElneRex.cFatStoreManager.GetInstance().GiveItemForFree(currencyId,amount,"Results");
 		}	
 	}
 

@@ -34,6 +34,9 @@ public class cSaveDataManager : MonoBehaviour
             m_sInstance = this;
             ReadSaveFile();
 
+            if (cGameInit.m_Instance)
+                cGameInit.m_Instance.UpdateLoadingProgress();
+
             // Components enabled before the manager existed are loaded here; later ones ask for
             // their data in their own OnEnable.
             cSaveDataComponent[] components = FindObjectsOfType<cSaveDataComponent>();

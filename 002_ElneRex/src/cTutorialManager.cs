@@ -8,7 +8,8 @@ using System.Collections.Generic;
 /// sections in the base, in the order of m_Sections, with the sets the set manager holds for
 /// tutorial sections. At each step's run distance the game pauses in WAIT_FOR_INPUT with the
 /// step's hint page shown; the input manager (or the drone button) sets RUNNING again when the
-/// awaited input comes, and ignores any other. Leaving the base completes the tutorial.
+/// awaited input comes, and ignores any other. Leaving the base completes the tutorial: the
+/// "played tutorial" setting is set and saved, and the run goes on as a normal run.
 /// </summary>
 public class cTutorialManager : MonoBehaviour
 {
@@ -94,14 +95,15 @@ public class cTutorialManager : MonoBehaviour
         new cTutorialSection(18, cSection.eSectionType.TYPE_STRAIGHT)
     };
 
-    /// The pauses of the tutorial run, by increasing distance (metres).
+    /// The pauses of the tutorial run, by increasing distance (metres). The tap (shoot) comes in
+    /// the base's shooting section (6), where the runner can't jump; the jump after it.
     public List<cTutorialStep> m_Steps = new List<cTutorialStep>()
     {
         new cTutorialStep(60.0f, eInput.SWIPE_LEFT, "Tutorial_SwipeLeft"),
         new cTutorialStep(110.0f, eInput.SWIPE_RIGHT, "Tutorial_SwipeRight"),
-        new cTutorialStep(160.0f, eInput.SWIPE_UP, "Tutorial_SwipeUp"),
+        new cTutorialStep(160.0f, eInput.TAP, "Tutorial_Tap"),
         new cTutorialStep(210.0f, eInput.SWIPE_DOWN, "Tutorial_SwipeDown"),
-        new cTutorialStep(260.0f, eInput.TAP, "Tutorial_Tap"),
+        new cTutorialStep(260.0f, eInput.SWIPE_UP, "Tutorial_SwipeUp"),
         new cTutorialStep(310.0f, eInput.ACTIVATE_DRONE, "Tutorial_Drone")
     };
 
@@ -114,6 +116,9 @@ public class cTutorialManager : MonoBehaviour
     {
         // Off until the tutorial starts: the drone and the sections manager read enabled.
         enabled = false;
+
+        if (cGameInit.m_Instance)
+            cGameInit.m_Instance.UpdateLoadingProgress();
     }
 
     void Update()
@@ -189,6 +194,11 @@ public class cTutorialManager : MonoBehaviour
                 if (cSaveDataComponent_Player.GetInstance() != null)
                 {
                     cSaveDataComponent_Player.GetInstance().GetSaveData().SetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_SETTINGS_PLAYED_TUTORIAL, true);
+                    // Saved at once, as the game does after changing a setting (cGameManager.ToggleMusic).
+                    if (cSaveDataManager.GetInstance() != null)
+                    {
+                        cSaveDataManager.GetInstance().SaveGame();
+                    }
                 }
                 if (l_GameManager != null)
                 {
@@ -275,9 +285,18 @@ public class cTutorialManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// True once, when asked after the last tutorial section (the base exit) was placed: the
+    /// section then completes the way out of the base and the track goes on as in a normal run.
+    /// </summary>
     public bool WasLastSectionPlaced()
     {
-        return m_bTutorialEnabled && m_Sections.Count > 0 && m_iNextSection >= m_Sections.Count;
+        if (m_bTutorialEnabled && m_bTutorialSectionPlacement && m_iNextSection >= m_Sections.Count)
+        {
+            m_bTutorialSectionPlacement = false;
+            return true;
+        }
+        return false;
     }
     #endregion
 

@@ -85,9 +85,14 @@ public class cUIManager : MonoBehaviour
             }
         }
 
-        // The back button closes the topmost overlay.
+        // The back button closes the topmost popup, or else the topmost overlay.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
+            if (cPopupManager.GetInstance() != null && cPopupManager.GetInstance().SendBackButtonEvent())
+            {
+                return;
+            }
+
             cUIPageGroup l_Overlay = GetTopMostPageGroupOfType(cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY);
             if (l_Overlay != null && !IsWaitingForPages())
             {
@@ -127,6 +132,8 @@ public class cUIManager : MonoBehaviour
         }
 
         m_bLoaded = true;
+        if (cGameInit.m_Instance)
+            cGameInit.m_Instance.UpdateLoadingProgress();
         Debug.Log("cUIManager: " + m_PagesByName.Count + " pages in " + m_Groups.Count + " groups loaded");
     }
     #endregion

@@ -24,6 +24,8 @@ static class GameStart
         StoreEvents.OnUnexpectedErrorInStore = delegate { };
         StoreEvents.OnUnexpectedStoreError = delegate { };
         SoomlaStore.TestOnlyMarketPays = false;
+        // The loading bar's sum is static, as in the game: a new process starts it at 0.
+        cGameInit.m_fLoadingProgress = 0.0f;
         string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(data);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);

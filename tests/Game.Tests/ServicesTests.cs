@@ -14,12 +14,10 @@ public class ServicesTests : IDisposable
         PlayerLoopStandIn.Reset();
     }
 
-    static string StartGame(string legacyJson)
+    /// <summary>Boots to the main menu; the legacy data file, if given, is what the database would send.</summary>
+    static void StartGame(string legacyJson)
     {
-        PlayerLoopStandIn.Reset();
-        string data = Path.Combine(Path.GetTempPath(), "services-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(data);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
+        string data = GameStart.FreshWorld();
         string legacyFile = null;
         if (legacyJson != null)
         {
@@ -27,10 +25,7 @@ public class ServicesTests : IDisposable
             File.WriteAllText(legacyFile, legacyJson);
         }
         Environment.SetEnvironmentVariable(cFFDatabaseController.m_LegacyDataFileSetting, legacyFile);
-        Scenes.Register();
-        Scenes.BuildBoot();
-        Assert.True(Program.Boot(60.0f));
-        return data;
+        GameStart.Boot();
     }
 
     /// <summary>

@@ -109,6 +109,9 @@ namespace ElneRex
 				m_Instance = this;
 				DontDestroyOnLoad(gameObject);
 				HookUpStoreEvents(true);
+
+				if (cGameInit.m_Instance)
+					cGameInit.m_Instance.UpdateLoadingProgress();
 			}
 			else
 			{

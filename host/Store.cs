@@ -1,0 +1,573 @@
+// The store's pages built in code, as the scene and its prefabs would hold them: categories, items, their popups and buttons (blank art).
+using System.Collections.Generic;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using ElneRex;
+
+/// <summary>
+/// The store in "MainScene": the tab pages of the store group (gadgets, characters, starting
+/// areas, goodies, deals, the gem and microfilm packs), the items on them with the inspector
+/// values the game reads (item ids, category names, templates, text holders), and the store's
+/// popups (packs offered when short of currency, deal purchase, mystery box, suggested
+/// purchase). Buttons are named so that `press &lt;name&gt;` reaches them: an item's buttons
+/// "Buy_&lt;item id&gt;" (and "Preview_..."), a page's "Store_Close"; the store's tabs are on the
+/// store group (host/Menus.cs).
+/// </summary>
+public static class Store
+{
+    static readonly string[] Gadgets = { FatStore.JETPACK_GOOD_ITEM_ID, FatStore.MAGNET_GOOD_ITEM_ID, FatStore.SLOWMO_GOOD_ITEM_ID, FatStore.CLOAK_GOOD_ITEM_ID, FatStore.MULTIPLIER_GADGET_GOOD_ITEM_ID };
+    static readonly string[] GadgetCategories = { "Jetpacks", "Magnets", "SloMo", "Cloak", "Multiplier Gadget" };
+
+    /// <summary>
+    /// Fills the store group of the UI (before the UI wakes, so the UI manager finds the pages)
+    /// and adds the store's popups to the popup manager of the boot scene.
+    /// </summary>
+    public static void BuildPages(GameObject ui)
+    {
+        GameObject group = ui.transform.Find("StorePages").gameObject;
+
+        GameObject gadgets = group.transform.Find("gadget").gameObject;
+        GameObject characters = Page(group, "characters");
+        GameObject areas = Page(group, "starting_areas");
+        GameObject goodies = Page(group, "goodies");
+        GameObject deals = Page(group, "deals");
+        GameObject gems = group.transform.Find("Gradient_BG_Gems").gameObject;
+        GameObject microfilms = group.transform.Find("Gradient_BG_Microfilms").gameObject;
+        foreach (GameObject page in new GameObject[] { gadgets, characters, areas, goodies, deals, gems, microfilms })
+        {
+            CloseButton(page);
+        }
+
+        // Gadgets: a category per gadget, each with its one upgradable good.
+        for (int i = 0; i < Gadgets.Length; i++)
+        {
+            GadgetCategory(gadgets, GadgetCategories[i], Gadgets[i]);
+        }
+        Category<cDroneStoreItem>(gadgets, "Drones", FatStore.STANDARD_DRONE_GOOD_ITEM_ID);
+        Category<cStoreSpecialItem>(gadgets, "Special", FatStore.GEM_CLONER_GOOD_ITEM_ID);
+        Item<cMysteryBoxStoreItem>(gadgets, FatStore.MYSTERY_BOX_GOOD_ITEM_ID, "Purchase");
+
+        Characters(characters);
+
+        // Starting areas: the jungle is free and equipped at first; the others unlock at a score
+        // multiplier (the table of the starting area manager) or with their unlock item.
+        StartingArea(areas, FatStore.JUNGLE_GOOD_ITEM_ID, FatStore.JUNGLE_UNLOCK_GOOD_ITEM_ID, true);
+        StartingArea(areas, FatStore.TOWN_GOOD_ITEM_ID, FatStore.TOWN_UNLOCK_GOOD_ITEM_ID, false);
+        StartingArea(areas, FatStore.SNOW_AREA_GOOD_ITEM_ID, FatStore.SNOW_UNLOCK_GOOD_ITEM_ID, false);
+        cStartingAreaManager.GetInstance().m_StartingAreaUnlock = new cStartingAreaManager.cStartingAreaUnlock[] {
+            Unlock(FatStore.JUNGLE_GOOD_ITEM_ID, 3), Unlock(FatStore.TOWN_GOOD_ITEM_ID, 5), Unlock(FatStore.SNOW_AREA_GOOD_ITEM_ID, 10) };
+
+        // Goodies: wallpapers, previewed full screen and saved to the camera roll once bought.
+        Wallpaper(goodies, FatStore.SPY_DROP_GOOD_ITEM_ID, "2D/Wallpapers/wallpaper_spydrop");
+        Wallpaper(goodies, FatStore.VILLIANS_GOOD_ITEM_ID, "2D/Wallpapers/wallpaper_villians");
+        Wallpaper(goodies, FatStore.SNOW_GOOD_ITEM_ID, "2D/Wallpapers/wallpaper_snow");
+        cWallpaperPreview preview = cWallpaperPreview.GetInstance();
+        preview.m_RawImageObject = Build.Child<RawImage>("WallpaperImage", preview.m_PreviewObject);
+        Call(NewButton(preview.m_PreviewObject, "ClosePreview"), Build.Add<cWallpaperCloseAndUnload>(preview.m_PreviewObject), "CloseAndUnload");
+
+        // Deals: a card per pack opens the purchase popup for it.
+        Transform popups = cPopupManager.GetInstance().m_PopupsAttachedTo;
+        foreach (cDealsManager.cDealsManagerItem deal in cDealsManager.GetInstance().m_DealItemsEditor)
+        {
+            cDealsItem card = Item<cDealsItem>(deals, deal.m_SoomlaDealId, "PurchaseItem");
+            card.m_ButtonAction = cDealsItem.eButtonAction.SHOW_INFO_POPUP;
+            card.m_ShowInfoPopupAction.AddListener(() => cPopupManager.GetInstance().OpenPopup("popup_Deals_Purchase"));
+        }
+        GameObject dealPopup = popups.Find("popup_Deals_Purchase").gameObject;
+        // The popup's item takes the deal shown (cPopupDealsPurchase).
+        cDealsItem dealBuy = Item<cDealsItem>(dealPopup, string.Empty, "PurchaseItem", "Deal");
+        dealBuy.m_ButtonAction = cDealsItem.eButtonAction.PURCHASE;
+        dealPopup.GetComponent<cPopupDealsPurchase>().m_DealsItem = dealBuy;
+        dealBuy.m_OnCompletedPurchase.AddListener(() => cPopupManager.GetInstance().ClosePopup("popup_Deals_Purchase"));
+        // The starter-pack prompt sells its deal on the spot.
+        GameObject starterPopup = popups.Find("popup_StarterDeal").gameObject;
+        cDealsItem starterBuy = Item<cDealsItem>(starterPopup, FatStore.STARTER_PACK_GOOD_ITEM_ID, "PurchaseItem");
+        starterBuy.m_ButtonAction = cDealsItem.eButtonAction.PURCHASE;
+        starterBuy.m_RetainSoomlaID = true;
+        cPopupsStarterPackPrompt starterPrompt = starterPopup.GetComponent<cPopupsStarterPackPrompt>();
+        starterBuy.m_OnCompletedPurchase.AddListener(starterPrompt.SuccessfulPurchase);
+
+        // Currency packs (real money).
+        IAPCategory(gems, FatStore.GEMS_CURRENCY_ITEM_ID);
+        IAPCategory(microfilms, FatStore.MICROFILMS_CURRENCY_ITEM_ID);
+
+        // Short of currency: three pack slots in each "not enough" popup.
+        PackSlots(popups.Find("popup_not_enough_gems").GetComponent<cPopupNotEnoughGems>());
+        PackSlots(popups.Find("popup_not_enough_microfilms").GetComponent<cPopupNotEnoughGems>());
+
+        UnlockedMessage(popups.Find("popup_unlocked_message").GetComponent<cPopupUnlockedMessage>());
+        MysteryBoxPopup(popups.gameObject);
+        SuggestedPurchases(popups.gameObject);
+    }
+
+    #region Pages and buttons
+
+    static GameObject Page(GameObject group, string name)
+    {
+        GameObject go = Build.Child(name, group, false);
+        Build.Add<CanvasGroup>(go);
+        Build.Add<cUIPage>(go).m_PageName = name;
+        return go;
+    }
+
+    /// <summary>
+    /// The page's close button (the store's tabs are on the store group, host/Menus.cs).
+    /// </summary>
+    static void CloseButton(GameObject page)
+    {
+        string pageName = page.name;
+        NewButton(page, "Store_Close").onClick.AddListener(() => cUIManager.GetInstance().HidePage(pageName));
+    }
+
+    static Button NewButton(GameObject parent, string name)
+    {
+        GameObject go = Build.Child(name, parent);
+        return Build.Add<Button>(go);
+    }
+
+    /// <summary>
+    /// A button that calls a method of a component when clicked, as a persistent listener set in
+    /// the inspector: on a prefab's copy it calls the copy's component.
+    /// </summary>
+    static void Call(Button button, Component target, string method)
+    {
+        StoreCall call = Build.Add<StoreCall>(button.gameObject);
+        call.m_Target = target;
+        call.m_Method = method;
+    }
+
+    static cTemporaryTextHolder Text(GameObject parent, string name)
+    {
+        cTemporaryTextHolder holder = new cTemporaryTextHolder();
+        holder.m_TextMeshPro = Build.Child<TextMeshProUGUI>(name, parent);
+        return holder;
+    }
+
+    /// <summary>
+    /// The parts of a store item's view: name, price, amount owned, currency icon, and its buy
+    /// button named after the item (press Buy_&lt;id&gt;) calling the given method.
+    /// </summary>
+    static void View(cStoreItem item, string id, string buyMethod)
+    {
+        GameObject go = item.gameObject;
+        item.m_NameText = Text(go, "Name_" + id);
+        item.m_PriceText = Text(go, "Price_" + id);
+        item.m_LockedPriceText = new cTemporaryTextHolder();
+        item.m_DescriptionText = new cTemporaryTextHolder();
+        item.m_AmountOwned = Build.Child<TextMeshProUGUI>("Owned_" + id, go);
+        item.m_CurrencyIcon = Build.Child<Image>("CurrencyIcon", go);
+        Call(NewButton(go, "Buy_" + id), item, buyMethod);
+    }
+
+    /// <summary>
+    /// A store item of the scene with its item id.
+    /// </summary>
+    static T Item<T>(GameObject parent, string id, string buyMethod, string viewName = null) where T : cStoreItem
+    {
+        string name = viewName != null ? viewName : id;
+        GameObject go = Build.Child("Item_" + name, parent, false);
+        T item = Build.Add<T>(go);
+        item.m_SoomlaItemID = id;
+        View(item, name, buyMethod);
+        go.SetActive(true);
+        return item;
+    }
+
+    /// <summary>
+    /// A prefab (template) of a store item, whose copies the category makes per catalogue item.
+    /// </summary>
+    static GameObject Template<T>(string name, string itemId, string buyMethod) where T : cStoreItem
+    {
+        GameObject template = Build.Root(name);
+        T item = Build.Add<T>(template);
+        // The prefab is made for its gadget: a copy refreshes on waking, before the category
+        // gives it its item.
+        item.m_SoomlaItemID = itemId;
+        View(item, name, buyMethod);
+        PlayerLoopStandIn.MarkAsPrefab(template);
+        template.SetActive(true);
+        return template;
+    }
+
+    #endregion
+
+    #region Categories
+
+    static void GadgetCategory(GameObject page, string categoryName, string itemId)
+    {
+        Category<cStoreItemUpgrade>(page, categoryName, itemId);
+    }
+
+    /// <summary>
+    /// A catalogue category of one item: the category makes the item from its prefab.
+    /// </summary>
+    static void Category<T>(GameObject page, string categoryName, string itemId) where T : cStoreItem
+    {
+        GameObject go = Build.Child(categoryName, page, false);
+        Build.Add<RectTransform>(go);
+        cStoreCategory category = Build.Add<cStoreCategory>(go);
+        category.m_StoreCategory = categoryName;
+        category.m_StoreType = cStoreCategory.eStoreType.TILE_VERTICAL;
+        category.m_StoreItemTemplate = Template<T>(itemId, itemId, "PurchaseItem");
+        go.SetActive(true);
+    }
+
+    /// <summary>
+    /// The packs of a currency, made by the category from the catalogue's packs of that currency;
+    /// each copy names its buy button after its pack (StoreItemNames).
+    /// </summary>
+    static void IAPCategory(GameObject page, string currencyId)
+    {
+        GameObject go = Build.Child("Packs_" + currencyId, page, false);
+        Build.Add<RectTransform>(go);
+        cStoreCategoryIAP category = Build.Add<cStoreCategoryIAP>(go);
+        category.m_StoreCategory = currencyId;
+        category.m_StoreType = cStoreCategory.eStoreType.TILE_VERTICAL;
+        GameObject template = Build.Root("Pack");
+        cStoreItemIAP item = Build.Add<cStoreItemIAP>(template);
+        View(item, "Pack", "PurchaseItem");
+        item.m_IAPImage = Build.Child<RawImage>("Icon", template);
+        Build.Add<StoreItemNames>(template);
+        PlayerLoopStandIn.MarkAsPrefab(template);
+        template.SetActive(true);
+        category.m_StoreItemTemplate = template;
+        go.SetActive(true);
+    }
+
+    static void PackSlots(cPopupNotEnoughGems popup)
+    {
+        popup.m_StoreItems = new cStoreItemIAP[3];
+        for (int i = 0; i < popup.m_StoreItems.Length; i++)
+        {
+            GameObject go = Build.Child("Slot_" + (i + 1), popup.gameObject, false);
+            cStoreItemIAP item = Build.Add<cStoreItemIAP>(go);
+            View(item, "Slot_" + (i + 1), "PurchaseItem");
+            item.m_IAPImage = Build.Child<RawImage>("Icon", go);
+            popup.m_StoreItems[i] = item;
+        }
+    }
+
+    #endregion
+
+    #region Items
+
+    static void StartingArea(GameObject page, string id, string unlockId, bool byDefault)
+    {
+        GameObject go = Build.Child("Item_" + id, page, false);
+        cStartingAreaItem item = Build.Add<cStartingAreaItem>(go);
+        item.m_SoomlaItemID = id;
+        item.m_AlternatePriceSoomlaItemID = unlockId;
+        item.m_UnlockAndEquipByDefault = byDefault;
+        View(item, id, "PurchaseItem");
+        item.m_PurchaseCostText = Build.Child("CostText", go, false);
+        item.m_PurchaseEquipText = Build.Child("EquipText", go, false);
+        go.SetActive(true);
+    }
+
+    static cStartingAreaManager.cStartingAreaUnlock Unlock(string id, int multiplier)
+    {
+        cStartingAreaManager.cStartingAreaUnlock unlock = new cStartingAreaManager.cStartingAreaUnlock();
+        unlock.m_SoomlaId = id;
+        unlock.m_UnlockAtMultiplier = multiplier;
+        return unlock;
+    }
+
+    static void Wallpaper(GameObject page, string id, string path)
+    {
+        GameObject go = Build.Child("Item_" + id, page, false);
+        cWallpaperItem item = Build.Add<cWallpaperItem>(go);
+        item.m_SoomlaItemID = id;
+        item.m_PathToWallPaperAsset = path;
+        View(item, id, "PurchaseItem");
+        Call(NewButton(go, "Preview_" + id), item, "ShowPreview");
+        go.SetActive(true);
+    }
+
+    /// <summary>
+    /// The character select: a carousel of the main characters (tap one: Character_&lt;runner&gt;),
+    /// outfit buttons (Outfit_1..4), the 3D character and the buy / equip buttons of the one
+    /// shown (Buy_Character, Equip_Character).
+    /// </summary>
+    static void Characters(GameObject page)
+    {
+        GameObject go = Build.Child("CharacterSelect", page, false);
+        cCharacterChangeController controller = Build.Add<cCharacterChangeController>(go);
+        cCharacterStoreItemManager items = Build.Art(Build.Add<cCharacterStoreItemManager>(go));
+        controller.m_StoreItemManager = items;
+
+        GameObject scroll = Build.Child("CharacterScroll", go, false);
+        Build.Add<RectTransform>(scroll).sizeDelta = new Vector2(Screen.width, 300.0f);
+        Build.Add<ScrollRect>(scroll);
+        cScrollBoxSnap snap = Build.Add<cScrollBoxSnap>(scroll);
+        snap.m_ScrollType = cScrollBoxSnap.eScrollType.SCROLL_HORIZONTAL;
+        snap.m_OnScreenSelected.AddListener(controller.ChangedScrollCharacter);
+        GameObject content = Build.Child("Content", scroll, false);
+        Build.Add<RectTransform>(content);
+        snap.m_ScreensContainer = content.transform;
+        Build.Add<HorizontalLayoutGroup>(content);
+        cScrollContentsCreator creator = Build.Add<cScrollContentsCreator>(content);
+        creator.m_ScrollSnap = snap;
+        creator.m_Layout = content.GetComponent<HorizontalLayoutGroup>();
+        creator.m_CharacterChangeController = controller;
+        creator.m_ScrollItem = ScrollCharacterTemplate();
+        content.SetActive(true);
+        scroll.SetActive(true);
+        controller.m_ScrollSnap = snap;
+        controller.m_ScrollcontentsCreator = creator;
+        items.m_ScrollCharacters = creator;
+
+        GameObject menuCharacter = Build.Child("MenuCharacter", go, false);
+        Build.Add<CharacterSelectAnimationController>(menuCharacter);
+        controller.m_3DMenuCharacter = Build.Add<c3DMenuCharacter>(menuCharacter);
+        menuCharacter.SetActive(true);
+
+        controller.OutfitButtonObjects = new GameObject[4];
+        controller.m_OutfitButtons = new Button[4];
+        controller.m_OutfitButtonForegrounds = new Image[4];
+        for (int i = 0; i < 4; i++)
+        {
+            int index = i;
+            Button outfit = NewButton(go, "Outfit_" + (i + 1));
+            outfit.onClick.AddListener(() => controller.OnOutfitButtonClicked(index));
+            controller.OutfitButtonObjects[i] = outfit.gameObject;
+            controller.m_OutfitButtons[i] = outfit;
+            controller.m_OutfitButtonForegrounds[i] = Build.Child<Image>("Foreground", outfit.gameObject);
+        }
+        controller.m_OutfitHighlight = Build.Child("OutfitHighlight", go, false);
+
+        // The texts of the character shown, and its buttons (each shown by the manager as fits).
+        foreach (TextMeshProUGUI text in new TextMeshProUGUI[] { items.m_TheNameText, items.m_ThePriceText, items.m_LockedText, items.m_CollectText, items.m_LockedPriceText })
+        {
+            text.gameObject.name = "Character" + text.gameObject.name.Substring(2).Replace("The", "").Replace("Text", "");
+            text.gameObject.SetActive(true);
+        }
+        // The locked and collect texts are on their buttons.
+        items.m_LockedText.transform.SetParent(items.m_LockedButton.transform, false);
+        items.m_LockedPriceText.transform.SetParent(items.m_LockedButton.transform, false);
+        items.m_CollectText.transform.SetParent(items.m_CollectButton.transform, false);
+        Build.Add<Button>(items.m_PurchaseButton).onClick.AddListener(items.PurchaseItem);
+        items.m_PurchaseButton.name = "Buy_Character";
+        Build.Add<Button>(items.m_EquipButton).onClick.AddListener(() => items.EquipCurrentItem());
+        items.m_EquipButton.name = "Equip_Character";
+        items.m_EquippedButton.name = "Equipped";
+        items.m_LockedButton.name = "Locked";
+        items.m_CollectButton.name = "Collect";
+        go.SetActive(true);
+    }
+
+    /// <summary>
+    /// The carousel's entry prefab: the character's image, its ticks and "new" icon, and a button
+    /// that picks it.
+    /// </summary>
+    static GameObject ScrollCharacterTemplate()
+    {
+        GameObject template = Build.Root("ScrollCharacter");
+        Build.Add<RectTransform>(template).sizeDelta = new Vector2(200.0f, 300.0f);
+        cScrollCharacter item = Build.Add<cScrollCharacter>(template);
+        item.m_Image = Build.Child<Image>("Image", template);
+        Build.Add<RectTransform>(item.m_Image.gameObject);
+        Build.Child("Tick", template, false);
+        Build.Child("Tick_Purchased", template, false);
+        Build.Child("NewIcon", template, false);
+        Call(Build.Add<Button>(template), item, "ItemClicked");
+        Build.Add<StoreItemNames>(template);
+        PlayerLoopStandIn.MarkAsPrefab(template);
+        template.SetActive(true);
+        return template;
+    }
+
+    #endregion
+
+    #region Popups
+
+    static T Popup<T>(GameObject parent, string name) where T : cPopupBase
+    {
+        GameObject go = Build.Child(name, parent, false);
+        Build.Add<Animation>(go);
+        T popup = Build.Art(Build.Add<T>(go));
+        popup.m_CloseButton = NewButton(go, "Close");
+        popup.m_CloseButton.onClick.AddListener(() => popup.ClosePopup(false));
+        return popup;
+    }
+
+    /// <summary>
+    /// The "You unlocked" popup of a bought character or gadget: its background quad, the 3D
+    /// gadget and 3D character it shows.
+    /// </summary>
+    static void UnlockedMessage(cPopupUnlockedMessage popup)
+    {
+        popup.m_BackgroundQuad.sharedMaterial = new Material((Shader)null);
+        popup.m_Upgrade3DGadgetComponent = Build.Child<cUpgrade3DObject>("Gadget3D", popup.gameObject);
+        GameObject character = Build.Child("Character3D", popup.gameObject, false);
+        Build.Add<CharacterSelectAnimationController>(character);
+        popup.m_3DMenuCharacter = Build.Add<c3DMenuCharacter>(character);
+        character.SetActive(true);
+        popup.m_UnlockedText.gameObject.name = "Unlocked";
+        popup.m_UnlockedText.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// The briefcase popup: tapping opens the briefcase, whose animation reveals the prize.
+    /// </summary>
+    static void MysteryBoxPopup(GameObject parent)
+    {
+        cPopupMysteryBox popup = Popup<cPopupMysteryBox>(parent, "popup_MysteryBriefcase");
+        GameObject briefcase = Build.Root("Briefcase");
+        Build.Add<Animator>(briefcase);
+        Build.Add<cMysteryBoxEvents>(briefcase);
+        Build.Add<BriefcaseAnimator>(briefcase);
+        PlayerLoopStandIn.MarkAsPrefab(briefcase);
+        briefcase.SetActive(true);
+        popup.m_3DBriefcase = Build.Child<cMysteryBox3DObject>("Briefcase3D", popup.gameObject, false);
+        popup.m_3DBriefcase.m_BriefcasePrefab = briefcase;
+        popup.m_3DBriefcase.gameObject.SetActive(true);
+        popup.m_BackgroundQuad.sharedMaterial = new Material((Shader)null);
+        popup.m_MessageText.gameObject.name = "Prize";
+        popup.m_TapToContinueText.gameObject.name = "TapText";
+    }
+
+    /// <summary>
+    /// After a run, every second run: a gadget upgrade that is not fully upgraded, in a popup
+    /// that sells it (a category per gadget; the one suggested is shown).
+    /// </summary>
+    static void SuggestedPurchases(GameObject parent)
+    {
+        cPopupSuggestedPurchase_Upgrade popup = Popup<cPopupSuggestedPurchase_Upgrade>(parent, "popup_Suggested_Purchase_Upgrade");
+        popup.m_StoreUpgradeItems = new GameObject[Gadgets.Length];
+        for (int i = 0; i < Gadgets.Length; i++)
+        {
+            GameObject holder = Build.Child(GadgetCategories[i], popup.gameObject, false);
+            GameObject go = Build.Child("Suggested_" + GadgetCategories[i], holder, false);
+            Build.Add<RectTransform>(go);
+            cStoreCategory category = Build.Add<cStoreCategory>(go);
+            category.m_StoreCategory = GadgetCategories[i];
+            category.m_StoreType = cStoreCategory.eStoreType.TILE_VERTICAL;
+            category.m_StoreItemTemplate = Template<cStoreItemUpgrade>("Suggested_" + Gadgets[i], Gadgets[i], "PurchaseItem");
+            go.SetActive(true);
+            popup.m_StoreUpgradeItems[i] = holder;
+        }
+        NewButton(popup.gameObject, "NoThanks").onClick.AddListener(popup.IgnorePurchase);
+
+        GameObject setup = Build.Child("SetupSuggestedPopup", parent);
+        cSetupSuggestedPopup setupPopup = Build.Add<cSetupSuggestedPopup>(setup);
+        cSuggestedPurchaseManager manager = cSuggestedPurchaseManager.GetInstance();
+        Suggest(manager.m_Action_SuggestJetpack, setupPopup, "Jetpacks");
+        Suggest(manager.m_Action_SuggestMagnet, setupPopup, "Magnets");
+        Suggest(manager.m_Action_SuggestSlowmo, setupPopup, "SloMo");
+        Suggest(manager.m_Action_SuggestCloak, setupPopup, "Cloak");
+        Suggest(manager.m_Action_SuggestMultiplierGadget, setupPopup, "Multiplier Gadget");
+
+        // Few gems collected in the run: the magnet first; otherwise any gadget.
+        cSuggestedPurchaseManager.cSuggestedPurchaseOptions fewGems = Option("Few gems", 2, cSuggestedPurchaseManager.eSuggestedPurchaseType.MAGNET);
+        cSuggestedPurchaseManager.cSuggestedPurchaseRules rule = new cSuggestedPurchaseManager.cSuggestedPurchaseRules();
+        rule.m_RuleType = cSuggestedPurchaseManager.eRuleType.GEMS_COLLECTED;
+        rule.m_Comparison = cSuggestedPurchaseManager.eRuleComparison.LESS_THAN;
+        rule.m_Value = 50;
+        fewGems.m_Rules.Add(rule);
+        cSuggestedPurchaseManager.cSuggestedPurchaseOptions gadgets = Option("Gadgets", 1, cSuggestedPurchaseManager.eSuggestedPurchaseType.JETPACK,
+            cSuggestedPurchaseManager.eSuggestedPurchaseType.SLOWMO, cSuggestedPurchaseManager.eSuggestedPurchaseType.CLOAK, cSuggestedPurchaseManager.eSuggestedPurchaseType.MULTIPLIER_GADGET);
+        // The manager woke in the boot scene (sorting its options by priority, lowest first).
+        manager.m_PurchaseOptions.Add(gadgets);
+        manager.m_PurchaseOptions.Add(fewGems);
+    }
+
+    static void Suggest(UnityEngine.Events.UnityEvent action, cSetupSuggestedPopup setup, string category)
+    {
+        action.AddListener(() => cPopupManager.GetInstance().OpenPopup("popup_Suggested_Purchase_Upgrade"));
+        action.AddListener(() => setup.SetupSuggestedPopup(category));
+    }
+
+    static cSuggestedPurchaseManager.cSuggestedPurchaseOptions Option(string name, int priority, params cSuggestedPurchaseManager.eSuggestedPurchaseType[] suggestions)
+    {
+        cSuggestedPurchaseManager.cSuggestedPurchaseOptions option = new cSuggestedPurchaseManager.cSuggestedPurchaseOptions();
+        option.m_OptionName = name;
+        option.m_Priority = priority;
+        option.m_Suggestions.AddRange(suggestions);
+        option.SetupSuggestions();
+        return option;
+    }
+
+    #endregion
+}
+
+/// <summary>
+/// A persistent listener of a button, as the inspector stores it (target and method name): the
+/// button of a prefab's copy calls the copy's component.
+/// </summary>
+public class StoreCall : MonoBehaviour
+{
+    public Component m_Target;
+    public string m_Method = string.Empty;
+
+    void Awake()
+    {
+        GetComponent<Button>().onClick.AddListener(Invoke);
+    }
+
+    void Invoke()
+    {
+        MethodInfo method = m_Target.GetType().GetMethod(m_Method, BindingFlags.Instance | BindingFlags.Public, null, System.Type.EmptyTypes, null);
+        method.Invoke(m_Target, null);
+    }
+}
+
+/// <summary>
+/// On a store item made from a template: names its buttons and texts after the item it shows,
+/// so that `press Buy_&lt;item id&gt;` reaches it.
+/// </summary>
+public class StoreItemNames : MonoBehaviour
+{
+    void Start()
+    {
+        cScrollCharacter character = GetComponent<cScrollCharacter>();
+        if (character != null)
+        {
+            name = "Character_" + character.m_ScrollRunner;
+            return;
+        }
+        string id = GetComponent<cStoreItem>().m_SoomlaItemID;
+        foreach (Transform child in GetComponentsInChildren<Transform>(true))
+        {
+            if (child != transform && child.name.EndsWith("_Pack"))
+            {
+                child.name = child.name.Substring(0, child.name.Length - "Pack".Length) + id;
+            }
+        }
+    }
+}
+
+/// <summary>
+/// Stands in for the briefcase's animator controller (an art asset): the open trigger plays the
+/// opening, whose animation event spawns the prize after its length.
+/// </summary>
+public class BriefcaseAnimator : MonoBehaviour
+{
+    public float m_fOpenTime = 1.0f;
+    private Animator m_Animator;
+    private float m_fTimer = -1.0f;
+
+    void Awake()
+    {
+        m_Animator = GetComponent<Animator>();
+    }
+
+    void Update()
+    {
+        if (m_fTimer < 0.0f && m_Animator.GetBool("mystery_briefcase_open"))
+        {
+            m_Animator.ResetTrigger("mystery_briefcase_open");
+            m_fTimer = 0.0f;
+        }
+        else if (m_fTimer >= 0.0f)
+        {
+            m_fTimer += Time.deltaTime;
+            if (m_fTimer >= m_fOpenTime)
+            {
+                m_fTimer = -1.0f;
+                GetComponent<cMysteryBoxEvents>().SpawnPrizeObject();
+            }
+        }
+    }
+}

@@ -1,0 +1,326 @@
+// The menus (J15-J21, J33, J35-J39, J41-J43, J45) from the program's start: the host's scenes, its frame step, buttons pressed by name.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+    /// <summary>
+    /// A fresh world; the game's static events drop the handlers of an earlier world's objects.
+    /// </summary>
+    static string Fresh()
+    {
+        string data = GameStart.FreshWorld();
+        cUIPage.OnPageShow = delegate { };
+        cUIPage.OnPageHide = delegate { };
+        cUIPage.OnPageEnterAction = delegate { };
+        cUIPage.OnPageExitAction = delegate { };
+        cUIPage.OnPageClosedViaBackButton = delegate { };
+        cUITab.OnTabPressed = delegate { };
+        cPopupManager.OnPopupAdded = delegate { };
+        cMissionManager.OnMissionsChanged = delegate { };
+        cDailyChallengeManager.OnLettersCompleted = delegate { };
+        cDailyChallengeManager.OnLetterCollected = delegate { };
+        cDailyChallengeManager.OnWordChanged = delegate { };
+        cMysteryBoxManager.OnMysteryRewardGiven = delegate { };
+        cMysteryBoxManager.OnMysteryRewardDismissed = delegate { };
+        return data;
+    }
+
+    static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
+    }
+
+    static bool Visible(string page)
+    {
+        return cUIManager.GetInstance().IsPageVisible(page);
+    }
+
+    static void Press(string name)
+    {
+        Assert.True(Program.Press(name), name);
+        Program.Wait(0.5f);
+    }
+
+    /// <summary>The device's back key for one frame.</summary>
+    static void Back()
+    {
+        Input.SetKey(KeyCode.Escape, true);
+        Program.Step();
+        Input.SetKey(KeyCode.Escape, false);
+        Program.Wait(0.5f);
+    }
+
+    /// <summary>
+    /// A run from the menu that ends on an obstacle (the runner is killed as cRunnerCollisions does
+    /// on a hit), through the game-over countdown to the results, then back to the menu.
+    /// </summary>
+    static void RunToResults()
+    {
+        Program.Tap();
+        Program.Wait(5.0f);
+        Assert.True(cGameManager.GetInstance().IsRunnerMode());
+        cGameManager.GetInstance().SetRunnerDead(true, cRunner.eAnimationTime.DEATH_HIT);
+        for (float t = 0.0f; t < 20.0f && !Visible("Results_Results"); t += Program.FRAME)
+        {
+            Program.Step();
+        }
+        Assert.True(Visible("Results_Results"));
+        Program.Wait(2.0f);
+    }
+
+    /// <summary>
+    /// From the results back to the menu; the back key closes what the results opened (offers).
+    /// </summary>
+    static void ResultsToMenu()
+    {
+        Press("Menu");
+        Program.Wait(1.0f);
+        for (int i = 0; i < 5 && (cPopupManager.GetInstance().AreAnyPopupsActive() || cPopupManager.GetInstance().AreAnyPopupsInQueue()); i++)
+        {
+            Back();
+        }
+        Assert.True(Program.IsInMenu());
+    }
+
+    [Fact]
+    public void PauseResumeBackgroundAndQuitToTheMenuEndTheRunWithItsChecks()
+    {
+        string data = Fresh();
+        GameStart.StartRun();
+        Program.Wait(3.0f);
+
+        // J15: the pause page stops the run; resume goes through the 3-2-1 counter.
+        Press("Pause");
+        Assert.True(cGameManager.GetInstance().IsGamePaused());
+        Assert.True(Visible("pause_ui_page"));
+        Press("Resume");
+        Program.Wait(4.0f);
+        Assert.False(cGameManager.GetInstance().IsGamePaused());
+        Assert.True(cGameManager.GetInstance().IsRunnerMode());
+
+        // The phone's home button pauses; coming back counts down again.
+        Program.Run("background");
+        Assert.True(cGameManager.GetInstance().IsGamePaused());
+        Program.Run("foreground");
+        Program.Wait(4.0f);
+        Assert.False(cGameManager.GetInstance().IsGamePaused());
+        Assert.Equal(1, cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_TIMES_APPLICATION_PAUSED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME));
+
+        // Quit from the pause page: back to the menu; the run's end checks ran (J17 achievement, J33 save).
+        int run = (int)cGameManager.GetInstance().m_fDistancePerRun;
+        Assert.True(run >= 100);
+        Press("Pause");
+        Press("Home");
+        Program.Wait(3.0f);
+        Assert.True(Program.IsInMenu());
+        Assert.False(cGameManager.GetInstance().IsRunnerMode());
+        Assert.Equal(1.0f, cAchievementManager.GetInstance().GetAchievementProgress(cAchievements.eAchievements.ACHIEVEMENT_WARM_UP));
+        Assert.True(File.Exists(Path.Combine(data, "savegame.xml")));
+
+        PlayerLoopStandIn.Reset();
+        GameStart.Boot();
+        Assert.True(cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_DISTANCE_RUN, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME) >= run);
+    }
+
+    [Fact]
+    public void MissionScreenListsTheSetAndASkipCompletesAMissionForGems()
+    {
+        Fresh();
+        GameStart.Boot();
+
+        Press("Missions");
+        Assert.True(Visible("Mission_Objectives"));
+        Assert.Equal("0% Complete", Text("SetComplete"));
+        Assert.Equal("x2", Text("NextMultiplier"));
+        cMission first = cMissionManager.GetInstance().GetActiveMission(0);
+        Assert.Equal(first.GetName(), GameObject.Find("Mission_1/Name").GetComponent<TextMeshProUGUI>().text);
+        Assert.DoesNotContain("[RemainingCount]", GameObject.Find("Mission_1/Description").GetComponent<TextMeshProUGUI>().text);
+
+        // The skip is bought with gems: none yet, then with enough (J16 skip purchase).
+        Program.Wait(5.0f);
+        Press("Skip_1");
+        Program.Wait(0.5f);
+        Assert.False(first.IsComplete());
+        Assert.True(cPopupManager.GetInstance().IsPopupActive("popup_not_enough_gems"));
+        Press("Cancel");
+        ElneRex.cFatStoreManager.GetInstance().GiveItemForFree("currency_gems", 5000, "test");
+        Press("Skip_1");
+        Program.Wait(1.0f);
+        Assert.True(first.IsComplete());
+        Assert.True(ElneRex.cFatStoreManager.GetInstance().GetItemBalance("currency_gems") < 5000);
+        Assert.Equal("33% Complete", Text("SetComplete"));
+
+        // Back (Escape) closes the overlay (J43).
+        Back();
+        Assert.False(Visible("Mission_Objectives"));
+        Assert.True(Program.IsInMenu());
+    }
+
+    [Fact]
+    public void DailyChallengeShowsTheWordAndItsTimeAndTheWholeWordPaysTheDaysReward()
+    {
+        Fresh();
+        GameStart.Boot();
+
+        Press("OpenDailyChallenge");
+        Assert.True(Visible("DailyChallenge"));
+        Assert.Matches(new Regex("^(2[0-3]|[01][0-9]):[0-5][0-9]:[0-5][0-9]$"), Text("TimeLeft"));
+        Assert.Equal("500", Text("Reward"));
+        cDailyChallengeManager manager = cDailyChallengeManager.GetInstance();
+        string word = manager.m_CurrentWord;
+        Assert.Equal(word.Substring(0, 1), GameObject.Find("Letter_1/Locked").GetComponent<TextMeshProUGUI>().text);
+
+        // Picking up the letters one by one (as the letter pickup in a run does).
+        int gems = ElneRex.cFatStoreManager.GetInstance().GetItemBalance("currency_gems");
+        for (int i = 0; i < word.Length; i++)
+        {
+            manager.CollectNextLetter();
+        }
+        Program.Wait(1.0f);
+        Assert.Equal(gems + 500, ElneRex.cFatStoreManager.GetInstance().GetItemBalance("currency_gems"));
+        Assert.True(cSaveDataComponent_Player.GetInstance().GetSaveData().IsDailyChallengeRewarded());
+        Assert.NotNull(GameObject.Find("DailyChallenge/Letters/Letter_1/Collected"));
+
+        // Opened again: the day is done, with the time until the next challenge.
+        Press("DailyChallengeClose");
+        Press("OpenDailyChallenge");
+        Assert.NotNull(GameObject.Find("ChallengeComplete"));
+        Assert.StartsWith("Come back in ", Text("Completed"));
+    }
+
+    [Fact]
+    public void TheMenuWithoutServicesOpensNoPopupAndTheBackKeyClosesTheTopPopup()
+    {
+        Fresh();
+        GameStart.Boot();
+        Program.Wait(8.0f);
+
+        // J19 daily play is off, J20 no weekly popup without Facebook, J37 no studio message,
+        // J38 no ad ready: no video button; J21 not signed in: no highscore yet.
+        cPopupManager popups = cPopupManager.GetInstance();
+        Assert.True(popups.m_PopupsInitialised);
+        Assert.True(cDailyPlayManager.IsDisabled());
+        Assert.False(popups.AreAnyPopupsActive());
+        Assert.False(popups.AreAnyPopupsInQueue());
+        Assert.Null(GameObject.Find("VideoAd"));
+        Assert.False(ZendeNor.cSocialPlayerManager.GetInstance().IsConnetedToFacebook());
+        Assert.Equal(string.Empty, Text("Highscore"));
+        Assert.Matches(new Regex("^[0-9]{2}:[0-9]{2}:[0-9]{2}:[0-9]{2}$"), Text("TournamentTimeLeft"));
+
+        // J42: nothing visited yet, so the Shop and tab badges show; a visit clears its tab's badge.
+        Assert.NotNull(GameObject.Find("Shop/NewBadge"));
+        Press("Shop");
+        Assert.NotNull(GameObject.Find("TabGadgets/NewBadge"));
+        Press("TabGadgets");
+        Assert.Null(GameObject.Find("TabGadgets/NewBadge"));
+        Assert.Equal(1, cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_VISIT_STORE_PAGE_GADGETS, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME));
+        Back();
+
+        // J43: popups show one at a time; back closes the top one and the queued one follows.
+        popups.OpenPopup("popup_RateMe");
+        popups.OpenPopup("popup_LocalNotificationPermissions");
+        popups.OpenPopup("popup_nonexistent");
+        Program.Wait(0.5f);
+        Assert.True(popups.IsPopupActive("popup_RateMe"));
+        Assert.True(popups.IsPopupInQueue("popup_LocalNotificationPermissions"));
+        Back();
+        Assert.False(popups.IsPopupActive("popup_RateMe"));
+        Assert.True(popups.IsPopupActive("popup_LocalNotificationPermissions"));
+        Back();
+        Assert.False(popups.AreAnyPopupsActive());
+        Assert.True(Program.IsInMenu());
+    }
+
+    [Fact]
+    public void SettingsTogglesAreSavedAndCreditsShow()
+    {
+        Fresh();
+        GameStart.Boot();
+
+        Press("OpenSettings");
+        Assert.True(Visible("Settings"));
+        Assert.Equal("On", Text("MusicState"));
+        Press("SettingsMusic");
+        Press("SettingsSound");
+        Assert.Equal("Off", Text("MusicState"));
+        Assert.Equal("Off", Text("SoundState"));
+        Press("SettingsCredits");
+        Assert.True(Visible("Credits"));
+
+        // J45: not a low-end device: full quality, the effects kept.
+        Assert.False(cGameManager.GetInstance().m_bLowQuality);
+        Assert.Null(GameObject.Find("HUB/HighEndEffects").GetComponent<cDisableObjectForLowEndDevices>());
+
+        // J39/J33: the toggles were saved: the next start is silent.
+        PlayerLoopStandIn.Reset();
+        GameStart.Boot();
+        Assert.False(cGameManager.GetInstance().m_bMusicEnabled);
+        Assert.False(cGameManager.GetInstance().m_bSoundEnabled);
+    }
+
+    [Fact]
+    public void FinishedRunsKeepTheHighscoreAndBringTheFollowButtonAndTheRateAndNotificationPrompts()
+    {
+        Fresh();
+        List<string> analytics = new List<string>();
+        Action<string, string> log = (level, text) => { if (text.StartsWith("Analytics")) analytics.Add(text); };
+        Debug.LogWritten += log;
+        try
+        {
+            PlayRuns();
+        }
+        finally
+        {
+            Debug.LogWritten -= log;
+        }
+
+        // J41: analytics events written to the log.
+        Assert.NotEmpty(analytics);
+    }
+
+    static void PlayRuns()
+    {
+        GameStart.Boot();
+
+        cPopupManager popups = cPopupManager.GetInstance();
+        for (int run = 1; run <= 6; run++)
+        {
+            RunToResults();
+            if (run < 6)
+            {
+                Assert.False(popups.IsPopupActive("popup_RateMe"));
+                ResultsToMenu();
+            }
+        }
+
+        // J21: the local highscore is kept and shown on the menu; J36: the rate-me prompt after six runs.
+        Assert.True(ZendeNor.cSocialPlayerManager.GetInstance().GetMe().GetHighscore("Main") > 0);
+        Assert.True(popups.IsPopupActive("popup_RateMe"));
+        Press("RateNoThanks");
+        Program.Wait(1.0f);
+        Assert.False(popups.IsPopupActive("popup_RateMe"));
+        ResultsToMenu();
+        Program.Wait(3.0f);
+        Assert.NotEqual(string.Empty, Text("Highscore"));
+
+        // J21: one follow button on the menu after each results from the third run, Facebook and
+        // Twitter in turn (the sixth: Twitter); pressing it hides it for good.
+        Assert.Null(GameObject.Find("FacebookLike"));
+        Assert.NotNull(GameObject.Find("TwitterFollow"));
+        Press("TwitterFollow");
+        Assert.Null(GameObject.Find("TwitterFollow"));
+        Assert.True(cSaveDataComponent_Player.GetInstance().GetSaveData().HasPressedTwitterSocialButton());
+
+        // J35: the notification prompt after the next run; allowing it is kept.
+        RunToResults();
+        Assert.True(popups.IsPopupActive("popup_LocalNotificationPermissions"));
+        Press("AllowNotifications");
+        Assert.Equal(2, PlayerPrefs.GetInt("LocalNotificationState"));
+    }
+}
