@@ -1,4 +1,5 @@
 // The menu screens built in code (the repository has no scene files): settings, credits, missions, daily challenge, weekly tournament, social and new-item badges, the prompts' answer buttons.
+using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,9 +40,9 @@ public static class Menus
     static void HUB(GameObject hub)
     {
         cHUBActions actions = hub.GetComponent<cHUBActions>();
-        Wire(actions.m_FacebookLikeButton, "FacebookLike", actions.PressFBSocialButton);
-        Wire(actions.m_TwitterFollowButton, "TwitterFollow", actions.PressTwitterSocialButton);
-        Wire(actions.m_VideoButton, "VideoAd", actions.OnVideoAdClicked);
+        Wire(actions.m_FacebookLikeButton, "FacebookLike", "Like us on Facebook", actions.PressFBSocialButton);
+        Wire(actions.m_TwitterFollowButton, "TwitterFollow", "Follow us on Twitter", actions.PressTwitterSocialButton);
+        Wire(actions.m_VideoButton, "VideoAd", "Watch a video for microfilms", actions.OnVideoAdClicked);
 
         Build.Add<cProjectorHighscore>(Text(hub, "Highscore").gameObject);
         TextMeshProUGUI timeLeft = Text(hub, "TournamentTimeLeft");
@@ -56,12 +57,13 @@ public static class Menus
     }
 
     /// <summary>
-    /// A blank object the HUB holds in a field becomes a named button.
+    /// A blank object the HUB holds in a field becomes a named button with its label.
     /// </summary>
-    static void Wire(GameObject go, string name, UnityEngine.Events.UnityAction action)
+    static void Wire(GameObject go, string name, string label, UnityEngine.Events.UnityAction action)
     {
         go.name = name;
         go.AddComponent<Button>().onClick.AddListener(action);
+        Text(go, name + "Label").text = label;
     }
 
     #endregion
@@ -224,30 +226,56 @@ public static class Menus
     #region New-item badges and store-page visits
 
     /// <summary>
-    /// The "new" badges: one on the HUB's Shop button (anything new) and one on each store tab;
-    /// visiting a store page is counted (cStorePageStats) as the tab's press is wired.
+    /// The store's tab bar on each store page: a tab counts the visit of its page
+    /// (cStorePageStats), shows it and tells the badges (cUITab). The "new" badges: one on the
+    /// HUB's Shop button (anything new) and one on each tab.
     /// </summary>
     static void StorePages(GameObject storePages, GameObject hub)
     {
-        cNewItemNotificationManager badges = cNewItemNotificationManager.GetInstance();
-        GameObject shop = hub.transform.Find("HUB_Buttons/Shop").gameObject;
-        GameObject tabs = Child(storePages, "StoreTabs");
-        cStorePageStats stats = Build.Add<cStorePageStats>(tabs);
-        GameObject gadgets = Tab(tabs, "TabGadgets", "gadget", stats.EnterGadgets);
-        GameObject characters = Tab(tabs, "TabCharacters", string.Empty, stats.EnterCharacterSelect);
-        GameObject areas = Tab(tabs, "TabAreas", string.Empty, stats.EnterStartingAreas);
-        GameObject goodies = Tab(tabs, "TabGoodies", string.Empty, stats.EnterGoodiesPage);
-        GameObject deals = Tab(tabs, "TabDeals", string.Empty, stats.EnterDealsPage);
-        if (badges == null)
+        string[] pages = { "gadget", "characters", "starting_areas", "goodies", "deals" };
+        string[] tabs = { "TabGadgets", "TabCharacters", "TabAreas", "TabGoodies", "TabDeals" };
+        List<GameObject>[] badges = new List<GameObject>[tabs.Length];
+        for (int i = 0; i < badges.Length; i++)
         {
-            return;
+            badges[i] = new List<GameObject>();
         }
-        badges.m_AnythingNewIcons = new GameObject[] { Child(shop, "NewBadge", false) };
-        badges.m_TabGadgetIcons = new GameObject[] { Child(gadgets, "NewBadge", false) };
-        badges.m_TabCharacterIcons = new GameObject[] { Child(characters, "NewBadge", false) };
-        badges.m_TabAreaIcons = new GameObject[] { Child(areas, "NewBadge", false) };
-        badges.m_TabGoodieIcons = new GameObject[] { Child(goodies, "NewBadge", false) };
-        badges.m_TabDealIcons = new GameObject[] { Child(deals, "NewBadge", false) };
+        foreach (string pageName in pages)
+        {
+            Transform page = storePages.transform.Find(pageName);
+            if (page == null)
+            {
+                continue;
+            }
+            GameObject bar = Child(page.gameObject, "StoreTabs");
+            cStorePageStats stats = Build.Add<cStorePageStats>(bar);
+            UnityEngine.Events.UnityAction[] visits = { stats.EnterGadgets, stats.EnterCharacterSelect, stats.EnterStartingAreas, stats.EnterGoodiesPage, stats.EnterDealsPage };
+            for (int i = 0; i < tabs.Length; i++)
+            {
+                badges[i].Add(Badge(Tab(bar, tabs[i], pages[i], visits[i]), tabs[i] + "New"));
+            }
+        }
+
+        cNewItemNotificationManager manager = cNewItemNotificationManager.GetInstance();
+        if (manager != null)
+        {
+            manager.m_AnythingNewIcons = new GameObject[] { Badge(hub.transform.Find("HUB_Buttons/Shop").gameObject, "ShopNew") };
+            manager.m_TabGadgetIcons = badges[0].ToArray();
+            manager.m_TabCharacterIcons = badges[1].ToArray();
+            manager.m_TabAreaIcons = badges[2].ToArray();
+            manager.m_TabGoodieIcons = badges[3].ToArray();
+            manager.m_TabDealIcons = badges[4].ToArray();
+        }
+    }
+
+    /// <summary>
+    /// A hidden "NEW" label (the badge's art).
+    /// </summary>
+    static GameObject Badge(GameObject parent, string name)
+    {
+        TextMeshProUGUI badge = Text(parent, name);
+        badge.text = "NEW";
+        badge.gameObject.SetActive(false);
+        return badge.gameObject;
     }
 
     /// <summary>
@@ -277,8 +305,8 @@ public static class Menus
         weekly.AddComponent<Animation>();
         cPopupWeeklyLeaderboard leaderboard = Build.Add<cPopupWeeklyLeaderboard>(weekly);
         leaderboard.m_RewardText = Text(weekly, "Reward");
-        Build.Art(leaderboard);
         leaderboard.m_CloseButton = Button(weekly, "WeeklyClose", () => leaderboard.ClosePopup(false)).GetComponent<Button>();
+        Build.Art(leaderboard);
 
         Transform rateMe = parent.transform.Find("popup_RateMe");
         if (rateMe != null)

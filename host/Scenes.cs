@@ -70,7 +70,6 @@ public static class Scenes
         order.Add(Manager<ZendeNor.cGameCenterManager>("GameCenterManager"));
         order.Add(Manager<cRemoteDataManager>("RemoteDataManager"));
         order.Add(Manager<cFFDatabaseController>("FFDatabaseController"));
-        order.Add(Manager<cDownloadPreviousSaveData>("DownloadPreviousSaveData"));
 
         // Persistent managers.
         GameObject analytics = Build.Root("AnalyticsManager");
@@ -288,6 +287,8 @@ public static class Scenes
         cGameManager gameManager = Build.Add<cGameManager>(game);
         gameManager.m_Tweakables = TweakablesAsset();
         order.Add(game);
+        // J34: the legacy save is processed in the scene that lasts (the object is not kept across scenes).
+        order.Add(Manager<cDownloadPreviousSaveData>("DownloadPreviousSaveData"));
 
         // The curved-world shader settings the camera's curve manager writes into.
         order.Add(Manager<VacuumShaders.CurvedWorld.CurvedWorld_GlobalController>("CurvedWorld_GlobalController"));

@@ -1,5 +1,4 @@
 // The store's pages built in code, as the scene and its prefabs would hold them: categories, items, their popups and buttons (blank art).
-using System.Collections.Generic;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
@@ -40,10 +39,17 @@ public static class Store
             CloseButton(page);
         }
 
+        // The run-start offers (HUD items of the InGame page) buy without the wait popup: their
+        // success handlers do not close it (cStoreItemAirdrop.cs:78, cStoreItemMultiplier, cDroneStoreItemInGame).
+        foreach (cStoreItem offer in ui.transform.Find("InGame/InGame").GetComponentsInChildren<cStoreItem>(true))
+        {
+            offer.m_ShowWaitPopupOnStartPurchase = false;
+        }
+
         // Gadgets: a category per gadget, each with its one upgradable good.
         for (int i = 0; i < Gadgets.Length; i++)
         {
-            GadgetCategory(gadgets, GadgetCategories[i], Gadgets[i]);
+            Category<cStoreItemUpgrade>(gadgets, GadgetCategories[i], Gadgets[i]);
         }
         Category<cDroneStoreItem>(gadgets, "Drones", FatStore.STANDARD_DRONE_GOOD_ITEM_ID);
         Category<cStoreSpecialItem>(gadgets, "Special", FatStore.GEM_CLONER_GOOD_ITEM_ID);
@@ -195,11 +201,6 @@ public static class Store
 
     #region Categories
 
-    static void GadgetCategory(GameObject page, string categoryName, string itemId)
-    {
-        Category<cStoreItemUpgrade>(page, categoryName, itemId);
-    }
-
     /// <summary>
     /// A catalogue category of one item: the category makes the item from its prefab.
     /// </summary>
@@ -260,6 +261,8 @@ public static class Store
         item.m_SoomlaItemID = id;
         item.m_AlternatePriceSoomlaItemID = unlockId;
         item.m_UnlockAndEquipByDefault = byDefault;
+        // Its success handler does not close the wait popup (cStartingAreaItem.OnPurchaseSuccess).
+        item.m_ShowWaitPopupOnStartPurchase = false;
         View(item, id, "PurchaseItem");
         item.m_PurchaseCostText = Build.Child("CostText", go, false);
         item.m_PurchaseEquipText = Build.Child("EquipText", go, false);
@@ -445,13 +448,16 @@ public static class Store
             category.m_StoreCategory = GadgetCategories[i];
             category.m_StoreType = cStoreCategory.eStoreType.TILE_VERTICAL;
             category.m_StoreItemTemplate = Template<cStoreItemUpgrade>("Suggested_" + Gadgets[i], Gadgets[i], "PurchaseItem");
+            // Bought from the suggestion: reported, and the popup closes.
+            UnityEngine.Events.UnityEvent bought = category.m_StoreItemTemplate.GetComponent<cStoreItemUpgrade>().m_Action_OnSuccess;
+            bought.AddListener(popup.SuccessfulPurchase);
+            bought.AddListener(() => popup.ClosePopup(false));
             go.SetActive(true);
             popup.m_StoreUpgradeItems[i] = holder;
         }
         NewButton(popup.gameObject, "NoThanks").onClick.AddListener(popup.IgnorePurchase);
 
-        GameObject setup = Build.Child("SetupSuggestedPopup", parent);
-        cSetupSuggestedPopup setupPopup = Build.Add<cSetupSuggestedPopup>(setup);
+        cSetupSuggestedPopup setupPopup = Build.Add<cSetupSuggestedPopup>(cPopupManager.GetInstance().gameObject);
         cSuggestedPurchaseManager manager = cSuggestedPurchaseManager.GetInstance();
         Suggest(manager.m_Action_SuggestJetpack, setupPopup, "Jetpacks");
         Suggest(manager.m_Action_SuggestMagnet, setupPopup, "Magnets");
@@ -503,10 +509,10 @@ public class StoreCall : MonoBehaviour
 
     void Awake()
     {
-        GetComponent<Button>().onClick.AddListener(Invoke);
+        GetComponent<Button>().onClick.AddListener(Click);
     }
 
-    void Invoke()
+    void Click()
     {
         MethodInfo method = m_Target.GetType().GetMethod(m_Method, BindingFlags.Instance | BindingFlags.Public, null, System.Type.EmptyTypes, null);
         method.Invoke(m_Target, null);
@@ -514,8 +520,9 @@ public class StoreCall : MonoBehaviour
 }
 
 /// <summary>
-/// On a store item made from a template: names its buttons and texts after the item it shows,
-/// so that `press Buy_&lt;item id&gt;` reaches it.
+/// On a copy made from a prefab, once it is given what it shows: a currency pack names its
+/// texts and buy button after the pack (press Buy_&lt;pack id&gt;), a carousel entry itself
+/// after its runner (press Character_&lt;runner&gt;).
 /// </summary>
 public class StoreItemNames : MonoBehaviour
 {

@@ -259,7 +259,7 @@ public static class Track
     #region End of a run
 
     /// <summary>
-    /// The game-over page (continue with an owned continue, the perk, gems, or a video; a 3 s
+    /// The game-over page (continue with an owned continue, the perk, its price, or a video; a 3 s
     /// countdown, shortened by a tap outside the buttons) and the results page's gem payout, wired
     /// as the scene wires them: when the countdown ends the results page shows, the run's gems
     /// are banked and the end-of-run checks (stats, missions, achievements, save) run.
@@ -275,7 +275,7 @@ public static class Track
         choice.m_OneButtonHolder = Build.Child("OneButton", gameOver);
         choice.m_TwoButtonHolder = Build.Child("TwoButtons", gameOver, false);
         GameObject one = ContinueButton(choice.m_OneButtonHolder, "Continue");
-        ContinueButton(choice.m_TwoButtonHolder, "ContinueGems");
+        ContinueButton(choice.m_TwoButtonHolder, "Continue");
         GameObject video = Build.Child("WatchVideo", choice.m_TwoButtonHolder);
         Build.Add<RectTransform>(video);
         Build.Add<UnityEngine.UI.Button>(video).onClick.AddListener(choice.VideoButtonPressed);
@@ -298,7 +298,8 @@ public static class Track
     }
 
     /// <summary>
-    /// A continue button: the store item "Continue_Running" (owned, perk, or paid with gems).
+    /// A continue button: the store item "Continue_Running" (owned, the perk's free one, or bought
+    /// at its price, doubling with each paid continue of the run).
     /// </summary>
     static GameObject ContinueButton(GameObject parent, string name)
     {

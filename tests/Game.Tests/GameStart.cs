@@ -24,6 +24,20 @@ static class GameStart
         StoreEvents.OnUnexpectedErrorInStore = delegate { };
         StoreEvents.OnUnexpectedStoreError = delegate { };
         SoomlaStore.TestOnlyMarketPays = false;
+        // So are the game's own static events.
+        cUIPage.OnPageShow = delegate { };
+        cUIPage.OnPageHide = delegate { };
+        cUIPage.OnPageEnterAction = delegate { };
+        cUIPage.OnPageExitAction = delegate { };
+        cUIPage.OnPageClosedViaBackButton = delegate { };
+        cUITab.OnTabPressed = delegate { };
+        cPopupManager.OnPopupAdded = delegate { };
+        cMissionManager.OnMissionsChanged = delegate { };
+        cDailyChallengeManager.OnLettersCompleted = delegate { };
+        cDailyChallengeManager.OnLetterCollected = delegate { };
+        cDailyChallengeManager.OnWordChanged = delegate { };
+        cMysteryBoxManager.OnMysteryRewardGiven = delegate { };
+        cMysteryBoxManager.OnMysteryRewardDismissed = delegate { };
         // The loading bar's sum is static, as in the game: a new process starts it at 0.
         cGameInit.m_fLoadingProgress = 0.0f;
         string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));

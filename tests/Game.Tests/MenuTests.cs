@@ -9,26 +9,28 @@ using Xunit;
 
 public class MenuTests
 {
-    /// <summary>
-    /// A fresh world; the game's static events drop the handlers of an earlier world's objects.
-    /// </summary>
-    static string Fresh()
+    /// <summary>A fresh world booted to the main menu (a returning player).</summary>
+    static void Start()
     {
-        string data = GameStart.FreshWorld();
-        cUIPage.OnPageShow = delegate { };
-        cUIPage.OnPageHide = delegate { };
-        cUIPage.OnPageEnterAction = delegate { };
-        cUIPage.OnPageExitAction = delegate { };
-        cUIPage.OnPageClosedViaBackButton = delegate { };
-        cUITab.OnTabPressed = delegate { };
-        cPopupManager.OnPopupAdded = delegate { };
-        cMissionManager.OnMissionsChanged = delegate { };
-        cDailyChallengeManager.OnLettersCompleted = delegate { };
-        cDailyChallengeManager.OnLetterCollected = delegate { };
-        cDailyChallengeManager.OnWordChanged = delegate { };
-        cMysteryBoxManager.OnMysteryRewardGiven = delegate { };
-        cMysteryBoxManager.OnMysteryRewardDismissed = delegate { };
-        return data;
+        GameStart.FreshWorld();
+        GameStart.Boot();
+    }
+
+    /// <summary>The lines the game logs while the action runs.</summary>
+    static List<string> Logged(Action action)
+    {
+        List<string> lines = new List<string>();
+        Action<string, string> log = (level, text) => lines.Add(text);
+        Debug.LogWritten += log;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Debug.LogWritten -= log;
+        }
+        return lines;
     }
 
     static string Text(string name)
@@ -47,19 +49,14 @@ public class MenuTests
         Program.Wait(0.5f);
     }
 
-    /// <summary>The device's back key for one frame.</summary>
+    /// <summary>The device's back key.</summary>
     static void Back()
     {
-        Input.SetKey(KeyCode.Escape, true);
-        Program.Step();
-        Input.SetKey(KeyCode.Escape, false);
+        Program.Run("back");
         Program.Wait(0.5f);
     }
 
-    /// <summary>
-    /// A run from the menu that ends on an obstacle (the runner is killed as cRunnerCollisions does
-    /// on a hit), through the game-over countdown to the results, then back to the menu.
-    /// </summary>
+    /// <summary>A run from the menu that ends on an obstacle (killed as cRunnerCollisions does on a hit), to the results.</summary>
     static void RunToResults()
     {
         Program.Tap();
@@ -69,14 +66,14 @@ public class MenuTests
         for (float t = 0.0f; t < 20.0f && !Visible("Results_Results"); t += Program.FRAME)
         {
             Program.Step();
+            // J38: no ad is ever ready, so the game over offers no video continue.
+            Assert.Null(GameObject.Find("WatchVideo"));
         }
         Assert.True(Visible("Results_Results"));
         Program.Wait(2.0f);
     }
 
-    /// <summary>
-    /// From the results back to the menu; the back key closes what the results opened (offers).
-    /// </summary>
+    /// <summary>From the results back to the menu; the back key closes what the results opened (offers).</summary>
     static void ResultsToMenu()
     {
         Press("Menu");
@@ -91,7 +88,7 @@ public class MenuTests
     [Fact]
     public void PauseResumeBackgroundAndQuitToTheMenuEndTheRunWithItsChecks()
     {
-        string data = Fresh();
+        string data = GameStart.FreshWorld();
         GameStart.StartRun();
         Program.Wait(3.0f);
 
@@ -131,8 +128,7 @@ public class MenuTests
     [Fact]
     public void MissionScreenListsTheSetAndASkipCompletesAMissionForGems()
     {
-        Fresh();
-        GameStart.Boot();
+        Start();
 
         Press("Missions");
         Assert.True(Visible("Mission_Objectives"));
@@ -150,9 +146,10 @@ public class MenuTests
         Assert.True(cPopupManager.GetInstance().IsPopupActive("popup_not_enough_gems"));
         Press("Cancel");
         ElneRex.cFatStoreManager.GetInstance().GiveItemForFree("currency_gems", 5000, "test");
-        Press("Skip_1");
-        Program.Wait(1.0f);
+        List<string> log = Logged(() => { Press("Skip_1"); Program.Wait(1.0f); });
         Assert.True(first.IsComplete());
+        // J41: the completion is an analytics event, written to the log.
+        Assert.Contains(log, line => line.StartsWith("Analytics") && line.Contains("Missions"));
         Assert.True(ElneRex.cFatStoreManager.GetInstance().GetItemBalance("currency_gems") < 5000);
         Assert.Equal("33% Complete", Text("SetComplete"));
 
@@ -165,8 +162,7 @@ public class MenuTests
     [Fact]
     public void DailyChallengeShowsTheWordAndItsTimeAndTheWholeWordPaysTheDaysReward()
     {
-        Fresh();
-        GameStart.Boot();
+        Start();
 
         Press("OpenDailyChallenge");
         Assert.True(Visible("DailyChallenge"));
@@ -197,8 +193,7 @@ public class MenuTests
     [Fact]
     public void TheMenuWithoutServicesOpensNoPopupAndTheBackKeyClosesTheTopPopup()
     {
-        Fresh();
-        GameStart.Boot();
+        Start();
         Program.Wait(8.0f);
 
         // J19 daily play is off, J20 no weekly popup without Facebook, J37 no studio message,
@@ -214,11 +209,11 @@ public class MenuTests
         Assert.Matches(new Regex("^[0-9]{2}:[0-9]{2}:[0-9]{2}:[0-9]{2}$"), Text("TournamentTimeLeft"));
 
         // J42: nothing visited yet, so the Shop and tab badges show; a visit clears its tab's badge.
-        Assert.NotNull(GameObject.Find("Shop/NewBadge"));
+        Assert.NotNull(GameObject.Find("ShopNew"));
         Press("Shop");
-        Assert.NotNull(GameObject.Find("TabGadgets/NewBadge"));
+        Assert.NotNull(GameObject.Find("TabGadgetsNew"));
         Press("TabGadgets");
-        Assert.Null(GameObject.Find("TabGadgets/NewBadge"));
+        Assert.Null(GameObject.Find("TabGadgetsNew"));
         Assert.Equal(1, cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_VISIT_STORE_PAGE_GADGETS, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME));
         Back();
 
@@ -227,6 +222,7 @@ public class MenuTests
         popups.OpenPopup("popup_LocalNotificationPermissions");
         popups.OpenPopup("popup_nonexistent");
         Program.Wait(0.5f);
+        Assert.False(popups.IsPopupInQueue("popup_nonexistent"));
         Assert.True(popups.IsPopupActive("popup_RateMe"));
         Assert.True(popups.IsPopupInQueue("popup_LocalNotificationPermissions"));
         Back();
@@ -240,8 +236,7 @@ public class MenuTests
     [Fact]
     public void SettingsTogglesAreSavedAndCreditsShow()
     {
-        Fresh();
-        GameStart.Boot();
+        Start();
 
         Press("OpenSettings");
         Assert.True(Visible("Settings"));
@@ -267,27 +262,7 @@ public class MenuTests
     [Fact]
     public void FinishedRunsKeepTheHighscoreAndBringTheFollowButtonAndTheRateAndNotificationPrompts()
     {
-        Fresh();
-        List<string> analytics = new List<string>();
-        Action<string, string> log = (level, text) => { if (text.StartsWith("Analytics")) analytics.Add(text); };
-        Debug.LogWritten += log;
-        try
-        {
-            PlayRuns();
-        }
-        finally
-        {
-            Debug.LogWritten -= log;
-        }
-
-        // J41: analytics events written to the log.
-        Assert.NotEmpty(analytics);
-    }
-
-    static void PlayRuns()
-    {
-        GameStart.Boot();
-
+        Start();
         cPopupManager popups = cPopupManager.GetInstance();
         for (int run = 1; run <= 6; run++)
         {
@@ -309,8 +284,8 @@ public class MenuTests
         Program.Wait(3.0f);
         Assert.NotEqual(string.Empty, Text("Highscore"));
 
-        // J21: one follow button on the menu after each results from the third run, Facebook and
-        // Twitter in turn (the sixth: Twitter); pressing it hides it for good.
+        // J21: one follow button on the menu after every third run, Facebook and Twitter in turn
+        // (third run: Facebook, sixth: Twitter); pressing it hides it for good.
         Assert.Null(GameObject.Find("FacebookLike"));
         Assert.NotNull(GameObject.Find("TwitterFollow"));
         Press("TwitterFollow");

@@ -18,15 +18,9 @@ public class RunTests
 
     static cCharacterController Runner { get { return Game.GetCharacterController(); } }
 
-    static int Stat(cStatsEnum.eIntStats stat)
-    {
-        return cSaveDataComponent_Stats.GetInstance().GetIntStat(stat, cStatsEnum.eStatPeriod.STATPERIOD_CURRENT_GAME);
-    }
+    static int Stat(cStatsEnum.eIntStats stat) { return cSaveDataComponent_Stats.GetInstance().GetIntStat(stat, cStatsEnum.eStatPeriod.STATPERIOD_CURRENT_GAME); }
 
-    static bool Visible(string page)
-    {
-        return cUIManager.GetInstance().IsPageVisible(page);
-    }
+    static bool Visible(string page) { return cUIManager.GetInstance().IsPageVisible(page); }
 
     /// <summary>
     /// Steps frames until the condition holds; fails after the given game seconds. The player
@@ -76,10 +70,8 @@ public class RunTests
         Program.Step();
     }
 
-    static GameObject Obstacle()
-    {
-        return OnTrack(go => go.CompareTag("Collision_Stumble_Obstacle"));
-    }
+    /// <summary>The deadly collider of an obstacle on the track (one a drone can take).</summary>
+    static GameObject Obstacle() { return OnTrack(go => go.CompareTag("Collision_Stumble_Obstacle") || go.CompareTag("Collision_Hit_Obstacle") || go.CompareTag("Collision_Laser_Obstacle")); }
 
     /// <summary>J03: the run speeds up, counts distance and score, and the track fills from the collection sets.</summary>
     [Fact]
@@ -269,18 +261,22 @@ public class RunTests
         Assert.True(Game.IsRunnerAliveAndRunnerMode());
     }
 
-    /// <summary>J13: after a death the continue (no video ready: one button) is paid and the run goes on.</summary>
+    /// <summary>J13: no video ready (one button); an unaffordable continue opens the not-enough popup, then, paid, the run goes on.</summary>
     [Fact]
     public void AContinueBringsTheRunnerBack()
     {
         GameStart.FreshWorld();
         GameStart.StartRun();
-        cFatStoreManager.GetInstance().GiveItemForFree(FatStore.MICROFILMS_CURRENCY_ITEM_ID, 1, "test");
         Touch(Obstacle());
         WaitFor(() => Visible("GameOver"), 5.0f);
         Assert.False(GameObject.Find("TwoButtons"));
 
         Assert.True(Program.Press("Continue"));
+        WaitFor(() => cPopupManager.GetInstance().IsPopupActive("popup_not_enough_microfilms"), 3.0f);
+        Program.Wait(5.0f);
+        Assert.False(Visible("Results_Results"));
+        cFatStoreManager.GetInstance().GiveItemForFree(FatStore.MICROFILMS_CURRENCY_ITEM_ID, 1, "bought in the popup");
+        Assert.True(Program.Press("Cancel"));
         WaitFor(() => Game.IsRunnerAliveAndRunnerMode() && !Game.m_bContinueMode, 10.0f);
 
         Assert.Equal(0, cFatStoreManager.GetInstance().GetItemBalance(FatStore.MICROFILMS_CURRENCY_ITEM_ID));

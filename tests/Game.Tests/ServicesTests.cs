@@ -2,14 +2,19 @@
 using System;
 using System.IO;
 using ElneRex;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
 public class ServicesTests : IDisposable
 {
+    public ServicesTests()
+    {
+        Debug.LogWritten += OnLog;
+    }
+
     public void Dispose()
     {
+        Debug.LogWritten -= OnLog;
         Environment.SetEnvironmentVariable(cFFDatabaseController.m_LegacyDataFileSetting, null);
         PlayerLoopStandIn.Reset();
     }
@@ -28,32 +33,56 @@ public class ServicesTests : IDisposable
         GameStart.Boot();
     }
 
-    /// <summary>
-    /// One pass of the results screen for a run that scored the given points: the screen submits
-    /// the score when enabled and shows the highscore popup after its delay. True if it did.
-    /// </summary>
-    static bool ShowResults(int score, out string highscoreShown)
+    /// <summary>True once the database stand-in has handed the legacy data to the game.</summary>
+    bool m_LegacyDataArrived = false;
+
+    void OnLog(string level, string text)
     {
-        cSaveDataComponent_Stats.GetInstance().SetStat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED, cStatsEnum.eStatPeriod.STATPERIOD_CURRENT_GAME, score);
+        if (text.StartsWith("FFDatabase: legacy data downloaded"))
+        {
+            m_LegacyDataArrived = true;
+        }
+    }
 
-        GameObject screen = new GameObject("Results");
-        screen.SetActive(false);
-        cResultsUpdateScore results = screen.AddComponent<cResultsUpdateScore>();
-        results.m_AfterHighscoreShown = new UnityEngine.Events.UnityEvent();
-        bool shown = false;
-        results.m_AfterHighscoreShown.AddListener(() => shown = true);
-        GameObject line = new GameObject("Highscore");
-        line.transform.SetParent(screen.transform, false);
-        cDisplayRunScore display = line.AddComponent<cDisplayRunScore>();
-        display.m_ScoreType = cDisplayRunScore.eScoreType.HIGH_SCORE;
-        display.m_Text = line.AddComponent<TextMeshProUGUI>();
+    /// <summary>
+    /// A run of about the given length that ends on an obstacle, through the game-over countdown to
+    /// the results page, which submits the score. Returns the run's score; highscoreShown is the
+    /// highscore popup's text, or null when the results page did not raise it.
+    /// </summary>
+    static int RunToResults(float seconds, out string highscoreShown)
+    {
+        Program.Wait(seconds);
+        Assert.True(cGameManager.GetInstance().IsRunnerMode());
+        int score = cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED, cStatsEnum.eStatPeriod.STATPERIOD_CURRENT_GAME);
+        cGameManager.GetInstance().SetRunnerDead(true, cRunner.eAnimationTime.DEATH_HIT);
+        for (float t = 0.0f; t < 20.0f && !cUIManager.GetInstance().IsPageVisible("Results_Results"); t += Program.FRAME)
+        {
+            Program.Step();
+        }
+        Assert.True(cUIManager.GetInstance().IsPageVisible("Results_Results"));
 
-        screen.SetActive(true);
-        Program.Wait(results.m_TimeTillHighscorePopupShown + 0.5f);
-        highscoreShown = display.m_Text.text;
-        UnityEngine.Object.Destroy(screen);
-        Program.Step();
-        return shown;
+        highscoreShown = null;
+        for (float t = 0.0f; t < 3.0f && highscoreShown == null; t += Program.FRAME)
+        {
+            Program.Step();
+            if (cPopupManager.GetInstance().IsPopupActive("popup_unlocked_message"))
+            {
+                highscoreShown = UnityEngine.Object.FindObjectOfType<cPopupUnlockedMessage>().m_HighscoreText.text;
+            }
+        }
+        return score;
+    }
+
+    /// <summary>From the results page straight into the next run.</summary>
+    static void Retry()
+    {
+        while (cPopupManager.GetInstance().AreAnyPopupsActive())
+        {
+            cPopupManager.GetInstance().CloseAllPopups();
+            Program.Wait(0.5f);
+        }
+        Assert.True(Program.Press("Retry"));
+        Program.Wait(4.0f);
     }
 
     [Fact]
@@ -62,17 +91,24 @@ public class ServicesTests : IDisposable
         StartGame(null);
         ZendeNor.cSocialPlayer me = ZendeNor.cSocialPlayerManager.GetInstance().GetMe();
         string shown;
+        Program.Tap();
 
-        Assert.False(ShowResults(1000, out shown));             // the first score is kept, but beats nothing
-        Assert.Equal(1000, me.GetHighscore("Main"));
+        int first = RunToResults(3.0f, out shown);
+        Assert.True(first > 0);
+        Assert.Equal(first, me.GetHighscore("Main"));
+        Assert.Null(shown);                                     // the first score beats nothing
 
-        Assert.True(ShowResults(1500, out shown));
-        Assert.Equal(1500, me.GetHighscore("Main"));
-        Assert.Equal("1,500", shown);
+        Retry();
+        int better = RunToResults(8.0f, out shown);
+        Assert.True(better > first);
+        Assert.Equal(better, me.GetHighscore("Main"));
+        Assert.Equal(better.ToString("#,##0"), shown);
 
-        Assert.False(ShowResults(800, out shown));
-        Assert.Equal(1500, me.GetHighscore("Main"));
-        Assert.Equal("1,500", shown);
+        Retry();
+        int lower = RunToResults(0.5f, out shown);
+        Assert.True(lower < better);
+        Assert.Equal(better, me.GetHighscore("Main"));
+        Assert.Null(shown);
     }
 
     [Fact]
@@ -85,6 +121,7 @@ public class ServicesTests : IDisposable
 
         Program.Wait(8.0f);
 
+        Assert.True(m_LegacyDataArrived);
         Assert.Equal(coins, store.GetItemBalance("currency_gems"));
         Assert.Equal(gems, store.GetItemBalance("currency_microfilms"));
         Assert.Equal(0, store.GetVirtualGoodUpgradeLevel("Upgrade_Jetpack"));
@@ -99,6 +136,7 @@ public class ServicesTests : IDisposable
 
         Program.Wait(8.0f);
 
+        Assert.True(m_LegacyDataArrived);
         Assert.Equal(5000, store.GetItemBalance("currency_gems"));
         Assert.Equal(399999, store.GetItemBalance("currency_microfilms"));
         Assert.Equal(2, store.GetVirtualGoodUpgradeLevel("Upgrade_Jetpack"));

@@ -65,25 +65,30 @@ public class StoreJobsTests : IDisposable
         Program.Wait(1.0f);
     }
 
-    /// <summary>Opens the store (the HUB's Shop button), then a store page.</summary>
-    static void OpenStore(string page)
+    /// <summary>Opens the store (the HUB's Shop button, on the gadgets) and presses a store tab.</summary>
+    static void OpenStore(string tab)
     {
         Press("Shop");
-        if (page != "gadget")
+        if (tab != null)
         {
-            cUIManager.GetInstance().ShowPage(page);
-            Program.Wait(1.0f);
+            Press(tab);
         }
     }
 
-    // J09: at the start of a run the offers are shown when affordable; each buys with gems and is used.
+    // J09: at the start of a run an owned +5 multiplier is used for free; a drone and an airdrop are
+    // bought with gems and used.
     [Fact]
-    public void RunStartOffersBuyAndUseAnAirdropAFiveTimesMultiplierAndADrone()
+    public void RunStartOffersUseAnOwnedMultiplierAndBuyADroneAndAnAirdrop()
     {
-        Give(FatStore.GEMS_CURRENCY_ITEM_ID, 6000);
+        Give(FatStore.FIVEX_MULTIPLIER_GOOD_ITEM_ID, 1);
+        Give(FatStore.GEMS_CURRENCY_ITEM_ID, 3000);
         Program.Tap();
         Program.Wait(3.5f);
         Assert.True(cGameManager.GetInstance().IsRunnerMode());
+        foreach (string offer in new string[] { "Plus5Multiplier", "BuyDrone", "AirDrop" })
+        {
+            Assert.True(GameObject.Find(offer).GetComponent<cIngameButton>().m_bVisible, offer);
+        }
 
         Press("Plus5Multiplier");
         Assert.Equal(3000, Balance(FatStore.GEMS_CURRENCY_ITEM_ID));
@@ -101,6 +106,7 @@ public class StoreJobsTests : IDisposable
         Assert.Equal(500, Balance(FatStore.GEMS_CURRENCY_ITEM_ID));
         Assert.True(cGameManager.GetInstance().m_bStartInAirDrop);
         Assert.Equal(1, Stat(cStatsEnum.eIntStats.INTSTAT_AIRDROPS_USED));
+        Assert.False(PopupShown("popup_Wait"));
     }
 
     // J22 + J31: short of gems, an item's buy button opens the top-up popup with packs that cover the
@@ -108,7 +114,7 @@ public class StoreJobsTests : IDisposable
     [Fact]
     public void BuyingWithGemsAndTheNotEnoughPopupAndTheStarterPackPromptOnTheThirdShopEntry()
     {
-        OpenStore("gadget");
+        OpenStore(null);
         Press("Buy_" + FatStore.MYSTERY_BOX_GOOD_ITEM_ID);
         Assert.True(PopupShown("popup_not_enough_gems"));
         Assert.Equal("Bag of Diamonds", Text("Name_Slot_1"));
@@ -130,10 +136,12 @@ public class StoreJobsTests : IDisposable
         Assert.True(PopupShown("popup_StarterDeal"));
     }
 
-    // J23: a real-money pack goes to the market, which answers unpaid: nothing is credited.
+    // J23: the restore at the start found no paid deal; a real-money pack goes to the market, which
+    // answers unpaid: nothing is credited.
     [Fact]
-    public void ARealMoneyGemPackFromTheGemsPageIsNotPaidAndCreditsNothing()
+    public void NothingIsRestoredAndARealMoneyGemPackIsNotPaidAndCreditsNothing()
     {
+        Assert.True(cDealsManager.GetInstance().GetDealItem(FatStore.VALUE_PACK_GOOD_ITEM_ID).IsDealValid());
         Press("Gems");
         Press("Buy_" + FatStore.BAG_OF_PACK_ITEM_ID);
         Assert.Equal(0, Balance(FatStore.GEMS_CURRENCY_ITEM_ID));
@@ -145,7 +153,7 @@ public class StoreJobsTests : IDisposable
     public void UpgradingAGadgetToItsLastLevelShowsFullyUpgraded()
     {
         Give(FatStore.GEMS_CURRENCY_ITEM_ID, 1000000);
-        OpenStore("gadget");
+        OpenStore(null);
         for (int level = 1; level <= 6; level++)
         {
             Press("Buy_" + FatStore.MAGNET_GOOD_ITEM_ID);
@@ -161,7 +169,7 @@ public class StoreJobsTests : IDisposable
     public void BuyingACharacterEquipsItAndSwitchingBackEquipsTheOther()
     {
         Give(FatStore.GEMS_CURRENCY_ITEM_ID, 1000000);
-        OpenStore("characters");
+        OpenStore("TabCharacters");
         Press("Character_" + cCharacterManager.eRunner.JoannaGoodtug);
         Assert.Equal("5,000", Text("CharacterPrice"));
         Press("Buy_Character");
@@ -181,7 +189,7 @@ public class StoreJobsTests : IDisposable
     [Fact]
     public void ALockedStartingAreaIsUnlockedWithMicrofilmsAndEquipped()
     {
-        OpenStore("starting_areas");
+        OpenStore("TabAreas");
         Assert.True(StoreManager().IsEquipped(FatStore.JUNGLE_GOOD_ITEM_ID));
         Press("Buy_" + FatStore.TOWN_GOOD_ITEM_ID);
         Assert.True(PopupShown("popup_not_enough_microfilms"));
@@ -192,6 +200,7 @@ public class StoreJobsTests : IDisposable
         Assert.Equal(5, Balance(FatStore.MICROFILMS_CURRENCY_ITEM_ID));
         Assert.True(StoreManager().IsEquipped(FatStore.TOWN_GOOD_ITEM_ID));
         Assert.False(StoreManager().IsEquipped(FatStore.JUNGLE_GOOD_ITEM_ID));
+        Assert.False(PopupShown("popup_Wait"));
     }
 
     // J28: preview, buy (saved to the camera roll, goodie counted), and save again once owned for free.
@@ -199,7 +208,7 @@ public class StoreJobsTests : IDisposable
     public void AWallpaperIsPreviewedBoughtAndSavedToTheCameraRoll()
     {
         Give(FatStore.GEMS_CURRENCY_ITEM_ID, 10000);
-        OpenStore("goodies");
+        OpenStore("TabGoodies");
         Press("Preview_" + FatStore.SNOW_GOOD_ITEM_ID);
         Assert.True(cWallpaperPreview.GetInstance().m_PreviewObject.activeSelf);
         Press("ClosePreview");
@@ -218,7 +227,7 @@ public class StoreJobsTests : IDisposable
     public void ABoughtMysteryBoxOpensGrantsItsPrizeAndIsUsedUp()
     {
         Give(FatStore.GEMS_CURRENCY_ITEM_ID, 750);
-        OpenStore("gadget");
+        OpenStore(null);
         Press("Buy_" + FatStore.MYSTERY_BOX_GOOD_ITEM_ID);
         Assert.True(PopupShown("popup_MysteryBriefcase"));
         Assert.Equal(1, Balance(FatStore.MYSTERY_BOX_GOOD_ITEM_ID));
@@ -237,7 +246,7 @@ public class StoreJobsTests : IDisposable
     [Fact]
     public void ADealCardOpensItsPurchasePopupAndAPaidDealGivesItsBundle()
     {
-        OpenStore("deals");
+        OpenStore("TabDeals");
         Press("Buy_" + FatStore.VALUE_PACK_GOOD_ITEM_ID);
         Assert.True(PopupShown("popup_Deals_Purchase"));
         Press("Buy_Deal");
@@ -247,12 +256,15 @@ public class StoreJobsTests : IDisposable
         SoomlaStore.TestOnlyMarketPays = true;
         Press("Buy_Deal");
         Assert.Equal(1, Balance(FatStore.VALUE_PACK_GOOD_ITEM_ID));
-        Assert.True(Balance(FatStore.GEMS_CURRENCY_ITEM_ID) > 0);
-        Assert.True(Balance(FatStore.DEALVALUE_AIRDROP_GOOD_ITEM_ID) + Balance(FatStore.AIRDROP_GOOD_ITEM_ID) > 0);
+        Assert.Equal(15000, Balance(FatStore.GEMS_CURRENCY_ITEM_ID));
+        Assert.Equal(45, Balance(FatStore.MICROFILMS_CURRENCY_ITEM_ID));
+        Assert.Equal(5, Balance(FatStore.AIRDROP_GOOD_ITEM_ID));
         Assert.False(PopupShown("popup_Deals_Purchase"));
+        Assert.Equal("Purchased", Text("Price_" + FatStore.VALUE_PACK_GOOD_ITEM_ID));
     }
 
-    // J32: after every second run a gadget upgrade is suggested in a popup that sells it.
+    // J32: after every second run a gadget upgrade is suggested in a popup that sells it. The results
+    // page asks for the suggestion after each run (cResultsUpdateScore.cs:193-196).
     [Fact]
     public void AfterTheSecondRunAGadgetUpgradeIsSuggestedAndCanBeBought()
     {
@@ -267,16 +279,6 @@ public class StoreJobsTests : IDisposable
         Give(FatStore.GEMS_CURRENCY_ITEM_ID, 750);
         Press("Buy_Suggested_" + FatStore.MAGNET_GOOD_ITEM_ID);
         Assert.Equal(1, StoreManager().GetVirtualGoodUpgradeLevel(FatStore.MAGNET_GOOD_ITEM_ID));
-    }
-
-    [Fact]
-    public void ScratchDeath()
-    {
-        Program.Tap();
-        Program.Wait(5.0f);
-        Give(FatStore.MICROFILMS_CURRENCY_ITEM_ID, 1);
-        cGameManager.GetInstance().SetRunnerDead(true, cRunner.eAnimationTime.DEATH_HIT);
-        Program.Wait(3.0f);
-        foreach (cUIPage p in UnityEngine.Object.FindObjectsOfType<cUIPage>()) { if (p.name == "GameOver") { Console.WriteLine("DBGX page " + p.transform.parent.name + " children " + p.transform.childCount); foreach (Component c in p.GetComponents<Component>()) Console.WriteLine("DBGX  comp " + c.GetType().Name); foreach (Transform t in p.GetComponentsInChildren<Transform>(true)) Console.WriteLine("DBGX  " + t.name + " " + t.gameObject.activeSelf); } }
+        Assert.False(PopupShown("popup_Suggested_Purchase_Upgrade"));
     }
 }
