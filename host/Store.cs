@@ -357,6 +357,11 @@ public static class Store
         items.m_EquippedButton.name = "Equipped";
         items.m_LockedButton.name = "Locked";
         items.m_CollectButton.name = "Collect";
+        // Their labels: the one shown tells the state of the character shown.
+        foreach (GameObject button in new GameObject[] { items.m_PurchaseButton, items.m_EquipButton, items.m_EquippedButton, items.m_LockedButton, items.m_CollectButton })
+        {
+            Build.Child<TextMeshProUGUI>("CharacterButton", button).text = button.name.Replace("_Character", "");
+        }
         go.SetActive(true);
     }
 

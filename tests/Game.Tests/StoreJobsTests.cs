@@ -263,17 +263,29 @@ public class StoreJobsTests : IDisposable
         Assert.Equal("Purchased", Text("Price_" + FatStore.VALUE_PACK_GOOD_ITEM_ID));
     }
 
-    // J32: after every second run a gadget upgrade is suggested in a popup that sells it. The results
-    // page asks for the suggestion after each run (cResultsUpdateScore.cs:193-196).
+    // J32: after every second run a gadget upgrade is suggested in a popup that sells it.
     [Fact]
     public void AfterTheSecondRunAGadgetUpgradeIsSuggestedAndCanBeBought()
     {
-        cSuggestedPurchaseManager.GetInstance().ShowSuggestedPopup();
-        Program.Wait(1.0f);
-        Assert.False(PopupShown("popup_Suggested_Purchase_Upgrade"));
-        cSuggestedPurchaseManager.GetInstance().ShowSuggestedPopup();
-        Program.Wait(1.0f);
-        Assert.True(PopupShown("popup_Suggested_Purchase_Upgrade"));
+        for (int run = 1; run <= 2; run++)
+        {
+            Program.Tap();
+            Program.Wait(5.0f);
+            // The runner hits an obstacle (as cRunnerCollisions reports it); the results follow.
+            cGameManager.GetInstance().SetRunnerDead(true, cRunner.eAnimationTime.DEATH_HIT);
+            Program.Wait(10.0f);
+            Assert.True(cUIManager.GetInstance().IsPageVisible("Results_Results"));
+            Assert.Equal(run == 2, PopupShown("popup_Suggested_Purchase_Upgrade") || cPopupManager.GetInstance().IsPopupInQueue("popup_Suggested_Purchase_Upgrade"));
+            if (run == 1)
+            {
+                // Back to the menu, past what the results opened (rate-me, notifications).
+                Press("Menu");
+                for (int i = 0; i < 5 && cPopupManager.GetInstance().CloseTopMostPopup(); i++)
+                {
+                    Program.Wait(1.0f);
+                }
+            }
+        }
         Assert.Equal("MAGNET", cSuggestedPurchaseManager.GetInstance().GetSuggestedPurchaseAsString());
 
         Give(FatStore.GEMS_CURRENCY_ITEM_ID, 750);
