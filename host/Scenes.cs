@@ -463,16 +463,18 @@ public static class Scenes
         TextValue(inGame, "Score", cTextValue.eType.TYPE_SCORE);
         TextValue(inGame, "Gems", cTextValue.eType.TYPE_GEMS);
         TextValue(inGame, "Multiplier", cTextValue.eType.TYPE_MULTIPLIER);
-        IngameButton(inGame, "Pause", cButton.eButton.INGAME_PAUSE);
-        IngameButton(inGame, "SloMo", cButton.eButton.INGAME_SLOMO);
-        IngameButton(inGame, "UseDrone", cButton.eButton.INGAME_USE_DRONE);
+        // The run's buttons and bars register with cEasyMenu in Start, so they sit on the always-active
+        // group and show themselves (their canvases) when the game says so.
+        IngameButton(inGameGroup, "Pause", cButton.eButton.INGAME_PAUSE);
+        IngameButton(inGameGroup, "SloMo", cButton.eButton.INGAME_SLOMO);
+        IngameButton(inGameGroup, "UseDrone", cButton.eButton.INGAME_USE_DRONE);
         // The run-start offers are store items: use one owned, or buy one with gems.
-        IngameStoreItem<cStoreItemAirdrop>(inGame, "AirDrop", cButton.eButton.INGAME_AIRDROP, FatStore.AIRDROP_GOOD_ITEM_ID);
-        IngameStoreItem<cStoreItemMultiplier>(inGame, "Plus5Multiplier", cButton.eButton.INGAME_PLUS_5_MULTIPLIER, FatStore.FIVEX_MULTIPLIER_GOOD_ITEM_ID);
-        IngameStoreItem<cDroneStoreItemInGame>(inGame, "BuyDrone", cButton.eButton.INGAME_BUY_DRONE, FatStore.STANDARD_DRONE_GOOD_ITEM_ID);
+        IngameStoreItem<cStoreItemAirdrop>(inGameGroup, "AirDrop", cButton.eButton.INGAME_AIRDROP, FatStore.AIRDROP_GOOD_ITEM_ID);
+        IngameStoreItem<cStoreItemMultiplier>(inGameGroup, "Plus5Multiplier", cButton.eButton.INGAME_PLUS_5_MULTIPLIER, FatStore.FIVEX_MULTIPLIER_GOOD_ITEM_ID);
+        IngameStoreItem<cDroneStoreItemInGame>(inGameGroup, "BuyDrone", cButton.eButton.INGAME_BUY_DRONE, FatStore.STANDARD_DRONE_GOOD_ITEM_ID);
         for (cIngameProgressBar.eProgressBar type = (cIngameProgressBar.eProgressBar)0; type < cIngameProgressBar.eProgressBar.COUNT; type++)
         {
-            Build.Art(Build.Child<cIngameProgressBar>("Bar_" + type, inGame)).m_Type = type;
+            Build.Art(Build.Child<cIngameProgressBar>("Bar_" + type, inGameGroup)).m_Type = type;
         }
         // The counter lives on the always-active group; its images on the (hidden until shown) page.
         GameObject counterPage = Page(inGameGroup, "ingame_321GO_Page", false);
@@ -565,6 +567,8 @@ public static class Scenes
         GameObject go = Build.Child(name, parent, false);
         T item = Build.Art(Build.Add<T>(go));
         item.m_SoomlaItemID = itemId;
+        // Bought without the wait popup: their success handlers do not close it (cStoreItemAirdrop.cs:78).
+        item.m_ShowWaitPopupOnStartPurchase = false;
         Build.Add<Button>(go).onClick.AddListener(item.PurchaseItem);
         HUDButton(go, type);
         go.SetActive(true);

@@ -39,13 +39,6 @@ public static class Store
             CloseButton(page);
         }
 
-        // The run-start offers (HUD items of the InGame page) buy without the wait popup: their
-        // success handlers do not close it (cStoreItemAirdrop.cs:78, cStoreItemMultiplier, cDroneStoreItemInGame).
-        foreach (cStoreItem offer in ui.transform.Find("InGame/InGame").GetComponentsInChildren<cStoreItem>(true))
-        {
-            offer.m_ShowWaitPopupOnStartPurchase = false;
-        }
-
         // Gadgets: a category per gadget, each with its one upgradable good.
         for (int i = 0; i < Gadgets.Length; i++)
         {

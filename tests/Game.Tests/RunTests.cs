@@ -209,6 +209,9 @@ public class RunTests
         Program.Tap();
         Program.Wait(4.0f);
         Assert.Equal(1, Game.m_DroneUsesLeftForRun);
+        Assert.False(Program.Press("UseDrone"));
+        // The button shows once the run-start offers are gone.
+        Program.Wait(cTweakables.m_fAirDropButtonTime);
 
         Assert.True(Program.Press("UseDrone"));
         Assert.True(Runner.IsDroneActivated());
