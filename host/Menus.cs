@@ -22,13 +22,11 @@ public static class Menus
         Settings(ui.transform.Find("settings_ui").gameObject, hub);
         Missions(ui.transform.Find("Missions/Mission_Objectives").gameObject);
         DailyChallenge(ui, hub);
-        Results(ui.transform.Find("Results/Results_Results").gameObject);
+        // The results page submits the run's score (highscore, rate-me and notification prompts).
+        Build.Add<cResultsUpdateScore>(ui.transform.Find("Results/Results_Results").gameObject);
         PauseExit(ui.transform.Find("pause_ui/pause_ui_page/Home").gameObject);
         StorePages(ui.transform.Find("StorePages").gameObject, hub);
-        if (cPopupManager.GetInstance() != null)
-        {
-            Popups(cPopupManager.GetInstance().m_PopupsAttachedTo.gameObject);
-        }
+        Popups(cPopupManager.GetInstance().m_PopupsAttachedTo.gameObject);
     }
 
     #region HUB
@@ -47,13 +45,10 @@ public static class Menus
         Build.Add<cProjectorHighscore>(Text(hub, "Highscore").gameObject);
         TextMeshProUGUI timeLeft = Text(hub, "TournamentTimeLeft");
         Build.Add<cWeeklyTournamentCountdown>(timeLeft.gameObject).m_TimerText = timeLeft;
-        Add<cShowWeeklyTournaments>(hub, "WeeklyResults").m_PopupToShow = "popup_WeeklyLeaderboard";
-        if (cWeeklyTournamentManager.GetInstance() != null)
-        {
-            cWeeklyTournamentManager.GetInstance().m_ShowPopup.AddListener(() => cPopupManager.GetInstance().OpenPopup("popup_WeeklyLeaderboard"));
-        }
+        Build.Child<cShowWeeklyTournaments>("WeeklyResults", hub).m_PopupToShow = "popup_WeeklyLeaderboard";
+        cWeeklyTournamentManager.GetInstance().m_ShowPopup.AddListener(() => cPopupManager.GetInstance().OpenPopup("popup_WeeklyLeaderboard"));
 
-        Add<cDisableObjectForLowEndDevices>(hub, "HighEndEffects");
+        Build.Child<cDisableObjectForLowEndDevices>("HighEndEffects", hub);
     }
 
     /// <summary>
@@ -76,14 +71,14 @@ public static class Menus
     /// </summary>
     static void Settings(GameObject group, GameObject hub)
     {
-        Button(hub.transform.Find("HUB_Buttons").gameObject, "OpenSettings", () => cUIManager.GetInstance().ShowPage("Settings"));
+        Build.Button(hub.transform.Find("HUB_Buttons").gameObject, "OpenSettings", () => cUIManager.GetInstance().ShowPage("Settings"));
         GameObject settings = group.transform.Find("Settings").gameObject;
-        GameButton(settings, "SettingsMusic", cButton.eButton.TOGGLE_MUSIC);
+        Build.GameButton(settings, "SettingsMusic", cButton.eButton.TOGGLE_MUSIC);
         Build.Add<cTextValue>(Text(settings, "MusicState").gameObject).m_TextType = cTextValue.eType.TYPE_MUSIC;
-        GameButton(settings, "SettingsSound", cButton.eButton.TOGGLE_SOUND);
+        Build.GameButton(settings, "SettingsSound", cButton.eButton.TOGGLE_SOUND);
         Build.Add<cTextValue>(Text(settings, "SoundState").gameObject).m_TextType = cTextValue.eType.TYPE_SOUND;
-        GameButton(settings, "SettingsCredits", cButton.eButton.CREDITS);
-        GameButton(settings, "SettingsTutorial", cButton.eButton.TUTORIAL);
+        Build.GameButton(settings, "SettingsCredits", cButton.eButton.CREDITS);
+        Build.GameButton(settings, "SettingsTutorial", cButton.eButton.TUTORIAL);
         Text(group.transform.Find("Credits").gameObject, "CreditsText").text = "Credits";
     }
 
@@ -98,27 +93,27 @@ public static class Menus
     static void Missions(GameObject page)
     {
         cMissionScreen screen = Build.Add<cMissionScreen>(page);
-        screen.m_ItemsObj = Child(page, "Items");
-        screen.m_NoMoreMissionsObj = Child(page, "NoMoreMissions");
+        screen.m_ItemsObj = Build.Child("Items", page);
+        screen.m_NoMoreMissionsObj = Build.Child("NoMoreMissions", page);
         screen.m_PercentageComplete = Text(page, "SetComplete");
         screen.m_NextMultiplierText = Text(page, "NextMultiplier");
         // The bar runs 0..100 (percent of the set complete).
-        screen.m_ProgressSliderBar = Child(page, "SetProgress").AddComponent<Slider>();
+        screen.m_ProgressSliderBar = Build.Child("SetProgress", page).AddComponent<Slider>();
         screen.m_ProgressSliderBar.maxValue = 100.0f;
         screen.m_MissionItems = new cMissionItem[cMissionManager.MAX_ACTIVE_MISSIONS];
         for (int i = 0; i < screen.m_MissionItems.Length; i++)
         {
-            GameObject row = Child(screen.m_ItemsObj, "Mission_" + (i + 1));
+            GameObject row = Build.Child("Mission_" + (i + 1), screen.m_ItemsObj);
             cMissionItem item = StoreItem<cMissionItem>(row);
             item.m_MissionScreen = screen;
             item.NameText = Text(row, "Name");
             item.DescriptionText = Text(row, "Description");
-            item.Incomplete = Child(row, "Incomplete");
-            item.Complete = Child(row, "Complete");
-            Button(row, "Skip_" + (i + 1), item.PurchaseItem);
+            item.Incomplete = Build.Child("Incomplete", row);
+            item.Complete = Build.Child("Complete", row);
+            Build.Button(row, "Skip_" + (i + 1), item.PurchaseItem);
             screen.m_MissionItems[i] = item;
         }
-        Button(page, "MissionsClose", () => cUIManager.GetInstance().HidePage("Mission_Objectives"));
+        Build.Button(page, "MissionsClose", () => cUIManager.GetInstance().HidePage("Mission_Objectives"));
     }
 
     #endregion
@@ -131,36 +126,28 @@ public static class Menus
     /// </summary>
     static void DailyChallenge(GameObject ui, GameObject hub)
     {
-        GameObject group = new GameObject("DailyChallenge");
-        group.transform.SetParent(ui.transform, false);
-        cUIPageGroup pageGroup = Build.Add<cUIPageGroup>(group);
-        pageGroup.m_GroupName = "DailyChallenge";
-        pageGroup.m_GroupType = cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY;
-        GameObject page = Child(group, "DailyChallenge", false);
-        page.AddComponent<CanvasGroup>();
-        cUIPage uiPage = Build.Add<cUIPage>(page);
-        uiPage.m_PageName = "DailyChallenge";
-        Button(hub.transform.Find("HUB_Buttons").gameObject, "OpenDailyChallenge", () => cUIManager.GetInstance().ShowPage("DailyChallenge"));
-        Button(page, "DailyChallengeClose", () => cUIManager.GetInstance().HidePage("DailyChallenge"));
+        GameObject page = Build.Page(Build.Group(ui, "DailyChallenge", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY), "DailyChallenge");
+        Build.Button(hub.transform.Find("HUB_Buttons").gameObject, "OpenDailyChallenge", () => cUIManager.GetInstance().ShowPage("DailyChallenge"));
+        Build.Button(page, "DailyChallengeClose", () => cUIManager.GetInstance().HidePage("DailyChallenge"));
 
         cDailyChallengeScreen screen = Build.Add<cDailyChallengeScreen>(page);
         screen.m_TimeRemaining = Text(page, "TimeLeft");
         screen.m_CurrentRewardText = Text(page, "Reward");
         screen.m_CompletedChallengeText = Text(page, "Completed");
-        screen.m_CurrentRewardIcon = Child(page, "RewardIcon").AddComponent<Image>();
-        screen.m_Briefcase_Image = Child(page, "Briefcase", false);
-        screen.m_Currency_Image = Child(page, "Currency", false);
-        screen.m_TopSectionActive = Child(page, "ChallengeActive");
-        screen.m_TopSectionComplete = Child(page, "ChallengeComplete", false);
+        screen.m_CurrentRewardIcon = Build.Child("RewardIcon", page).AddComponent<Image>();
+        screen.m_Briefcase_Image = Build.Child("Briefcase", page, false);
+        screen.m_Currency_Image = Build.Child("Currency", page, false);
+        screen.m_TopSectionActive = Build.Child("ChallengeActive", page);
+        screen.m_TopSectionComplete = Build.Child("ChallengeComplete", page, false);
         string[] days = { FatStore.DAILYCHALLENGE_DAY1_GOOD_ITEM_ID, FatStore.DAILYCHALLENGE_DAY2_GOOD_ITEM_ID, FatStore.DAILYCHALLENGE_DAY3_GOOD_ITEM_ID, FatStore.DAILYCHALLENGE_DAY4_GOOD_ITEM_ID, FatStore.DAILYCHALLENGE_DAY5_GOOD_ITEM_ID };
         screen.m_Days = new cDailyChallengeItem[days.Length];
         for (int i = 0; i < days.Length; i++)
         {
-            GameObject day = Child(page, "Day_" + (i + 1));
+            GameObject day = Build.Child("Day_" + (i + 1), page);
             cDailyChallengeItem item = StoreItem<cDailyChallengeItem>(day);
             item.m_SoomlaItemID = days[i];
-            item.m_Locked = Child(day, "Locked");
-            item.m_Unlocked = Child(day, "Unlocked", false);
+            item.m_Locked = Build.Child("Locked", day);
+            item.m_Unlocked = Build.Child("Unlocked", day, false);
             screen.m_Days[i] = item;
         }
 
@@ -168,11 +155,8 @@ public static class Menus
         Build.Add<cDailyChallengeScreenInit>(ui).m_Screen = screen;
 
         // The toast shown on each letter picked up shows the word's letters too.
-        if (cNotificationManager.GetInstance() != null)
-        {
-            cDailyChallengeNotification notification = cNotificationManager.GetInstance().m_DailyChallengeNotification;
-            notification.m_LettersDisplay = Letters(notification.gameObject);
-        }
+        cDailyChallengeNotification notification = cNotificationManager.GetInstance().m_DailyChallengeNotification;
+        notification.m_LettersDisplay = Letters(notification.gameObject);
     }
 
     /// <summary>
@@ -180,14 +164,14 @@ public static class Menus
     /// </summary>
     static cDailyChallengeLettersDisplay Letters(GameObject parent)
     {
-        GameObject letters = Child(parent, "Letters", false);
+        GameObject letters = Build.Child("Letters", parent, false);
         cDailyChallengeLettersDisplay display = Build.Add<cDailyChallengeLettersDisplay>(letters);
         display.m_Letters = new GameObject[5];
         display.m_LockedLetters = new TextMeshProUGUI[5];
         display.m_UnlockedLetters = new TextMeshProUGUI[5];
         for (int i = 0; i < 5; i++)
         {
-            display.m_Letters[i] = Child(letters, "Letter_" + (i + 1));
+            display.m_Letters[i] = Build.Child("Letter_" + (i + 1), letters);
             display.m_LockedLetters[i] = Text(display.m_Letters[i], "Locked");
             display.m_UnlockedLetters[i] = Text(display.m_Letters[i], "Collected");
         }
@@ -198,18 +182,6 @@ public static class Menus
     #endregion
 
     #region Results and end of run
-
-    /// <summary>
-    /// The results page submits the run's score (highscore, rate-me and notification prompts);
-    /// the component is added once, whoever builds the results page first.
-    /// </summary>
-    static void Results(GameObject page)
-    {
-        if (page.GetComponent<cResultsUpdateScore>() == null)
-        {
-            Build.Add<cResultsUpdateScore>(page);
-        }
-    }
 
     /// <summary>
     /// Leaving a run from the pause page runs the end-of-run checks (stats, missions,
@@ -241,12 +213,7 @@ public static class Menus
         }
         foreach (string pageName in pages)
         {
-            Transform page = storePages.transform.Find(pageName);
-            if (page == null)
-            {
-                continue;
-            }
-            GameObject bar = Child(page.gameObject, "StoreTabs");
+            GameObject bar = Build.Child("StoreTabs", storePages.transform.Find(pageName).gameObject);
             cStorePageStats stats = Build.Add<cStorePageStats>(bar);
             UnityEngine.Events.UnityAction[] visits = { stats.EnterGadgets, stats.EnterCharacterSelect, stats.EnterStartingAreas, stats.EnterGoodiesPage, stats.EnterDealsPage };
             for (int i = 0; i < tabs.Length; i++)
@@ -256,15 +223,12 @@ public static class Menus
         }
 
         cNewItemNotificationManager manager = cNewItemNotificationManager.GetInstance();
-        if (manager != null)
-        {
-            manager.m_AnythingNewIcons = new GameObject[] { Badge(hub.transform.Find("HUB_Buttons/Shop").gameObject, "ShopNew") };
-            manager.m_TabGadgetIcons = badges[0].ToArray();
-            manager.m_TabCharacterIcons = badges[1].ToArray();
-            manager.m_TabAreaIcons = badges[2].ToArray();
-            manager.m_TabGoodieIcons = badges[3].ToArray();
-            manager.m_TabDealIcons = badges[4].ToArray();
-        }
+        manager.m_AnythingNewIcons = new GameObject[] { Badge(hub.transform.Find("HUB_Buttons/Shop").gameObject, "ShopNew") };
+        manager.m_TabGadgetIcons = badges[0].ToArray();
+        manager.m_TabCharacterIcons = badges[1].ToArray();
+        manager.m_TabAreaIcons = badges[2].ToArray();
+        manager.m_TabGoodieIcons = badges[3].ToArray();
+        manager.m_TabDealIcons = badges[4].ToArray();
     }
 
     /// <summary>
@@ -283,7 +247,7 @@ public static class Menus
     /// </summary>
     static GameObject Tab(GameObject parent, string name, string pageName, UnityEngine.Events.UnityAction visit)
     {
-        GameObject go = Child(parent, name);
+        GameObject go = Build.Child(name, parent);
         cUITab tab = Build.Add<cUITab>(go);
         tab.m_PageName = pageName;
         Button button = go.AddComponent<Button>();
@@ -301,64 +265,30 @@ public static class Menus
     /// </summary>
     static void Popups(GameObject parent)
     {
-        GameObject weekly = Child(parent, "popup_WeeklyLeaderboard", false);
+        GameObject weekly = Build.Child("popup_WeeklyLeaderboard", parent, false);
         weekly.AddComponent<Animation>();
         cPopupWeeklyLeaderboard leaderboard = Build.Add<cPopupWeeklyLeaderboard>(weekly);
         leaderboard.m_RewardText = Text(weekly, "Reward");
-        leaderboard.m_CloseButton = Button(weekly, "WeeklyClose", () => leaderboard.ClosePopup(false)).GetComponent<Button>();
+        leaderboard.m_CloseButton = Build.Button(weekly, "WeeklyClose", () => leaderboard.ClosePopup(false)).GetComponent<Button>();
         Build.Art(leaderboard);
 
-        Transform rateMe = parent.transform.Find("popup_RateMe");
-        if (rateMe != null)
-        {
-            cPopupBase popup = rateMe.GetComponent<cPopupBase>();
-            Button(rateMe.gameObject, "RateNow", () => { cRateMeManager.GetInstance().PlayerResponse_Rate(); popup.ClosePopup(false); });
-            Button(rateMe.gameObject, "RateNoThanks", () => { cRateMeManager.GetInstance().PlayerResponse_Decline(); popup.ClosePopup(false); });
-        }
+        cPopupBase rateMe = parent.transform.Find("popup_RateMe").GetComponent<cPopupBase>();
+        Build.Button(rateMe.gameObject, "RateNow", () => { cRateMeManager.GetInstance().PlayerResponse_Rate(); rateMe.ClosePopup(false); });
+        Build.Button(rateMe.gameObject, "RateNoThanks", () => { cRateMeManager.GetInstance().PlayerResponse_Decline(); rateMe.ClosePopup(false); });
 
-        Transform notifications = parent.transform.Find("popup_LocalNotificationPermissions");
-        if (notifications != null)
-        {
-            cPopupBase popup = notifications.GetComponent<cPopupBase>();
-            cLocalNotificationButtonResponder responder = Build.Add<cLocalNotificationButtonResponder>(notifications.gameObject);
-            Button(notifications.gameObject, "AllowNotifications", () => { responder.DoAcceptNotifications(); popup.ClosePopup(false); });
-            Button(notifications.gameObject, "DenyNotifications", () => { responder.DontAcceptNotifications(); popup.ClosePopup(false); });
-        }
+        cPopupBase notifications = parent.transform.Find("popup_LocalNotificationPermissions").GetComponent<cPopupBase>();
+        cLocalNotificationButtonResponder responder = Build.Add<cLocalNotificationButtonResponder>(notifications.gameObject);
+        Build.Button(notifications.gameObject, "AllowNotifications", () => { responder.DoAcceptNotifications(); notifications.ClosePopup(false); });
+        Build.Button(notifications.gameObject, "DenyNotifications", () => { responder.DontAcceptNotifications(); notifications.ClosePopup(false); });
     }
 
     #endregion
 
     #region Helpers
 
-    static GameObject Child(GameObject parent, string name, bool active = true)
-    {
-        return Build.Child(name, parent, active);
-    }
-
-    static T Add<T>(GameObject parent, string name) where T : Component
-    {
-        return Build.Child<T>(name, parent);
-    }
-
     static TextMeshProUGUI Text(GameObject parent, string name)
     {
         return Build.Child<TextMeshProUGUI>(name, parent);
-    }
-
-    static GameObject Button(GameObject parent, string name, UnityEngine.Events.UnityAction action)
-    {
-        GameObject go = Child(parent, name);
-        go.AddComponent<Button>().onClick.AddListener(action);
-        return go;
-    }
-
-    static GameObject GameButton(GameObject parent, string name, cButton.eButton type)
-    {
-        GameObject go = Child(parent, name);
-        cButton button = Build.Add<cButton>(go);
-        button.m_ButtonType = type;
-        go.AddComponent<Button>().onClick.AddListener(button.ButtonPressed);
-        return go;
     }
 
     /// <summary>

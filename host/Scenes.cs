@@ -212,52 +212,47 @@ public static class Scenes
         {
             cDealsManager.cDealsManagerItem.cDealItems item = new cDealsManager.cDealsManagerItem.cDealItems();
             item.m_ItemSoomlaId = itemId;
+            // Gems and microfilms are not given again by a restore (cDealsManager.eDealItemType).
+            if (itemId.EndsWith("_Gems") || itemId.EndsWith("_Microfilms"))
+            {
+                item.m_DealItemType = cDealsManager.eDealItemType.CANT_BE_RESTORED;
+            }
             deal.m_DealItems.Add(item);
         }
         return deal;
     }
 
     /// <summary>
-    /// A root object with one component; art: its art fields get blank placeholders.
-    /// </summary>
-    /// <summary>
     /// The popups the code opens by name, each with a Close button (as its close button would be
     /// wired) and the answer buttons of the prompts.
     /// </summary>
     static void Popups(GameObject parent)
     {
-        cPopupNotEnoughGems gems = Popup<cPopupNotEnoughGems>(parent, "popup_not_enough_gems");
-        MenuButton(gems.gameObject, "Cancel", gems.CancelPopUp);
-        cPopupNotEnoughGems microfilms = Popup<cPopupNotEnoughGems>(parent, "popup_not_enough_microfilms");
-        MenuButton(microfilms.gameObject, "Cancel", microfilms.CancelPopUp);
-        cPopupsStarterPackPrompt starter = Popup<cPopupsStarterPackPrompt>(parent, "popup_StarterDeal");
-        MenuButton(starter.gameObject, "NoThanks", starter.IgnorePurchase);
-        cPopupsValuePackPrompt value = Popup<cPopupsValuePackPrompt>(parent, "popup_ValueDeal");
-        MenuButton(value.gameObject, "NoThanks", value.IgnorePurchase);
-        cPopupsPremiumPackPrompt premium = Popup<cPopupsPremiumPackPrompt>(parent, "popup_PremiumDeal");
-        MenuButton(premium.gameObject, "NoThanks", premium.IgnorePurchase);
-        cPopupsBargainPackPrompt bargain = Popup<cPopupsBargainPackPrompt>(parent, "popup_BargainDeal");
-        MenuButton(bargain.gameObject, "NoThanks", bargain.IgnorePurchase);
-        Popup<cPopupDealsPurchase>(parent, "popup_Deals_Purchase");
-        Popup<cPopupUnlockedMessage>(parent, "popup_unlocked_message");
-        Popup<cPopupRateMePrompt>(parent, "popup_RateMe");
-        Popup<cPopupLocalNotificationPermissions>(parent, "popup_LocalNotificationPermissions");
-        cPopupFFMessage message = Popup<cPopupFFMessage>(parent, "popup_FF_Message");
-        MenuButton(message.gameObject, "OK", message.ButtonPressed);
-        Popup<cPopupWait>(parent, "popup_Wait");
-        Popup<cPopupSync>(parent, "popup_Sync");
+        cPopupNotEnoughGems gems = Build.Popup<cPopupNotEnoughGems>(parent, "popup_not_enough_gems");
+        Build.Button(gems.gameObject, "Cancel", gems.CancelPopUp);
+        cPopupNotEnoughGems microfilms = Build.Popup<cPopupNotEnoughGems>(parent, "popup_not_enough_microfilms");
+        Build.Button(microfilms.gameObject, "Cancel", microfilms.CancelPopUp);
+        cPopupsStarterPackPrompt starter = Build.Popup<cPopupsStarterPackPrompt>(parent, "popup_StarterDeal");
+        Build.Button(starter.gameObject, "NoThanks", starter.IgnorePurchase);
+        cPopupsValuePackPrompt value = Build.Popup<cPopupsValuePackPrompt>(parent, "popup_ValueDeal");
+        Build.Button(value.gameObject, "NoThanks", value.IgnorePurchase);
+        cPopupsPremiumPackPrompt premium = Build.Popup<cPopupsPremiumPackPrompt>(parent, "popup_PremiumDeal");
+        Build.Button(premium.gameObject, "NoThanks", premium.IgnorePurchase);
+        cPopupsBargainPackPrompt bargain = Build.Popup<cPopupsBargainPackPrompt>(parent, "popup_BargainDeal");
+        Build.Button(bargain.gameObject, "NoThanks", bargain.IgnorePurchase);
+        Build.Popup<cPopupDealsPurchase>(parent, "popup_Deals_Purchase");
+        Build.Popup<cPopupUnlockedMessage>(parent, "popup_unlocked_message");
+        Build.Popup<cPopupRateMePrompt>(parent, "popup_RateMe");
+        Build.Popup<cPopupLocalNotificationPermissions>(parent, "popup_LocalNotificationPermissions");
+        cPopupFFMessage message = Build.Popup<cPopupFFMessage>(parent, "popup_FF_Message");
+        Build.Button(message.gameObject, "OK", message.ButtonPressed);
+        Build.Popup<cPopupWait>(parent, "popup_Wait");
+        Build.Popup<cPopupSync>(parent, "popup_Sync");
     }
 
-    static T Popup<T>(GameObject parent, string name) where T : cPopupBase
-    {
-        GameObject go = Build.Child(name, parent, false);
-        // The open and close animations (clips are art): a popup closes when its close animation ends.
-        Build.Add<Animation>(go);
-        T popup = Build.Art(Build.Add<T>(go));
-        popup.m_CloseButton = MenuButton(go, "Close", () => popup.ClosePopup(false)).GetComponent<Button>();
-        return popup;
-    }
-
+    /// <summary>
+    /// A root object with one component; art: its art fields get blank placeholders.
+    /// </summary>
     static GameObject Manager<T>(string name, bool art = false) where T : Component
     {
         GameObject go = Build.Root(name);
@@ -441,24 +436,24 @@ public static class Scenes
         uiManager.m_UICamera.transform.localPosition = new Vector3(0.0f, 0.0f, -100.0f);
 
         // Main menu: tapping anywhere outside the buttons starts a run.
-        GameObject hub = Page(Group(ui, "HUB", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL), "HUB");
+        GameObject hub = Build.Page(Build.Group(ui, "HUB", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL), "HUB");
         Build.Art(Build.Add<cHUBActions>(hub));
         GameObject tapArea = Build.Child("TapArea", hub);
         Build.Add<RectTransform>(tapArea).sizeDelta = new Vector2(Screen.width, Screen.height);
         Build.Add<cTapToPlay>(tapArea).m_TapArea = tapArea.GetComponent<RectTransform>();
         GameObject hubButtons = Build.Child("HUB_Buttons", hub);
-        GameButton(hubButtons, "Play", cButton.eButton.TAP_TO_PLAY);
-        GameButton(hubButtons, "Shop", cButton.eButton.SHOP);
-        GameButton(hubButtons, "Missions", cButton.eButton.SHOW_MISSIONS);
-        GameButton(hubButtons, "Gems", cButton.eButton.SHOW_IAP_GEMS);
-        GameButton(hubButtons, "Microfilms", cButton.eButton.SHOW_IAP_MICROFILMS);
-        GameButton(hubButtons, "Music", cButton.eButton.TOGGLE_MUSIC);
-        GameButton(hubButtons, "Sound", cButton.eButton.TOGGLE_SOUND);
-        GameButton(hubButtons, "Credits", cButton.eButton.CREDITS);
+        Build.GameButton(hubButtons, "Play", cButton.eButton.TAP_TO_PLAY);
+        Build.GameButton(hubButtons, "Shop", cButton.eButton.SHOP);
+        Build.GameButton(hubButtons, "Missions", cButton.eButton.SHOW_MISSIONS);
+        Build.GameButton(hubButtons, "Gems", cButton.eButton.SHOW_IAP_GEMS);
+        Build.GameButton(hubButtons, "Microfilms", cButton.eButton.SHOW_IAP_MICROFILMS);
+        Build.GameButton(hubButtons, "Music", cButton.eButton.TOGGLE_MUSIC);
+        Build.GameButton(hubButtons, "Sound", cButton.eButton.TOGGLE_SOUND);
+        Build.GameButton(hubButtons, "Credits", cButton.eButton.CREDITS);
 
         // In game: HUD values, the run's buttons and bars, the 3-2-1-GO counter.
-        GameObject inGameGroup = Group(ui, "InGame", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL);
-        GameObject inGame = Page(inGameGroup, "InGame");
+        GameObject inGameGroup = Build.Group(ui, "InGame", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL);
+        GameObject inGame = Build.Page(inGameGroup, "InGame");
         TextValue(inGame, "Distance", cTextValue.eType.TYPE_DISTANCE);
         TextValue(inGame, "Score", cTextValue.eType.TYPE_SCORE);
         TextValue(inGame, "Gems", cTextValue.eType.TYPE_GEMS);
@@ -477,7 +472,7 @@ public static class Scenes
             Build.Art(Build.Child<cIngameProgressBar>("Bar_" + type, inGameGroup)).m_Type = type;
         }
         // The counter lives on the always-active group; its images on the (hidden until shown) page.
-        GameObject counterPage = Page(inGameGroup, "ingame_321GO_Page", false);
+        GameObject counterPage = Build.Page(inGameGroup, "ingame_321GO_Page", false);
         cStartCounter counter = Build.Add<cStartCounter>(inGameGroup);
         for (int i = 0; i < counter.m_pImage.Length; i++)
         {
@@ -485,68 +480,37 @@ public static class Scenes
         }
         foreach (string hint in new string[] { "Tutorial_SwipeLeft", "Tutorial_SwipeRight", "Tutorial_SwipeUp", "Tutorial_SwipeDown", "Tutorial_Tap", "Tutorial_Drone" })
         {
-            Page(inGameGroup, hint, false);
+            Build.Page(inGameGroup, hint, false);
         }
-        Page(inGameGroup, "ingame_TapToShootPage", false);
-        Page(inGameGroup, "ingame_BaseDestroyedPage", false);
+        Build.Page(inGameGroup, "ingame_TapToShootPage", false);
+        Build.Page(inGameGroup, "ingame_BaseDestroyedPage", false);
 
         // End of a run: game over (continue), then the results.
-        GameObject resultsGroup = Group(ui, "Results", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL);
-        Page(resultsGroup, "GameOver");
-        GameObject results = Page(resultsGroup, "Results_Results");
-        MenuButton(results, "Retry", () => cEasyMenu.GetInstance().ButtonResultsRestartPressed());
-        MenuButton(results, "Menu", () => cEasyMenu.GetInstance().ButtonRestartPressed());
+        GameObject resultsGroup = Build.Group(ui, "Results", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL);
+        Build.Page(resultsGroup, "GameOver");
+        GameObject results = Build.Page(resultsGroup, "Results_Results");
+        Build.Button(results, "Retry", () => cEasyMenu.GetInstance().ButtonResultsRestartPressed());
+        Build.Button(results, "Menu", () => cEasyMenu.GetInstance().ButtonRestartPressed());
         Track.RunEnd(resultsGroup);
 
         // Overlays.
-        GameObject pause = Page(Group(ui, "pause_ui", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY), "pause_ui_page");
-        MenuButton(pause, "Resume", () => cEasyMenu.GetInstance().ButtonResumePressed());
-        GameButton(pause, "Home", cButton.eButton.PAUSE_HOME);
-        GameObject settings = Group(ui, "settings_ui", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY);
-        Page(settings, "Settings");
-        Page(settings, "Credits");
-        GameObject storePages = Group(ui, "StorePages", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY);
-        Page(storePages, "gadget");
-        Page(storePages, "Store_White_Background_Bottom");
-        Page(storePages, "Gradient_BG_Gems");
-        Page(storePages, "Gradient_BG_Microfilms");
-        Page(Group(ui, "Missions", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY), "Mission_Objectives");
-        Page(Group(ui, "TopBarHolder", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL), "Top_Bar_Hub");
+        GameObject pause = Build.Page(Build.Group(ui, "pause_ui", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY), "pause_ui_page");
+        Build.Button(pause, "Resume", () => cEasyMenu.GetInstance().ButtonResumePressed());
+        Build.GameButton(pause, "Home", cButton.eButton.PAUSE_HOME);
+        GameObject settings = Build.Group(ui, "settings_ui", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY);
+        Build.Page(settings, "Settings");
+        Build.Page(settings, "Credits");
+        GameObject storePages = Build.Group(ui, "StorePages", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY);
+        Build.Page(storePages, "gadget");
+        Build.Page(storePages, "Store_White_Background_Bottom");
+        Build.Page(storePages, "Gradient_BG_Gems");
+        Build.Page(storePages, "Gradient_BG_Microfilms");
+        Build.Page(Build.Group(ui, "Missions", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY), "Mission_Objectives");
+        Build.Page(Build.Group(ui, "TopBarHolder", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL), "Top_Bar_Hub");
         Store.BuildPages(ui);
         Menus.BuildMenus(ui);
 
         return ui;
-    }
-
-    static GameObject Group(GameObject ui, string name, cUIPageGroup.eGroupType type)
-    {
-        GameObject go = Build.Child(name, ui);
-        cUIPageGroup group = Build.Add<cUIPageGroup>(go);
-        group.m_GroupName = name;
-        group.m_GroupType = type;
-        return go;
-    }
-
-    static GameObject Page(GameObject group, string name, bool rootPage = true)
-    {
-        GameObject go = Build.Child(name, group, false);
-        Build.Add<CanvasGroup>(go);
-        cUIPage page = Build.Add<cUIPage>(go);
-        page.m_PageName = name;
-        page.m_bRootPage = rootPage;
-        return go;
-    }
-
-    /// <summary>
-    /// A UI button whose click calls cButton.ButtonPressed, as the game's buttons are wired.
-    /// </summary>
-    static GameObject GameButton(GameObject parent, string name, cButton.eButton type)
-    {
-        GameObject go = Build.Child(name, parent);
-        cButton button = Build.Add<cButton>(go);
-        button.m_ButtonType = type;
-        Build.Add<Button>(go).onClick.AddListener(button.ButtonPressed);
-        return go;
     }
 
     /// <summary>
@@ -554,7 +518,7 @@ public static class Scenes
     /// </summary>
     static GameObject IngameButton(GameObject parent, string name, cButton.eButton type)
     {
-        GameObject go = GameButton(parent, name, type);
+        GameObject go = Build.GameButton(parent, name, type);
         HUDButton(go, type);
         return go;
     }
@@ -582,13 +546,6 @@ public static class Scenes
         ingame.m_Raycaster = Build.Add<GraphicRaycaster>(go);
         ingame.m_Animation = Build.Add<Animation>(go);
         ingame.m_Text = Build.Child<TextMeshProUGUI>("Text", go);
-    }
-
-    static GameObject MenuButton(GameObject parent, string name, UnityEngine.Events.UnityAction action)
-    {
-        GameObject go = Build.Child(name, parent);
-        Build.Add<Button>(go).onClick.AddListener(action);
-        return go;
     }
 
     static void TextValue(GameObject parent, string name, cTextValue.eType type)

@@ -28,10 +28,10 @@ public static class Store
         GameObject group = ui.transform.Find("StorePages").gameObject;
 
         GameObject gadgets = group.transform.Find("gadget").gameObject;
-        GameObject characters = Page(group, "characters");
-        GameObject areas = Page(group, "starting_areas");
-        GameObject goodies = Page(group, "goodies");
-        GameObject deals = Page(group, "deals");
+        GameObject characters = Build.Page(group, "characters");
+        GameObject areas = Build.Page(group, "starting_areas");
+        GameObject goodies = Build.Page(group, "goodies");
+        GameObject deals = Build.Page(group, "deals");
         GameObject gems = group.transform.Find("Gradient_BG_Gems").gameObject;
         GameObject microfilms = group.transform.Find("Gradient_BG_Microfilms").gameObject;
         foreach (GameObject page in new GameObject[] { gadgets, characters, areas, goodies, deals, gems, microfilms })
@@ -64,7 +64,7 @@ public static class Store
         Wallpaper(goodies, FatStore.SNOW_GOOD_ITEM_ID, "2D/Wallpapers/wallpaper_snow");
         cWallpaperPreview preview = cWallpaperPreview.GetInstance();
         preview.m_RawImageObject = Build.Child<RawImage>("WallpaperImage", preview.m_PreviewObject);
-        Call(NewButton(preview.m_PreviewObject, "ClosePreview"), Build.Add<cWallpaperCloseAndUnload>(preview.m_PreviewObject), "CloseAndUnload");
+        Call(Build.Child<Button>("ClosePreview", preview.m_PreviewObject), Build.Add<cWallpaperCloseAndUnload>(preview.m_PreviewObject), "CloseAndUnload");
 
         // Deals: a card per pack opens the purchase popup for it.
         Transform popups = cPopupManager.GetInstance().m_PopupsAttachedTo;
@@ -103,27 +103,13 @@ public static class Store
 
     #region Pages and buttons
 
-    static GameObject Page(GameObject group, string name)
-    {
-        GameObject go = Build.Child(name, group, false);
-        Build.Add<CanvasGroup>(go);
-        Build.Add<cUIPage>(go).m_PageName = name;
-        return go;
-    }
-
     /// <summary>
     /// The page's close button (the store's tabs are on the store group, host/Menus.cs).
     /// </summary>
     static void CloseButton(GameObject page)
     {
         string pageName = page.name;
-        NewButton(page, "Store_Close").onClick.AddListener(() => cUIManager.GetInstance().HidePage(pageName));
-    }
-
-    static Button NewButton(GameObject parent, string name)
-    {
-        GameObject go = Build.Child(name, parent);
-        return Build.Add<Button>(go);
+        Build.Button(page, "Store_Close", () => cUIManager.GetInstance().HidePage(pageName));
     }
 
     /// <summary>
@@ -157,7 +143,7 @@ public static class Store
         item.m_DescriptionText = new cTemporaryTextHolder();
         item.m_AmountOwned = Build.Child<TextMeshProUGUI>("Owned_" + id, go);
         item.m_CurrencyIcon = Build.Child<Image>("CurrencyIcon", go);
-        Call(NewButton(go, "Buy_" + id), item, buyMethod);
+        Call(Build.Child<Button>("Buy_" + id, go), item, buyMethod);
     }
 
     /// <summary>
@@ -277,7 +263,7 @@ public static class Store
         item.m_SoomlaItemID = id;
         item.m_PathToWallPaperAsset = path;
         View(item, id, "PurchaseItem");
-        Call(NewButton(go, "Preview_" + id), item, "ShowPreview");
+        Call(Build.Child<Button>("Preview_" + id, go), item, "ShowPreview");
         go.SetActive(true);
     }
 
@@ -325,7 +311,7 @@ public static class Store
         for (int i = 0; i < 4; i++)
         {
             int index = i;
-            Button outfit = NewButton(go, "Outfit_" + (i + 1));
+            Button outfit = Build.Child<Button>("Outfit_" + (i + 1), go);
             outfit.onClick.AddListener(() => controller.OnOutfitButtonClicked(index));
             controller.OutfitButtonObjects[i] = outfit.gameObject;
             controller.m_OutfitButtons[i] = outfit;
@@ -383,16 +369,6 @@ public static class Store
 
     #region Popups
 
-    static T Popup<T>(GameObject parent, string name) where T : cPopupBase
-    {
-        GameObject go = Build.Child(name, parent, false);
-        Build.Add<Animation>(go);
-        T popup = Build.Art(Build.Add<T>(go));
-        popup.m_CloseButton = NewButton(go, "Close");
-        popup.m_CloseButton.onClick.AddListener(() => popup.ClosePopup(false));
-        return popup;
-    }
-
     /// <summary>
     /// The "You unlocked" popup of a bought character or gadget: its background quad, the 3D
     /// gadget and 3D character it shows.
@@ -414,7 +390,7 @@ public static class Store
     /// </summary>
     static void MysteryBoxPopup(GameObject parent)
     {
-        cPopupMysteryBox popup = Popup<cPopupMysteryBox>(parent, "popup_MysteryBriefcase");
+        cPopupMysteryBox popup = Build.Popup<cPopupMysteryBox>(parent, "popup_MysteryBriefcase");
         GameObject briefcase = Build.Root("Briefcase");
         Build.Add<Animator>(briefcase);
         Build.Add<cMysteryBoxEvents>(briefcase);
@@ -435,7 +411,7 @@ public static class Store
     /// </summary>
     static void SuggestedPurchases(GameObject parent)
     {
-        cPopupSuggestedPurchase_Upgrade popup = Popup<cPopupSuggestedPurchase_Upgrade>(parent, "popup_Suggested_Purchase_Upgrade");
+        cPopupSuggestedPurchase_Upgrade popup = Build.Popup<cPopupSuggestedPurchase_Upgrade>(parent, "popup_Suggested_Purchase_Upgrade");
         popup.m_StoreUpgradeItems = new GameObject[Gadgets.Length];
         for (int i = 0; i < Gadgets.Length; i++)
         {
@@ -453,7 +429,7 @@ public static class Store
             go.SetActive(true);
             popup.m_StoreUpgradeItems[i] = holder;
         }
-        NewButton(popup.gameObject, "NoThanks").onClick.AddListener(popup.IgnorePurchase);
+        Build.Button(popup.gameObject, "NoThanks", popup.IgnorePurchase);
 
         cSetupSuggestedPopup setupPopup = Build.Add<cSetupSuggestedPopup>(cPopupManager.GetInstance().gameObject);
         cSuggestedPurchaseManager manager = cSuggestedPurchaseManager.GetInstance();

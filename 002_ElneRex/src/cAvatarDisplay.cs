@@ -8,21 +8,13 @@ using ZendeNor;
 /// </summary>
 public class cAvatarDisplay : MonoBehaviour
 {
-    /// Text for the player's name; may be empty.
+    // Text for the player's name; may be empty.
     public TextMeshProUGUI m_NameText;
-    /// Text for the score; may be empty.
+    // Text for the score; may be empty.
     public TextMeshProUGUI m_ScoreText;
-
-    private cSocialPlayer m_Player = null;
-
-    public cSocialPlayer GetSocialPlayer()
-    {
-        return m_Player;
-    }
 
     public void ChangeSocialPlayer(cSocialPlayer player, eSocialType socialType, int historyIndex, cLeaderboardDisplay.eLeaderboardDisplayType displayType, string leaderboardName)
     {
-        m_Player = player;
         if (player == null)
         {
             return;

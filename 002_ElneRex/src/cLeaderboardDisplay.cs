@@ -17,17 +17,14 @@ public class cLeaderboardDisplay : MonoBehaviour
     }
 
     #region Variables
-    /// The leaderboard shown.
     public string m_LeaderboardName = "Main";
-    /// Which week of weekly scores is shown: 0 is the current one.
+    // Which week of weekly scores is shown: 0 is the current one.
     public int m_HistoryIndex = 0;
-    /// All-time highscores or weekly scores.
     public eLeaderboardDisplayType m_DisplayType = eLeaderboardDisplayType.WEEKLY_SCORES;
-    /// The social services whose players are listed; the first one names a player connected to none.
+    // The social services whose players are listed; the first one names a player connected to none.
     public eSocialType[] m_SocialTypes = new eSocialType[] { eSocialType.SOCIAL_SELF };
-    /// The rows, top first; rows without a player are switched off.
+    // The rows, top first; rows without a player are switched off.
     public cAvatarDisplay[] m_Rows = new cAvatarDisplay[0];
-    /// Invoked when a refresh has finished.
     public UnityEvent m_OnRefreshFinished = new UnityEvent();
 
     private int m_RefreshedHistoryIndex = -1;

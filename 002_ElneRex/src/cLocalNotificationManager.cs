@@ -4,9 +4,9 @@ using System;
 
 /// <summary>
 /// Singleton that asks the player, through a popup and its rules (cLocalNotificationManagerRules),
-/// whether the game may send local notifications. Once allowed, a reminder is scheduled on the
-/// device whenever the app goes to the background, and cancelled when it comes back. A player who
-/// declined is asked again when the re-request rules pass. The answer is kept in PlayerPrefs.
+/// whether the game may send local notifications; allowing registers for them with the device. A
+/// player who declined is asked again when the re-request rules pass. The answer is kept in
+/// PlayerPrefs.
 /// </summary>
 public class cLocalNotificationManager : MonoBehaviour
 {
@@ -21,14 +21,11 @@ public class cLocalNotificationManager : MonoBehaviour
     private const string m_StateKey = "LocalNotificationState";
     private const string m_LastAskedKey = "LocalNotificationLastAskedTime";
 
-    /// The rules; empty means the cLocalNotificationManagerRules on this object.
-    public cLocalNotificationManagerRules m_Rules;
-    /// Name of the permission popup in the popup manager.
+    // Name of the permission popup in the popup manager.
     public string m_PopupName = "popup_LocalNotificationPermissions";
-    /// Text of the reminder notification.
-    public string m_ReminderText = "Come back and beat your highscore!";
-    /// Seconds after leaving the app until the reminder shows.
-    public int m_ReminderDelay = 24 * 60 * 60;
+
+    // The rules: the cLocalNotificationManagerRules on this object.
+    private cLocalNotificationManagerRules m_Rules = null;
     #endregion
 
     #region Instance
@@ -50,10 +47,7 @@ public class cLocalNotificationManager : MonoBehaviour
             return;
         }
 
-        if (m_Rules == null)
-        {
-            m_Rules = GetComponent<cLocalNotificationManagerRules>();
-        }
+        m_Rules = GetComponent<cLocalNotificationManagerRules>();
     }
 
     public static cLocalNotificationManager GetInstance()
@@ -129,25 +123,6 @@ public class cLocalNotificationManager : MonoBehaviour
     public void PlayerResponse_DenyNotifications()
     {
         PlayerPrefs.SetInt(m_StateKey, (int)eState.DENIED);
-    }
-    #endregion
-
-    #region Device
-    void OnApplicationPause(bool pauseStatus)
-    {
-        if (GetState() != eState.ALLOWED)
-        {
-            return;
-        }
-
-        NotificationServices.CancelAllLocalNotifications();
-        if (pauseStatus)
-        {
-            LocalNotification l_Reminder = new LocalNotification();
-            l_Reminder.fireDate = DateTime.Now.AddSeconds(m_ReminderDelay);
-            l_Reminder.alertBody = m_ReminderText;
-            NotificationServices.ScheduleLocalNotification(l_Reminder);
-        }
     }
     #endregion
 

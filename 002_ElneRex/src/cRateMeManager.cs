@@ -22,14 +22,13 @@ public class cRateMeManager : MonoBehaviour
     private const string m_VersionKey = "RateMeVersion";
     private const string m_AnsweredVersionKey = "RateMeAnsweredVersion";
 
-    /// The rules; empty means the cRateMeRules on this object.
-    public cRateMeRules m_RateMeRules;
-    /// Name of the rate me popup in the popup manager.
+    // Name of the rate me popup in the popup manager.
     public string m_PopupName = "popup_RateMe";
-    /// The store page opened when the player chooses to rate.
-    public string m_RateURL = string.Empty;
-    /// The app's version; running with another one than last time counts as a version upgrade.
+    // The app's version; running with another one than last time counts as a version upgrade.
     public string m_AppVersion = "1.0";
+
+    // The rules: the cRateMeRules on this object.
+    private cRateMeRules m_RateMeRules = null;
     #endregion
 
     #region Instance
@@ -51,10 +50,7 @@ public class cRateMeManager : MonoBehaviour
             return;
         }
 
-        if (m_RateMeRules == null)
-        {
-            m_RateMeRules = GetComponent<cRateMeRules>();
-        }
+        m_RateMeRules = GetComponent<cRateMeRules>();
     }
 
     public static cRateMeManager GetInstance()
@@ -159,15 +155,11 @@ public class cRateMeManager : MonoBehaviour
 
     #region Player responses
     /// <summary>
-    /// For the popup's rate button: opens the store page; not asked again in this version.
+    /// For the popup's rate button: not asked again in this version.
     /// </summary>
     public void PlayerResponse_Rate()
     {
         SetAnswered();
-        if (!string.IsNullOrEmpty(m_RateURL))
-        {
-            Application.OpenURL(m_RateURL);
-        }
     }
 
     /// <summary>

@@ -18,9 +18,6 @@ public abstract class cSaveDataComponent : MonoBehaviour
     [System.Serializable]
     public class cSaveData
     {
-        public cSaveData()
-        {
-        }
     }
     #endregion
 

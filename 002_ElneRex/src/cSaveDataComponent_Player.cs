@@ -16,14 +16,14 @@ public class cSaveDataComponent_Player : cSaveDataComponent
         PLAYER_SETTINGS_COUNT
     }
 
-    private static cSaveDataComponent_Player m_sInstance = null;
+    private static cSaveDataComponent_Player m_Instance = null;
 
     void Awake()
     {
-        if (m_sInstance == null)
+        if (m_Instance == null)
         {
             DontDestroyOnLoad(gameObject);
-            m_sInstance = this;
+            m_Instance = this;
             m_SaveData = new cSaveDataPlayer();
         }
         else
@@ -34,7 +34,7 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 
     public static cSaveDataComponent_Player GetInstance()
     {
-        return m_sInstance;
+        return m_Instance;
     }
 
     public override void ObjectToSaveData(System.Object obj)
@@ -123,10 +123,6 @@ public class cSaveDataComponent_Player : cSaveDataComponent
         [SerializeField]
         private bool m_bPressedTwitterSocialButton = false;
         #endregion
-
-        public cSaveDataPlayer() : base()
-        {
-        }
 
         #region Settings
         public bool GetPlayerSetting(ePlayerSettings setting)

@@ -17,7 +17,7 @@ public class cSaveDataManager : MonoBehaviour
     private const string m_EntryName = "Component";
     private const string m_KeyName = "Key";
 
-    private static cSaveDataManager m_sInstance = null;
+    private static cSaveDataManager m_Instance = null;
 
     private List<cSaveDataComponent> m_Components = new List<cSaveDataComponent>();
 
@@ -28,10 +28,10 @@ public class cSaveDataManager : MonoBehaviour
 
     void Awake()
     {
-        if (m_sInstance == null)
+        if (m_Instance == null)
         {
             DontDestroyOnLoad(gameObject);
-            m_sInstance = this;
+            m_Instance = this;
             ReadSaveFile();
 
             if (cGameInit.m_Instance)
@@ -53,10 +53,10 @@ public class cSaveDataManager : MonoBehaviour
 
     public static cSaveDataManager GetInstance()
     {
-        return m_sInstance;
+        return m_Instance;
     }
 
-    public string GetSaveFilePath()
+    private string GetSaveFilePath()
     {
         return Path.Combine(Application.persistentDataPath, m_FileName);
     }

@@ -8,13 +8,13 @@ using UnityEngine.UI;
 /// </summary>
 public class cStartCounterImageScale : MonoBehaviour
 {
-    /// Scale the image starts from; it shrinks to 1.
+    // Scale the image starts from; it shrinks to 1.
     public float m_fStartScale = 2.0f;
-    /// Seconds to shrink and fade in.
+    // Seconds to shrink and fade in.
     public float m_fFadeInTime = 0.2f;
-    /// Seconds it stays at full size before fading out.
+    // Seconds it stays at full size before fading out.
     public float m_fHoldTime = 0.1f;
-    /// Seconds to fade out; the object is then switched off.
+    // Seconds to fade out; the object is then switched off.
     public float m_fFadeOutTime = 0.1f;
 
     private Graphic m_Graphic;

@@ -39,7 +39,7 @@ public class cTutorialManager : MonoBehaviour
     {
         public float m_fDistance;
         public eInput m_Input;
-        /// Hint page shown while waiting; empty shows none.
+        // Hint page shown while waiting; empty shows none.
         public string m_PageName;
 
         public cTutorialStep(float distance, eInput input, string pageName)
@@ -80,7 +80,7 @@ public class cTutorialManager : MonoBehaviour
     /// </summary>
     public bool m_bInputLocked = false;
 
-    /// The base sections placed by the tutorial, in order, ending with the base exit (18).
+    // The base sections placed by the tutorial, in order, ending with the base exit (18).
     public List<cTutorialSection> m_Sections = new List<cTutorialSection>()
     {
         new cTutorialSection(17, cSection.eSectionType.TYPE_STRAIGHT),
@@ -95,8 +95,8 @@ public class cTutorialManager : MonoBehaviour
         new cTutorialSection(18, cSection.eSectionType.TYPE_STRAIGHT)
     };
 
-    /// The pauses of the tutorial run, by increasing distance (metres). The tap (shoot) comes in
-    /// the base's shooting section (6), where the runner can't jump; the jump after it.
+    // The pauses of the tutorial run, by increasing distance (metres). The tap (shoot) comes in
+    // the base's shooting section (6), where the runner can't jump; the jump after it.
     public List<cTutorialStep> m_Steps = new List<cTutorialStep>()
     {
         new cTutorialStep(60.0f, eInput.SWIPE_LEFT, "Tutorial_SwipeLeft"),

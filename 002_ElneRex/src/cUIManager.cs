@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Singleton that shows and hides the UI pages by name. The pages (cUIPage) sit in page groups
-/// (cUIPageGroup) under m_PagesRoot; once they have been found m_bLoaded is set. Shows and hides
+/// (cUIPageGroup) under this object; once they have been found m_bLoaded is set. Shows and hides
 /// take the page's transition, so a page counts as visible only after it has finished showing.
 /// The most recently shown group is the topmost one. It also owns the UI camera (its layers),
 /// the UI blur and the graphic raycasters of the pages.
@@ -12,12 +12,8 @@ using System.Collections.Generic;
 public class cUIManager : MonoBehaviour
 {
     #region Variables
-    /// The camera that draws the UI; taps are tested against it.
+    // The camera that draws the UI; taps are tested against it.
     public Camera m_UICamera;
-    /// Where the page groups are found (children, inactive ones included); empty means this object.
-    public Transform m_PagesRoot;
-    /// The blur behind popups; empty means a cCameraBlurControl on m_UICamera, if any.
-    public cCameraBlurControl m_BlurControl;
 
     /// <summary>
     /// Set once the page groups have been found. Play only works after it.
@@ -25,6 +21,8 @@ public class cUIManager : MonoBehaviour
     [HideInInspector]
     public bool m_bLoaded = false;
 
+    // The blur behind popups: the cCameraBlurControl on m_UICamera, if any.
+    private cCameraBlurControl m_BlurControl = null;
     private List<cUIPageGroup> m_Groups = new List<cUIPageGroup>();
     private Dictionary<string, cUIPage> m_PagesByName = new Dictionary<string, cUIPage>();
     /// <summary>
@@ -58,7 +56,7 @@ public class cUIManager : MonoBehaviour
     #region Updates
     void Start()
     {
-        if (m_BlurControl == null && m_UICamera != null)
+        if (m_UICamera != null)
         {
             m_BlurControl = m_UICamera.GetComponent<cCameraBlurControl>();
         }
@@ -104,8 +102,7 @@ public class cUIManager : MonoBehaviour
 
     private void LoadPages()
     {
-        Transform l_Root = (m_PagesRoot != null) ? m_PagesRoot : transform;
-        cUIPageGroup[] l_Groups = l_Root.GetComponentsInChildren<cUIPageGroup>(true);
+        cUIPageGroup[] l_Groups = GetComponentsInChildren<cUIPageGroup>(true);
         if (l_Groups.Length == 0)
         {
             return;
@@ -371,8 +368,7 @@ public class cUIManager : MonoBehaviour
     /// </summary>
     public void EnableGraphicsRaycasting(bool bEnable)
     {
-        Transform l_Root = (m_PagesRoot != null) ? m_PagesRoot : transform;
-        GraphicRaycaster[] l_Raycasters = l_Root.GetComponentsInChildren<GraphicRaycaster>(true);
+        GraphicRaycaster[] l_Raycasters = GetComponentsInChildren<GraphicRaycaster>(true);
         for (int i = 0; i < l_Raycasters.Length; i++)
         {
             l_Raycasters[i].enabled = bEnable;

@@ -39,11 +39,11 @@ public class cUIPage : MonoBehaviour
     #endregion
 
     #region Variables
-    /// The name the game uses for this page; empty means the GameObject's name.
+    // The name the game uses for this page; empty means the GameObject's name.
     public string m_PageName = string.Empty;
-    /// A root page replaces the group's other root page when shown; a page that is not root shows over it.
+    // A root page replaces the group's other root page when shown; a page that is not root shows over it.
     public bool m_bRootPage = true;
-    /// Seconds a show or hide takes when the page has no alpha-fading cUITransition; 0 is instant.
+    // Seconds a show or hide takes when the page has no alpha-fading cUITransition; 0 is instant.
     public float m_fTransitionTime = 0.3f;
 
     private eState m_State = eState.HIDDEN;

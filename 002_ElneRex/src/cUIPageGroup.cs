@@ -15,9 +15,8 @@ public class cUIPageGroup : MonoBehaviour
     }
 
     #region Variables
-    /// The name the game uses for this group; empty means the GameObject's name.
+    // The name the game uses for this group; empty means the GameObject's name.
     public string m_GroupName = string.Empty;
-    /// Root level (full screens) or overlay (opens on top of them).
     public eGroupType m_GroupType = eGroupType.GROUP_TYPE_ROOT_LEVEL;
 
     private List<cUIPage> m_Pages = new List<cUIPage>();

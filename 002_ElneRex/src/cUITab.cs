@@ -12,7 +12,7 @@ public class cUITab : MonoBehaviour
     /// </summary>
     public static Action OnTabPressed = delegate { };
 
-    /// The page this tab shows; empty shows nothing.
+    // The page this tab shows; empty shows nothing.
     public string m_PageName = string.Empty;
 
     public void TabPressed()

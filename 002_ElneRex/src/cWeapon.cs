@@ -1,26 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// A gun held by a runner. PlayAnimation plays its firing animation (and muzzle flash, if any);
-/// SetMaterialRenderQueue changes the render queue of its materials.
+/// A gun held by a runner. PlayAnimation plays its firing animation; SetMaterialRenderQueue
+/// changes the render queue of its materials.
 /// </summary>
 public class cWeapon : MonoBehaviour
 {
-    /// The Animator of the gun; empty means the one on this object.
-    public Animator m_Animator;
-    /// The Animator trigger that fires the gun.
-    public string m_FireTrigger = "Fire";
-    /// Optional muzzle flash played on every shot.
-    public ParticleSystem m_MuzzleFlash;
+    private const string m_FireTrigger = "Fire";
 
+    private Animator m_Animator;
     private Renderer[] m_Renderers;
 
     void Awake()
     {
-        if (m_Animator == null)
-        {
-            m_Animator = GetComponent<Animator>();
-        }
+        m_Animator = GetComponent<Animator>();
         m_Renderers = GetComponentsInChildren<Renderer>(true);
     }
 
@@ -29,10 +22,6 @@ public class cWeapon : MonoBehaviour
         if (m_Animator != null)
         {
             m_Animator.SetTrigger(m_FireTrigger);
-        }
-        if (m_MuzzleFlash != null)
-        {
-            m_MuzzleFlash.Play();
         }
     }
 

@@ -5,8 +5,6 @@ public class AdFrameworkManager : MonoBehaviour
 {
 	private static AdFrameworkManager m_Instance = null;
 
-	private bool m_bPaymentMade = false;
-
 	void Awake()
 	{
 		if(m_Instance == null)
@@ -56,11 +54,10 @@ public class AdFrameworkManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A paying player is shown no ads.
+	/// A paying player is shown no ads (none is shown anyway).
 	/// </summary>
 	public void SetPaymentMade()
 	{
-		m_bPaymentMade = true;
 		Debug.Log("AdFramework: payment made, ads off");
 	}
 }

@@ -21,10 +21,8 @@ namespace ZendeNor
 
 		private static cSocialPlayerManager m_Instance = null;
 
-		private cSocialPlayer m_Me = new cSocialPlayer();
-
 		// Without a signed-in service the only listed player is me.
-		private List<cSocialPlayer> m_Players = new List<cSocialPlayer>();
+		private cSocialPlayer m_Me = new cSocialPlayer();
 
 		private Dictionary<string, cLeaderboardMode> m_LeaderboardModes = new Dictionary<string, cLeaderboardMode>();
 
@@ -36,7 +34,6 @@ namespace ZendeNor
 			{
 				m_Instance = this;
 				DontDestroyOnLoad(gameObject);
-				m_Players.Add(m_Me);
 			}
 			else
 			{
@@ -68,15 +65,7 @@ namespace ZendeNor
 
 		public int GetNumberOfSocialPlayersForSocialService(eSocialType[] types)
 		{
-			int count = 0;
-			for(int i = 0; i < m_Players.Count; ++i)
-			{
-				if(IsPlayerOnAnyService(m_Players[i], types))
-				{
-					++count;
-				}
-			}
-			return count;
+			return IsPlayerOnAnyService(m_Me, types) ? 1 : 0;
 		}
 
 		/// <summary>
@@ -84,19 +73,7 @@ namespace ZendeNor
 		/// </summary>
 		public cSocialPlayer GetPlayerAtIndexForSocialService(int index, eSocialType[] types)
 		{
-			int count = 0;
-			for(int i = 0; i < m_Players.Count; ++i)
-			{
-				if(IsPlayerOnAnyService(m_Players[i], types))
-				{
-					if(count == index)
-					{
-						return m_Players[i];
-					}
-					++count;
-				}
-			}
-			return null;
+			return index == 0 && IsPlayerOnAnyService(m_Me, types) ? m_Me : null;
 		}
 
 		/// <summary>

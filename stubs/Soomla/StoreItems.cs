@@ -191,8 +191,8 @@ namespace Soomla.Store
 	}
 
 	/// <summary>
-	/// A lifetime good that can be equipped. CATEGORY: equipping it unequips the other equippable
-	/// goods of its category. Taking it away also unequips it.
+	/// A lifetime good that can be equipped. CATEGORY (the only model): equipping it unequips the
+	/// other equippable goods of its category. Taking it away also unequips it.
 	/// </summary>
 	public class EquippableVG : LifetimeVG
 	{
@@ -201,12 +201,9 @@ namespace Soomla.Store
 			CATEGORY,
 		}
 
-		internal EquippingModel Equipping;
-
 		public EquippableVG(EquippingModel equippingModel, string name, string description, string itemId, PurchaseType purchaseType)
 			: base(name, description, itemId, purchaseType)
 		{
-			Equipping = equippingModel;
 		}
 
 		internal override void Take(int amount)
@@ -225,17 +222,14 @@ namespace Soomla.Store
 				throw new NotEnoughGoodsException(ItemId);
 			}
 
-			if (Equipping == EquippingModel.CATEGORY)
+			VirtualCategory category = StoreInfo.FindCategoryOfGood(ItemId);
+			if (category != null)
 			{
-				VirtualCategory category = StoreInfo.FindCategoryOfGood(ItemId);
-				if (category != null)
+				foreach (string otherId in category.GoodItemIds)
 				{
-					foreach (string otherId in category.GoodItemIds)
+					if (otherId != ItemId && StoreStorage.IsEquipped(otherId))
 					{
-						if (otherId != ItemId && StoreStorage.IsEquipped(otherId))
-						{
-							StoreStorage.SetEquipped(otherId, false);
-						}
+						StoreStorage.SetEquipped(otherId, false);
 					}
 				}
 			}

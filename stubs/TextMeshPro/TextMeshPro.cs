@@ -14,7 +14,7 @@ namespace TMPro
 
     public class TMP_TextInfo
     {
-        public TMP_LineInfo[] lineInfo = new TMP_LineInfo[1];
+        public TMP_LineInfo[] lineInfo;
     }
 
     public abstract class TMP_Text : MaskableGraphic
@@ -53,7 +53,7 @@ namespace TMPro
             this.text = FormatNumber(text ?? "", arg0);
         }
 
-        internal static string FormatNumber(string format, float arg0)
+        static string FormatNumber(string format, float arg0)
         {
             StringBuilder sb = new StringBuilder(format.Length + 8);
             int i = 0;

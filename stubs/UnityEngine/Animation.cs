@@ -1,20 +1,16 @@
-// Stands in for Unity's animation types (Animation, AnimationState, AnimationClip, Animator, AnimatorStateInfo, AnimationCurve, Keyframe): nothing is posed; what is played is recorded and timed by the game clock, parameters are kept, curves are evaluated for real.
+// Stands in for Unity's animation types (Animation, AnimationState, AnimationClip, Animator, AnimatorStateInfo, AnimationCurve, Keyframe): nothing is posed; what is played is recorded and timed by the game clock, bool and trigger parameters are kept, curves are evaluated for real.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-
     #region Legacy animation
 
     public class AnimationClip : Object
     {
         /// <summary>Length in seconds (set by whoever builds the clip; no curve data is loaded).</summary>
         public float length { get; set; }
-        public WrapMode wrapMode { get; set; }
 
         /// <summary>Would pose the object as the clip has it at the given time; no curve data is loaded, so nothing moves.</summary>
         public void SampleAnimation(GameObject go, float time)
@@ -37,24 +33,15 @@ namespace UnityEngine
         public string name { get; private set; }
         internal float Length { get { return clip != null ? clip.length : 0f; } }
 
-        internal bool Loops
-        {
-            get
-            {
-                WrapMode w = clip != null ? clip.wrapMode : WrapMode.Default;
-                return w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever;
-            }
-        }
-
-        /// <summary>The game-clock time at which a non-looping play ends.</summary>
+        /// <summary>The game-clock time at which a play ends.</summary>
         internal float EndTime { get { return m_StartTime + Length; } }
     }
 
     /// <summary>
-    /// Plays named clips on the game clock: a clip plays from Play until Stop or, when it does not loop, until its length
-    /// has passed; PlayQueued starts the next clip where the previous one ends. A name with no clip plays nothing.
+    /// Plays named clips on the game clock: a clip plays from Play until Stop or until its length has passed;
+    /// PlayQueued starts the next clip where the previous one ends. A name with no clip plays nothing.
     /// </summary>
-    public sealed class Animation : Behaviour, IEnumerable
+    public sealed class Animation : Behaviour
     {
         readonly List<AnimationState> m_States = new List<AnimationState>();
         [CoreNotCloned] readonly List<AnimationState> m_Queue = new List<AnimationState>();
@@ -76,8 +63,6 @@ namespace UnityEngine
                 return null;
             }
         }
-
-        public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
 
         public bool Play()
         {
@@ -113,13 +98,6 @@ namespace UnityEngine
         public void Stop()
         {
             StopAll();
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState state = this[name];
-            if (state != null) state.m_Playing = false;
-            m_Queue.Remove(state);
         }
 
         public bool IsPlaying(string name)
@@ -164,7 +142,7 @@ namespace UnityEngine
                 for (int i = 0; i < m_States.Count; i++)
                 {
                     AnimationState s = m_States[i];
-                    if (!s.m_Playing || s.Loops) continue;
+                    if (!s.m_Playing) continue;
                     float end = s.EndTime;
                     if (end <= now)
                     {
@@ -192,14 +170,8 @@ namespace UnityEngine
         internal int m_FullPath;
         internal int m_ShortName;
         internal float m_NormalizedTime;
-        internal float m_Length;
-        internal float m_Speed;
 
-        public int fullPathHash { get { return m_FullPath; } }
-        public int shortNameHash { get { return m_ShortName; } }
         public float normalizedTime { get { return m_NormalizedTime; } }
-        public float length { get { return m_Length; } }
-        public float speed { get { return m_Speed; } }
 
         /// <summary>True for the state's own name or its full path ("Base Layer.name").</summary>
         public bool IsName(string name)
@@ -210,7 +182,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// No state machine runs: parameters are kept and read back (a trigger stays set until reset), and the state last
+    /// No state machine runs: bools and triggers are kept and read back (a trigger stays set until reset), and the state last
     /// started with Play on a layer is that layer's current state, its time running on the game clock (one second long).
     /// </summary>
     public class Animator : Behaviour
@@ -223,7 +195,6 @@ namespace UnityEngine
         }
 
         // a copy made by Instantiate starts from defaults, as in Unity
-        [CoreNotCloned] readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
         [CoreNotCloned] readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
         [CoreNotCloned] readonly Dictionary<int, LayerState> m_Layers = new Dictionary<int, LayerState>();
 
@@ -236,15 +207,12 @@ namespace UnityEngine
         public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
         public void ResetTrigger(int id) { m_Bools[id] = false; }
 
-        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
         public void SetBool(int id, bool value) { m_Bools[id] = value; }
         public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { bool v; return m_Bools.TryGetValue(id, out v) && v; }
 
-        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
-        public void SetFloat(int id, float value) { m_Floats[id] = value; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-        public float GetFloat(int id) { float v; return m_Floats.TryGetValue(id, out v) ? v : 0f; }
+        /// <summary>No state machine runs and nothing reads a float back, so it is not kept.</summary>
+        public void SetFloat(int id, float value) { }
 
         #endregion
 
@@ -264,14 +232,12 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             AnimatorStateInfo info = new AnimatorStateInfo();
-            info.m_Length = 1f;
-            info.m_Speed = speed;
             LayerState s;
             if (!m_Layers.TryGetValue(layerIndex, out s)) return info;
             string layerName = layerIndex == 0 ? "Base Layer" : "Layer " + layerIndex;
             info.m_ShortName = StringToHash(s.m_Name);
             info.m_FullPath = StringToHash(layerName + "." + s.m_Name);
-            info.m_NormalizedTime = s.m_StartNormalized + (Time.time - s.m_StartTime) * speed / info.m_Length;
+            info.m_NormalizedTime = s.m_StartNormalized + (Time.time - s.m_StartTime) * speed;
             return info;
         }
 
@@ -307,8 +273,6 @@ namespace UnityEngine
         public float inTangent;
         public float outTangent;
 
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {
             this.time = time;
@@ -325,20 +289,9 @@ namespace UnityEngine
 
         public AnimationCurve(params Keyframe[] keys)
         {
-            this.keys = keys;
+            m_Keys = keys != null ? (Keyframe[])keys.Clone() : new Keyframe[0];
+            Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
         }
-
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])m_Keys.Clone(); }
-            set
-            {
-                m_Keys = value != null ? (Keyframe[])value.Clone() : new Keyframe[0];
-                Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
-            }
-        }
-
-        public int length { get { return m_Keys.Length; } }
 
         public float Evaluate(float t)
         {

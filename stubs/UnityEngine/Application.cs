@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.Application (scenes built by host-registered builders, data folder, platform, screenshots), AsyncOperation, RuntimePlatform, NetworkReachability and Screen.
-// Host-facing (not in Unity): Application.RegisterScene(name, builder); Screen.SetResolution(width, height, fullscreen) sets the screen size (default 750x1334);
+// Host-facing (not in Unity): Application.RegisterScene(name, builder); the screen is 750x1334;
 // the data folder (persistentDataPath, PlayerPrefs) is the environment variable GAME_DATA_DIR, read at each access (default: ./GameData).
 using System;
 using System.Collections.Generic;
@@ -8,9 +8,9 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum NetworkReachability { NotReachable = 0 }
 
     public class AsyncOperation : YieldInstruction
     {
@@ -32,15 +32,6 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action builder) { s_Scenes[name] = builder; }
 
         public static string loadedLevelName { get { return s_LoadedLevelName; } }
-
-        /// <summary>Loads at the end of the current frame (at once when called between frames).</summary>
-        public static void LoadLevel(string name)
-        {
-            if (!CanLoad(name)) return;
-            s_PendingScene = name;
-            s_PendingOperation = null;
-            if (!PlayerLoopStandIn.InFrame) RunPendingSceneLoad();
-        }
 
         /// <summary>The scene is built at the end of the frame; the operation is done from then on.</summary>
         public static AsyncOperation LoadLevelAsync(string name)
@@ -136,17 +127,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        static int s_Width = 750;
-        static int s_Height = 1334;
-
-        public static int width { get { return s_Width; } }
-        public static int height { get { return s_Height; } }
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            s_Width = width;
-            s_Height = height;
-        }
+        public static int width { get { return 750; } }
+        public static int height { get { return 1334; } }
     }
 
     /// <summary>A minimal PNG writer: one colour (white, opaque), RGB 8-bit, zlib-compressed rows.</summary>

@@ -24,7 +24,6 @@ namespace UnityEngine
         [CoreNotCloned] bool m_Paused;
         float m_StartClock;   // clock value at which the clip position was 0
         float m_PausedAt;
-        float m_Pitch = 1f;
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
@@ -32,20 +31,9 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public bool ignoreListenerVolume { get; set; }
 
-        public float pitch
-        {
-            get { return m_Pitch; }
-            set
-            {
-                float t = time;
-                m_Pitch = value;
-                time = t;
-            }
-        }
-
         static float Clock { get { return Time.unscaledTime; } }
 
-        float Elapsed { get { return (m_Paused ? m_PausedAt : Clock - m_StartClock) * m_Pitch; } }
+        float Elapsed { get { return m_Paused ? m_PausedAt : Clock - m_StartClock; } }
 
         /// <summary>Playing from Play until Stop, a pause, or (not looping) the end of the clip.</summary>
         public bool isPlaying
@@ -71,9 +59,8 @@ namespace UnityEngine
             }
             set
             {
-                float p = m_Pitch != 0f ? value / m_Pitch : 0f;
-                if (m_Paused) m_PausedAt = p;
-                else m_StartClock = Clock - p;
+                if (m_Paused) m_PausedAt = value;
+                else m_StartClock = Clock - value;
             }
         }
 

@@ -52,7 +52,6 @@ namespace UnityEngine
     {
         static System.Random s_Random = new System.Random();
 
-
         /// <summary>min inclusive, max exclusive (min when they are equal or crossed, as Unity).</summary>
         public static int Range(int min, int max)
         {

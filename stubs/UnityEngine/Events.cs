@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Events: UnityAction and UnityEvent with a real invocation list (AddListener/RemoveListener/RemoveAllListeners/Invoke).
+// Stands in for UnityEngine.Events: UnityAction and UnityEvent with a real invocation list (AddListener/Invoke).
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -14,18 +14,7 @@ namespace UnityEngine.Events
             if (call != null) m_Calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            // Unity removes every registration of the same delegate
-            m_Calls.RemoveAll(c => c == call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_Calls.Clear();
-        }
-
-        /// <summary>Calls the listeners in the order they were added; a listener added or removed during the call takes effect next time.</summary>
+        /// <summary>Calls the listeners in the order they were added; a listener added during the call takes effect next time.</summary>
         public void Invoke()
         {
             UnityAction[] calls = m_Calls.ToArray();

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> m_Components = new List<Component>();
@@ -18,11 +16,6 @@ namespace UnityEngine
         public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, false) { }
-
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         /// <summary>A template object is outside the scene (a prefab or a copy being built): it gets no messages.</summary>
         internal GameObject(string name, bool template)
@@ -143,11 +136,9 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() { return ToArray<T>(Collect(typeof(T), false, true, false)); }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
-            List<Component> all = Collect(typeof(T), true, includeInactive, true);
+            List<Component> all = Collect(typeof(T), true, false, true);
             return all.Count > 0 ? (T)(object)all[0] : default(T);
         }
 
@@ -223,57 +214,23 @@ namespace UnityEngine
             return null;
         }
 
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
             foreach (GameObject go in PlayerLoopStandIn.SceneObjectsSnapshot())
-                if (go.activeInHierarchy && go.m_Tag == tag) result.Add(go);
-            return result.ToArray();
+                if (go.activeInHierarchy && go.m_Tag == tag) return go;
+            return null;
         }
 
         #endregion
 
         #region Messages
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value)
         {
             bool received = false;
             foreach (Component c in m_Components.ToArray())
                 if (c is MonoBehaviour && !IsNull(c) && CoreMessages.Send(c, methodName, value, true)) received = true;
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            if (!Broadcast(this, methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        static bool Broadcast(GameObject go, string methodName, object parameter)
-        {
-            if (!go.activeInHierarchy) return false;
-            bool received = false;
-            foreach (Component c in go.m_Components.ToArray())
-                if (c is MonoBehaviour && !IsNull(c) && CoreMessages.Send(c, methodName, parameter, true)) received = true;
-            foreach (Transform child in go.m_Transform.m_Children.ToArray())
-                if (Broadcast(child.m_GameObject, methodName, parameter)) received = true;
-            return received;
+            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         #endregion

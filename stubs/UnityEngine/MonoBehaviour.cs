@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.MonoBehaviour, Coroutine and the yield instructions: coroutines, Invoke/InvokeRepeating by name, print.
+// Stands in for UnityEngine.MonoBehaviour, Coroutine and the yield instructions: coroutines, InvokeRepeating/CancelInvoke by name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,7 +22,6 @@ namespace UnityEngine
         internal enum eWait { NextFrame, Seconds, EndOfFrame, Routine, Operation }
 
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Routine;
         internal readonly string m_MethodName;
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
@@ -35,7 +34,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             m_Owner = owner;
-            m_Routine = routine;
             m_MethodName = methodName;
             m_Stack.Push(routine);
         }
@@ -108,7 +106,6 @@ namespace UnityEngine
     {
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 
-
         #region Coroutines
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
@@ -142,11 +139,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Routine == routine) c.Stop();
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null && routine.m_Owner == this) routine.Stop();
@@ -168,24 +160,16 @@ namespace UnityEngine
 
         #region Invoke
 
-        public void Invoke(string methodName, float time) { PlayerLoopStandIn.AddInvoke(this, methodName, time, -1f); }
-
         public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoopStandIn.AddInvoke(this, methodName, time, repeatRate); }
 
-        public void CancelInvoke() { PlayerLoopStandIn.CancelInvokes(this, null); }
-
-        public void CancelInvoke(string methodName) { PlayerLoopStandIn.CancelInvokes(this, methodName); }
-
-        public bool IsInvoking() { return PlayerLoopStandIn.IsInvoking(this, null); }
-
-        public bool IsInvoking(string methodName) { return PlayerLoopStandIn.IsInvoking(this, methodName); }
+        public void CancelInvoke() { PlayerLoopStandIn.CancelInvokes(this); }
 
         #endregion
 
         internal override void DestroyComponent()
         {
             base.DestroyComponent();
-            PlayerLoopStandIn.CancelInvokes(this, null);
+            PlayerLoopStandIn.CancelInvokes(this);
         }
     }
 

@@ -67,17 +67,14 @@ namespace UnityEngine
 
         #region Destroy
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-        public static void Destroy(Object obj, float t)
+        /// <summary>At the end of the frame.</summary>
+        public static void Destroy(Object obj)
         {
             if (IsNull(obj)) return;
-            PlayerLoopStandIn.ScheduleDestroy(obj, t);
+            PlayerLoopStandIn.ScheduleDestroy(obj);
         }
 
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        public static void DestroyImmediate(Object obj)
         {
             if (IsNull(obj)) return;
             obj.DestroyNow();
@@ -101,12 +98,10 @@ namespace UnityEngine
 
         #region Find
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-        public static Object FindObjectOfType(Type type)
+        public static T FindObjectOfType<T>() where T : Object
         {
-            Object[] all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
+            Object[] all = FindObjectsOfType(typeof(T));
+            return all.Length > 0 ? (T)all[0] : null;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
@@ -156,7 +151,7 @@ namespace UnityEngine
             {
                 Component src = pair.Key as Component;
                 if (src == null) continue;
-                CopyFields(src, (Component)pair.Value, map);
+                CopyFields(src, (Component)pair.Value, map, 0);
                 Behaviour b = src as Behaviour;
                 if (b != null) ((Behaviour)pair.Value).m_Enabled = b.m_Enabled;
             }
@@ -198,18 +193,13 @@ namespace UnityEngine
         static Object CloneAsset(Object original)
         {
             Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-            CopyFields(original, copy, new Dictionary<object, object>());
+            CopyFields(original, copy, new Dictionary<object, object>(), 0);
             copy.name = original.name + "(Clone)";
             return copy;
         }
 
         /// <summary>Copies what Unity serializes: public or [SerializeField] fields of serializable types (other fields keep
         /// the fresh object's initial values, as in Unity); the stand-ins' own types (engine components) copy all fields.</summary>
-        internal static void CopyFields(object src, object dst, Dictionary<object, object> map)
-        {
-            CopyFields(src, dst, map, 0);
-        }
-
         static void CopyFields(object src, object dst, Dictionary<object, object> map, int depth)
         {
             for (Type type = src.GetType(); type != null && type != typeof(Object); type = type.BaseType)
@@ -272,13 +262,8 @@ namespace UnityEngine
             object clone = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
             ConstructorInfo ctor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             if (ctor != null) clone = ctor.Invoke(null);
-            CopyAllOrSerialized(value, clone, map, depth);
+            CopyFields(value, clone, map, depth);
             return clone;
-        }
-
-        static void CopyAllOrSerialized(object src, object dst, Dictionary<object, object> map, int depth)
-        {
-            CopyFields(src, dst, map, depth);
         }
     }
 

@@ -1,7 +1,7 @@
 // Stands in for Unity's physics (Collider, BoxCollider, SphereCollider, CapsuleCollider, Rigidbody, Physics, Ray, RaycastHit): shapes keep their values and give their bounds; nothing is simulated and a raycast hits nothing.
 namespace UnityEngine
 {
-    public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2 }
+    public enum CollisionDetectionMode { Continuous = 1 }
 
     public struct Ray
     {
@@ -23,10 +23,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; set; }
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public class Collider : Component

@@ -3,7 +3,6 @@
 //   PlayerLoopStandIn.Reset()                  - destroys every object and clears time, input, scenes' state (for tests booting afresh).
 //   PlayerLoopStandIn.MarkAsPrefab(go)          - takes an object out of the scene as a prefab template (no messages; Instantiate gives live copies).
 //   PlayerLoopStandIn.SendToAll(name, arg)      - a message to every live MonoBehaviour (OnApplicationPause(bool), OnApplicationFocus(bool), OnApplicationQuit).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,17 +13,13 @@ namespace UnityEngine
         static readonly List<Behaviour> s_Behaviours = new List<Behaviour>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<CoreInvoke> s_Invokes = new List<CoreInvoke>();
-        static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
-        static bool s_InFrame;
-
-        public static bool InFrame { get { return s_InFrame; } }
+        static readonly List<Object> s_Destroys = new List<Object>();
 
         #region Host entries
 
         /// <summary>Runs one frame of the given length (scaled by Time.timeScale for the game's time).</summary>
         public static void Step(float deltaSeconds)
         {
-            s_InFrame = true;
             try
             {
                 Time.Advance(deltaSeconds);
@@ -47,7 +42,6 @@ namespace UnityEngine
             }
             finally
             {
-                s_InFrame = false;
                 Input.EndFrame();
             }
         }
@@ -164,18 +158,11 @@ namespace UnityEngine
             s_Invokes.Add(inv);
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string methodName)
+        internal static void CancelInvokes(MonoBehaviour owner)
         {
             foreach (CoreInvoke inv in s_Invokes)
-                if (inv.m_Owner == (object)owner && (methodName == null || inv.m_MethodName == methodName)) inv.m_Cancelled = true;
+                if (inv.m_Owner == (object)owner) inv.m_Cancelled = true;
             s_Invokes.RemoveAll(delegate (CoreInvoke i) { return i.m_Cancelled; });
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            foreach (CoreInvoke inv in s_Invokes)
-                if (!inv.m_Cancelled && inv.m_Owner == (object)owner && (methodName == null || inv.m_MethodName == methodName)) return true;
-            return false;
         }
 
         static void RunInvokes()
@@ -185,8 +172,7 @@ namespace UnityEngine
                 if (inv.m_Cancelled) continue;
                 if (Object.IsNull(inv.m_Owner)) { inv.m_Cancelled = true; continue; }
                 if (Time.time < inv.m_Time) continue;
-                if (inv.m_Repeat > 0f) inv.m_Time += inv.m_Repeat;
-                else inv.m_Cancelled = true;
+                inv.m_Time += inv.m_Repeat;
                 if (CoreMessages.FindMethod(inv.m_Owner.GetType(), inv.m_MethodName, 0) == null)
                     Debug.LogError("Trying to Invoke method: " + inv.m_Owner.GetType().Name + "." + inv.m_MethodName + " couldn't be called.");
                 else
@@ -195,20 +181,18 @@ namespace UnityEngine
             s_Invokes.RemoveAll(delegate (CoreInvoke i) { return i.m_Cancelled; });
         }
 
-        internal static void ScheduleDestroy(Object obj, float delay)
+        internal static void ScheduleDestroy(Object obj)
         {
-            s_Destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + Math.Max(0f, delay)));
+            s_Destroys.Add(obj);
         }
 
+        /// <summary>What was destroyed before this point; a Destroy called from OnDestroy waits for the next frame.</summary>
         static void RunDestroys()
         {
-            List<KeyValuePair<Object, float>> due = new List<KeyValuePair<Object, float>>();
-            foreach (KeyValuePair<Object, float> d in s_Destroys) if (Time.time >= d.Value) due.Add(d);
-            foreach (KeyValuePair<Object, float> d in due)
-            {
-                s_Destroys.Remove(d);
-                if (!Object.IsNull(d.Key)) d.Key.DestroyNow();
-            }
+            Object[] due = s_Destroys.ToArray();
+            s_Destroys.Clear();
+            foreach (Object d in due)
+                if (!Object.IsNull(d)) d.DestroyNow();
         }
 
         #endregion

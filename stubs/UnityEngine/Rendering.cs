@@ -195,7 +195,6 @@ namespace UnityEngine
         }
 
         public void SetFloat(string name, float value) { Set(name, value); }
-        public float GetFloat(string name) { return Get(name, 0f); }
         void SetColor(string name, Color value) { Set(name, value); }
         Color GetColor(string name) { return Get(name, Color.white); }
 
@@ -222,12 +221,6 @@ namespace UnityEngine
     public sealed class Texture2D : Texture
     {
         Texture2D() { }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public sealed class Sprite : Object
@@ -236,15 +229,13 @@ namespace UnityEngine
 
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
 
-        /// <summary>A sprite showing the given area of the texture; the pivot is given 0..1 and kept in pixels.</summary>
+        /// <summary>A sprite showing the given area of the texture.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             Sprite s = new Sprite();
             s.texture = texture;
             s.rect = rect;
-            s.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
             return s;
         }
     }
@@ -284,15 +275,14 @@ namespace UnityEngine
     {
         // Unity's default quality levels; the project's own list is in its (absent) project settings.
         static readonly string[] s_Names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-        static int s_Level = 5;
 
         public static string[] names { get { return (string[])s_Names.Clone(); } }
         public static int antiAliasing { get; set; }
         public static int masterTextureLimit { get; set; }
 
+        /// <summary>Nothing is drawn and nothing reads the level back, so it is not kept.</summary>
         public static void SetQualityLevel(int index, bool applyExpensiveChanges)
         {
-            s_Level = Mathf.Clamp(index, 0, s_Names.Length - 1);
         }
     }
 
@@ -300,27 +290,15 @@ namespace UnityEngine
 
     #region Effects
 
+    /// <summary>Nothing is simulated or drawn, and the game reads nothing back.</summary>
     public sealed class ParticleSystem : Component
     {
-        bool m_Paused;
-
-        public bool isPlaying { get; private set; }
-        public float time { get; private set; }
-
-        /// <summary>Plays from the start, or on from where Simulate left it.</summary>
         public void Play()
         {
-            if (!m_Paused) time = 0f;
-            isPlaying = true;
-            m_Paused = false;
         }
 
-        /// <summary>Moves the system on by t seconds (from 0 when restart) and leaves it paused, as Unity does.</summary>
         public void Simulate(float t, bool withChildren, bool restart)
         {
-            time = restart ? t : time + t;
-            isPlaying = false;
-            m_Paused = true;
         }
     }
 

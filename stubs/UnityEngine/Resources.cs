@@ -13,7 +13,7 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] m_Bytes;
-        public TextAsset() { m_Bytes = new byte[0]; }
+        TextAsset() { m_Bytes = new byte[0]; }
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
         public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
         public override string ToString() { return text; }
@@ -21,11 +21,9 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-        public static ScriptableObject CreateInstance(Type type)
+        public static T CreateInstance<T>() where T : ScriptableObject
         {
-            ScriptableObject o = (ScriptableObject)Activator.CreateInstance(type, true);
+            T o = (T)Activator.CreateInstance(typeof(T), true);
             CoreMessages.Send(o, "Awake", null, false);
             CoreMessages.Send(o, "OnEnable", null, false);
             return o;

@@ -41,9 +41,9 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum Type { Simple = 0, Filled = 3 }
         public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-        public enum OriginRadial360 { Bottom, Right, Top, Left }
+        public enum OriginRadial360 { Top = 2 }
 
         float m_FillAmount = 1f;
 

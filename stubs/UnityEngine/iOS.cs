@@ -1,10 +1,9 @@
-// Stands in for UnityEngine.iOS: Device.generation (no known iPhone model), DeviceGeneration, and local notifications (kept, never shown).
+// Stands in for UnityEngine.iOS: Device.generation (no known iPhone model), DeviceGeneration, and the notification registration (nothing is shown).
 namespace UnityEngine.iOS
 {
     /// <summary>Unity's values (the game compares them with &lt;=, so the order matters).</summary>
     public enum DeviceGeneration
     {
-        Unknown = 0,
         iPhone3GS = 3,
         iPhone4 = 8,
         iPad2Gen = 10,
@@ -22,36 +21,11 @@ namespace UnityEngine.iOS
     }
 
     [System.Flags]
-    public enum NotificationType { None = 0, Badge = 1, Sound = 2, Alert = 4 }
+    public enum NotificationType { Badge = 1, Sound = 2, Alert = 4 }
 
-    public sealed class LocalNotification
-    {
-        public System.DateTime fireDate { get; set; }
-        public string alertBody { get; set; }
-    }
-
-    /// <summary>No device shows anything: the types asked for and the notifications scheduled are kept.</summary>
+    /// <summary>No device shows anything: nothing is registered.</summary>
     public static class NotificationServices
     {
-        static readonly System.Collections.Generic.List<LocalNotification> s_Scheduled = new System.Collections.Generic.List<LocalNotification>();
-
-        public static NotificationType enabledNotificationTypes { get; private set; }
-
-        public static LocalNotification[] scheduledLocalNotifications { get { return s_Scheduled.ToArray(); } }
-
-        public static void RegisterForNotifications(NotificationType notificationTypes)
-        {
-            enabledNotificationTypes = notificationTypes;
-        }
-
-        public static void ScheduleLocalNotification(LocalNotification notification)
-        {
-            if (notification != null) s_Scheduled.Add(notification);
-        }
-
-        public static void CancelAllLocalNotifications()
-        {
-            s_Scheduled.Clear();
-        }
+        public static void RegisterForNotifications(NotificationType notificationTypes) { }
     }
 }

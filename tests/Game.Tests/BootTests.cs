@@ -1,11 +1,7 @@
-using System;
+// J01 boot, J02 start a run, J40 tutorial: the start as the program joins it (the host's builders, frame step and commands).
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// The start as the program joins it (J01, J02, J40): the host's scene builders, the frame step
-/// and its commands, on a fresh data folder.
-/// </summary>
 public class BootTests
 {
     static cGameManager Game { get { return cGameManager.GetInstance(); } }
@@ -31,7 +27,7 @@ public class BootTests
     [Fact]
     public void TheTutorialCompletesByItsInputsAndTheNextStartGoesToTheMenu()
     {
-        string data = GameStart.FreshWorld();
+        GameStart.FreshWorld();
         GameStart.Boot(false);
         Assert.True(Program.IsInTutorial());
         Assert.False(cUIManager.GetInstance().IsPageVisible("HUB"));
@@ -54,13 +50,28 @@ public class BootTests
         Assert.True(Game.IsRunnerMode());
         Assert.NotEqual(cSectionsManager.eEnvironment.BASE, Game.GetSectionsManager().m_MainSection.m_EnvironmentType);
 
-        GameStart.FreshWorld();
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
-        Scenes.Register();
-        Scenes.BuildBoot();
-        Assert.True(cSaveDataComponent_Player.GetInstance().GetSaveData().GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_SETTINGS_PLAYED_TUTORIAL));
-        Assert.True(Program.Boot(60.0f));
+        GameStart.Restart();
         Assert.True(Program.IsInMenu());
+    }
+
+    /// <summary>J40: a tutorial step that waits for a swipe left ignores a swipe right.</summary>
+    [Fact]
+    public void TheTutorialIgnoresTheWrongInput()
+    {
+        GameStart.FreshWorld();
+        GameStart.Boot(false);
+        cTutorialManager tutorial = Game.m_TutorialManager;
+        for (float t = 0.0f; t < 20.0f && tutorial.m_Stage != cTutorialManager.eStage.WAIT_FOR_INPUT; t += Program.FRAME)
+        {
+            Program.Step();
+        }
+        Assert.Equal(cTutorialManager.eInput.SWIPE_LEFT, tutorial.m_WaitForInput);
+        Assert.True(Game.IsGamePaused());
+
+        Program.Run("swipe right");
+
+        Assert.Equal(cTutorialManager.eStage.WAIT_FOR_INPUT, tutorial.m_Stage);
+        Assert.True(Game.IsGamePaused());
     }
 
     /// <summary>The host command that gives the awaited input.</summary>

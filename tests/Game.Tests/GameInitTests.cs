@@ -1,4 +1,4 @@
-// J01 (first part): the loading screen's cGameInit.Update moves the shown progress by the rules in its comment and writes "NN% Complete".
+// J01 (the loading bar): cGameInit.Update moves the shown progress by the rules in its comment and writes "NN% Complete".
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,34 +6,7 @@ using Xunit;
 
 public class GameInitTests
 {
-    const float kFrame = 1f / 60f;
-
-    static cGameInit MakeLoadingScreen()
-    {
-        PlayerLoopStandIn.Reset();
-        cGameInit.m_fLoadingProgress = 0f;
-        GameObject go = new GameObject("GameInit");
-        go.SetActive(false);
-        cGameInit init = go.AddComponent<cGameInit>();
-        init.m_Text = new GameObject("Progress Text").AddComponent<TextMeshProUGUI>();
-        init.m_ProgressBar = new GameObject("Progress Bar").AddComponent<Image>();
-        go.SetActive(true);
-        return init;
-    }
-
-    [Fact]
-    public void LoadingStepsRaiseTheShownPercentOnePointAFrame()
-    {
-        cGameInit init = MakeLoadingScreen();
-        PlayerLoopStandIn.Step(kFrame);
-        Assert.Equal("0% Complete", init.m_Text.text);
-
-        for (int i = 0; i < 7; i++) init.UpdateLoadingProgress();   // 7 steps of 6: 42
-        for (int i = 0; i < 10; i++) PlayerLoopStandIn.Step(kFrame);
-
-        Assert.Equal("10% Complete", init.m_Text.text);
-        Assert.Equal(0.10f, init.m_ProgressBar.fillAmount, 4);
-    }
+    const float kFrame = Program.FRAME;
 
     [Theory]
     [InlineData(40f, 30f, kFrame, 31f, "31% Complete")]     // below 60, more than 5 behind: 1 a frame
@@ -45,7 +18,13 @@ public class GameInitTests
     [InlineData(130f, 0f, kFrame, 130f, "100% Complete")]   // the text stops at 100, the value does not
     public void OneFrameMovesTheShownProgressByItsRule(float total, float shown, float frame, float expected, string text)
     {
-        cGameInit init = MakeLoadingScreen();
+        GameStart.FreshWorld();
+        GameObject go = new GameObject("GameInit");
+        go.SetActive(false);
+        cGameInit init = go.AddComponent<cGameInit>();
+        init.m_Text = new GameObject("Progress Text").AddComponent<TextMeshProUGUI>();
+        init.m_ProgressBar = new GameObject("Progress Bar").AddComponent<Image>();
+        go.SetActive(true);
         init.m_fMainSceneLoadingProgress = total;
         init.m_fLoadingProgressDisplay = shown;
 

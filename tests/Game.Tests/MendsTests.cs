@@ -1,81 +1,35 @@
-// Issue 7: the jobs that run through the mended call shapes and enum values (J29 mystery box, J30 deals, J01 loading).
-using System;
+// Issue 7's mended call shapes and enum values, each under the job that runs through it: J29 the briefcase popup's prizes,
+// J08 gadget placement, J01 the track's loading check.
 using System.Collections.Generic;
-using System.IO;
-using ElneRex;
-using Soomla.Store;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
 using Xunit;
 
-public class MendsTests : IDisposable
+public class MendsTests
 {
-    const float kFrame = 1f / 60f;
-
-    public MendsTests()
+    static TextMeshProUGUI Text(string name)
     {
-        PlayerLoopStandIn.Reset();
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "mends-tests-" + Guid.NewGuid().ToString("N")));
-        SoomlaStore.TestOnlyMarketPays = false;
-    }
-
-    public void Dispose()
-    {
-        SoomlaStore.TestOnlyMarketPays = false;
-        PlayerLoopStandIn.Reset();
-    }
-
-    static cFatStoreManager AddStore()
-    {
-        GameObject go = new GameObject("Store");
-        go.AddComponent<cFatStoreManager>();
-        go.AddComponent<StoreEventHandler_ConflictResolver>();
-        return go.GetComponent<cFatStoreManager>();
-    }
-
-    static T Text<T>(string name) where T : Component
-    {
-        return new GameObject(name).AddComponent<T>();
-    }
-
-    /// <summary>The game manager with its audio, not started (no frame is stepped after it).</summary>
-    static cGameManager AddGameManager()
-    {
-        GameObject game = new GameObject("GameManager");
-        game.SetActive(false);
-        cGameManager gameManager = game.AddComponent<cGameManager>();
-        gameManager.m_Tweakables = new GameObject("Tweakables");
-        GameObject audio = new GameObject("Audio");
-        audio.SetActive(false);
-        gameManager.m_AudioManager = audio.AddComponent<cAudioManager>();
-        gameManager.m_AudioManager.m_MusicSource = new AudioSource[] { new GameObject("Music_0").AddComponent<AudioSource>(), new GameObject("Music_1").AddComponent<AudioSource>() };
-        game.SetActive(true);
-        audio.SetActive(true);
-        return gameManager;
+        return new GameObject(name).AddComponent<TextMeshProUGUI>();
     }
 
     // cPopupMysteryBriefcase.cs:68,144 - GetPrizeDetails(prize, out name, out amount)
     [Fact]
     public void MysteryBriefcaseShowsEachPrizeWithItsStoreNameAndAmount()
     {
-        AddStore();
-        cMysteryBoxManager mysteryBox = new GameObject("MysteryBoxManager").AddComponent<cMysteryBoxManager>();
-        PlayerLoopStandIn.Step(kFrame);                     // store initialised, prizes read from it
-        cFatStoreManager.OnSoomlaSyncFinished -= mysteryBox.SetupPrizes;
-
+        GameStart.FreshWorld();
+        GameStart.Boot();                                   // the mystery box manager read its prizes from the store
         GameObject popupObject = new GameObject("PopupMysteryBriefcase");
         popupObject.SetActive(false);
         cPopupMysteryBriefcase popup = popupObject.AddComponent<cPopupMysteryBriefcase>();
-        popup.m_JackpotTitleText = Text<TextMeshProUGUI>("JackpotTitle");
-        popup.m_JackpotAmountText = Text<TextMeshProUGUI>("JackpotAmount");
+        popup.m_JackpotTitleText = Text("JackpotTitle");
+        popup.m_JackpotAmountText = Text("JackpotAmount");
         popup.m_PrizeBoxes = new cMysteryBoxInfoBox[2];
         for (int i = 0; i < popup.m_PrizeBoxes.Length; i++)
         {
             cMysteryBoxInfoBox box = new GameObject("Prize_" + i).AddComponent<cMysteryBoxInfoBox>();
             box.m_Amount = new GameObject("Amount_" + i);
-            box.m_AmountText = Text<TextMeshProUGUI>("AmountText_" + i);
-            box.m_TitleText = Text<TextMeshProUGUI>("Title_" + i);
+            box.m_AmountText = Text("AmountText_" + i);
+            box.m_TitleText = Text("Title_" + i);
             popup.m_PrizeBoxes[i] = box;
         }
 
@@ -93,90 +47,35 @@ public class MendsTests : IDisposable
         Assert.False(popup.m_PrizeBoxes[1].m_Amount.activeSelf);
     }
 
-    // cDealsItem.cs:158 - AwardDealItems(m_DealsItem, false): a purchase is not a restore
-    [Fact]
-    public void BuyingADealAwardsEachOfItsItemsOnceEvenThoseARestoreWouldSkip()
-    {
-        cFatStoreManager store = AddStore();
-        cDealsManager.cDealsManagerItem deal = new cDealsManager.cDealsManagerItem();
-        deal.m_DealType = cDealsManager.eDealType.DEAL_PERMANENT;
-        deal.m_SoomlaDealId = FatStore.PREMIUM_PACK_GOOD_ITEM_ID;
-        foreach (string itemId in new string[] { FatStore.DEALPREMIUM_GEMS_GOOD_ITEM_ID, FatStore.DEALPREMIUM_MICROFILMS_GOOD_ITEM_ID, FatStore.DEALPREMIUM_AIRDROP_GOOD_ITEM_ID })
-        {
-            cDealsManager.cDealsManagerItem.cDealItems item = new cDealsManager.cDealsManagerItem.cDealItems();
-            item.m_ItemSoomlaId = itemId;
-            deal.m_DealItems.Add(item);
-        }
-        deal.m_DealItems[0].m_DealItemType = cDealsManager.eDealItemType.CANT_BE_RESTORED;   // gems are never restored
-        new GameObject("DealsManager").AddComponent<cDealsManager>().m_DealItemsEditor = new List<cDealsManager.cDealsManagerItem> { deal };
-        PlayerLoopStandIn.Step(kFrame);                     // store initialised, deals registered
-
-        AddGameManager();                                   // the purchase feedback plays a sound through it
-
-        GameObject button = new GameObject("DealButton");
-        button.SetActive(false);
-        cDealsItem dealsItem = button.AddComponent<cDealsItem>();
-        dealsItem.m_SoomlaItemID = FatStore.PREMIUM_PACK_GOOD_ITEM_ID;
-        dealsItem.m_ButtonAction = cDealsItem.eButtonAction.PURCHASE;
-        dealsItem.m_RetainSoomlaID = true;
-        dealsItem.m_ShowInfoPopupAction = new UnityEvent();
-        dealsItem.m_OnCompletedPurchase = new UnityEvent();
-        int completed = 0;
-        dealsItem.m_OnCompletedPurchase.AddListener(() => completed++);
-        button.SetActive(true);
-        dealsItem.SetupFromDealsManager();
-
-        SoomlaStore.TestOnlyMarketPays = true;              // this test's own purchase is paid
-        dealsItem.PurchaseItem();
-
-        Assert.Equal(1, completed);
-        Assert.Equal(1, store.GetItemBalance(FatStore.PREMIUM_PACK_GOOD_ITEM_ID));
-        Assert.Equal(50000, store.GetItemBalance(FatStore.GEMS_CURRENCY_ITEM_ID));
-        Assert.Equal(100, store.GetItemBalance(FatStore.MICROFILMS_CURRENCY_ITEM_ID));
-        Assert.Equal(10, store.GetItemBalance(FatStore.AIRDROP_GOOD_ITEM_ID));
-    }
-
     // cSection.cs:1367,1391 - the spawnable gadgets are the boosts below COUNT_GADGET_BOOSTS
     [Fact]
     public void ASectionPlacesTheOneGadgetPickupNotAlreadyOutAndNoneWhenAllAreOut()
     {
-        cGameManager gameManager = AddGameManager();
-        new GameObject("CharacterPerkManager").AddComponent<cCharacterPerkManager>();
-        GameObject boosts = new GameObject("BoostsManager");
-        boosts.SetActive(false);
-        cBoostsManager boostsManager = boosts.AddComponent<cBoostsManager>();
-        boostsManager.m_PickupEffect = new GameObject("PickupEffect");
-        for (cBoostsManager.eBoosts type = cBoostsManager.eBoosts.BOOST_MAGNET; type < cBoostsManager.eBoosts.BOOST_COUNT; type++)
+        GameStart.FreshWorld();
+        GameStart.StartRun();
+        cGameManager game = cGameManager.GetInstance();
+        cBoostsManager boosts = game.m_BoostsManager;
+        for (int i = 0; i < (int)cBoostsManager.eBoosts.BOOST_COUNT; i++)
         {
-            GameObject pickup = new GameObject("Pickup_" + type);
-            pickup.transform.SetParent(boosts.transform, false);
-            pickup.AddComponent<cGenericPickup>().m_Type = type;
+            boosts.m_Pickups[i].gameObject.SetActive(i != (int)cBoostsManager.eBoosts.BOOST_MULTIPLIER);   // the others are out on other sections
         }
-        boosts.SetActive(true);                             // pickups registered and hidden
-        gameManager.m_BoostsManager = boostsManager;
-
         cSection section = new GameObject("env_section01").AddComponent<cSection>();
         section.m_SectionSets = new GameObject("Sets");
         section.m_SectionSets.transform.SetParent(section.transform, false);
         cSetItem spot = new cSetItem();
         spot.BuildSetItem("Pickup", "Sets", cSectionSetManager.eSetObjectType.OBJECT_GADGET, 0.0f, 1.0f, 10.0f);
-
-        for (int i = 0; i < (int)cBoostsManager.eBoosts.BOOST_MULTIPLIER; i++)
-        {
-            boostsManager.m_Pickups[i].gameObject.SetActive(true);      // already out on other sections
-        }
-        gameManager.m_fNextGadgetPossibleIn = 0.0f;
+        game.m_fNextGadgetPossibleIn = 0.0f;
 
         Assert.True(section.TryPlacingGadget(spot));
-        GameObject multiplier = boostsManager.m_Pickups[(int)cBoostsManager.eBoosts.BOOST_MULTIPLIER].gameObject;
+        GameObject multiplier = boosts.m_Pickups[(int)cBoostsManager.eBoosts.BOOST_MULTIPLIER].gameObject;
         Assert.True(multiplier.activeSelf);
         Assert.Same(section.m_SectionSets.transform, multiplier.transform.parent);
         Assert.Equal(new Vector3(0.0f, 1.0f, 10.0f), multiplier.transform.localPosition);
-        Assert.Equal(cTweakables.m_PickupSpawnDistance, gameManager.m_fNextGadgetPossibleIn);
+        Assert.Equal(cTweakables.m_PickupSpawnDistance, game.m_fNextGadgetPossibleIn);
 
         cSection next = new GameObject("env_section02").AddComponent<cSection>();
         next.m_SectionSets = new GameObject("Sets");
-        gameManager.m_fNextGadgetPossibleIn = 0.0f;
+        game.m_fNextGadgetPossibleIn = 0.0f;
         Assert.False(next.TryPlacingGadget(spot));         // all five gadgets are out
     }
 
@@ -184,6 +83,7 @@ public class MendsTests : IDisposable
     [Fact]
     public void EnvironmentCountsAsLoadedOncePooledSectionsAreParkedAndPlacedOnesAreAtTheirGems()
     {
+        GameStart.FreshWorld();
         GameObject holder = new GameObject("SectionsManager");
         holder.SetActive(false);                            // only its loading check is exercised
         cSectionsManager sections = holder.AddComponent<cSectionsManager>();

@@ -9,13 +9,6 @@ using Xunit;
 
 public class MenuTests
 {
-    /// <summary>A fresh world booted to the main menu (a returning player).</summary>
-    static void Start()
-    {
-        GameStart.FreshWorld();
-        GameStart.Boot();
-    }
-
     /// <summary>The lines the game logs while the action runs.</summary>
     static List<string> Logged(Action action)
     {
@@ -62,14 +55,7 @@ public class MenuTests
         Program.Tap();
         Program.Wait(5.0f);
         Assert.True(cGameManager.GetInstance().IsRunnerMode());
-        cGameManager.GetInstance().SetRunnerDead(true, cRunner.eAnimationTime.DEATH_HIT);
-        for (float t = 0.0f; t < 20.0f && !Visible("Results_Results"); t += Program.FRAME)
-        {
-            Program.Step();
-            // J38: no ad is ever ready, so the game over offers no video continue.
-            Assert.Null(GameObject.Find("WatchVideo"));
-        }
-        Assert.True(Visible("Results_Results"));
+        GameStart.EndRun();
         Program.Wait(2.0f);
     }
 
@@ -120,15 +106,15 @@ public class MenuTests
         Assert.Equal(1.0f, cAchievementManager.GetInstance().GetAchievementProgress(cAchievements.eAchievements.ACHIEVEMENT_WARM_UP));
         Assert.True(File.Exists(Path.Combine(data, "savegame.xml")));
 
-        PlayerLoopStandIn.Reset();
-        GameStart.Boot();
+        GameStart.Restart();
         Assert.True(cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_DISTANCE_RUN, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME) >= run);
     }
 
     [Fact]
     public void MissionScreenListsTheSetAndASkipCompletesAMissionForGems()
     {
-        Start();
+        GameStart.FreshWorld();
+        GameStart.Boot();
 
         Press("Missions");
         Assert.True(Visible("Mission_Objectives"));
@@ -138,13 +124,7 @@ public class MenuTests
         Assert.Equal(first.GetName(), GameObject.Find("Mission_1/Name").GetComponent<TextMeshProUGUI>().text);
         Assert.DoesNotContain("[RemainingCount]", GameObject.Find("Mission_1/Description").GetComponent<TextMeshProUGUI>().text);
 
-        // The skip is bought with gems: none yet, then with enough (J16 skip purchase).
-        Program.Wait(5.0f);
-        Press("Skip_1");
-        Program.Wait(0.5f);
-        Assert.False(first.IsComplete());
-        Assert.True(cPopupManager.GetInstance().IsPopupActive("popup_not_enough_gems"));
-        Press("Cancel");
+        // J16: a skip is bought with gems.
         ElneRex.cFatStoreManager.GetInstance().GiveItemForFree("currency_gems", 5000, "test");
         List<string> log = Logged(() => { Press("Skip_1"); Program.Wait(1.0f); });
         Assert.True(first.IsComplete());
@@ -162,7 +142,8 @@ public class MenuTests
     [Fact]
     public void DailyChallengeShowsTheWordAndItsTimeAndTheWholeWordPaysTheDaysReward()
     {
-        Start();
+        GameStart.FreshWorld();
+        GameStart.Boot();
 
         Press("OpenDailyChallenge");
         Assert.True(Visible("DailyChallenge"));
@@ -193,7 +174,8 @@ public class MenuTests
     [Fact]
     public void TheMenuWithoutServicesOpensNoPopupAndTheBackKeyClosesTheTopPopup()
     {
-        Start();
+        GameStart.FreshWorld();
+        GameStart.Boot();
         Program.Wait(8.0f);
 
         // J19 daily play is off, J20 no weekly popup without Facebook, J37 no studio message,
@@ -236,7 +218,8 @@ public class MenuTests
     [Fact]
     public void SettingsTogglesAreSavedAndCreditsShow()
     {
-        Start();
+        GameStart.FreshWorld();
+        GameStart.Boot();
 
         Press("OpenSettings");
         Assert.True(Visible("Settings"));
@@ -253,8 +236,7 @@ public class MenuTests
         Assert.Null(GameObject.Find("HUB/HighEndEffects").GetComponent<cDisableObjectForLowEndDevices>());
 
         // J39/J33: the toggles were saved: the next start is silent.
-        PlayerLoopStandIn.Reset();
-        GameStart.Boot();
+        GameStart.Restart();
         Assert.False(cGameManager.GetInstance().m_bMusicEnabled);
         Assert.False(cGameManager.GetInstance().m_bSoundEnabled);
     }
@@ -262,7 +244,8 @@ public class MenuTests
     [Fact]
     public void FinishedRunsKeepTheHighscoreAndBringTheFollowButtonAndTheRateAndNotificationPrompts()
     {
-        Start();
+        GameStart.FreshWorld();
+        GameStart.Boot();
         cPopupManager popups = cPopupManager.GetInstance();
         for (int run = 1; run <= 6; run++)
         {

@@ -1,3 +1,4 @@
+// J03-J14, the run: booted and started through GameStart, played with the host's touch screen.
 using System;
 using System.Linq;
 using ElneRex;
@@ -5,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The run (J03-J14) as the program joins it: booted and started through GameStart, played with
+/// The run as the program joins it: booted and started through GameStart, played with
 /// the host's touch screen. There is no physics: where the runner would touch something, the
 /// test reports the touch to the runner's collider (cRunnerCollisions.OnTriggerEnter), as the
 /// physics engine would, with an object the track placed from its collection sets.
@@ -290,25 +291,86 @@ public class RunTests
         Assert.True(Game.m_fDistancePerRun > distance);
     }
 
-    /// <summary>J14: when the countdown ends the results bank the run's gems and submit its score.</summary>
-    [Fact]
-    public void TheResultsBankTheGemsAndTheScore()
+    /// <summary>Ends the run on an obstacle; returns its score and the text of the highscore popup the results raised (null if none).</summary>
+    static int EndRun(out string highscoreShown)
     {
-        GameStart.FreshWorld();
-        GameStart.StartRun();
-        Touch(OnTrack(go => go.GetComponent<cGems>() != null));
-        Touch(Obstacle());
         int score = Stat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED);
-        WaitFor(() => Visible("GameOver"), 5.0f);
+        GameStart.EndRun();
+        highscoreShown = null;
+        for (float t = 0.0f; t < 3.0f && highscoreShown == null; t += Program.FRAME)
+        {
+            Program.Step();
+            if (cPopupManager.GetInstance().IsPopupActive("popup_unlocked_message"))
+            {
+                highscoreShown = UnityEngine.Object.FindObjectOfType<cPopupUnlockedMessage>().m_HighscoreText.text;
+            }
+        }
+        return score;
+    }
 
-        WaitFor(() => Visible("Results_Results"), 10.0f);
-        Program.Wait(2.0f);
-
-        Assert.Equal(1, cFatStoreManager.GetInstance().GetItemBalance(FatStore.GEMS_CURRENCY_ITEM_ID));
-        Assert.Equal(score, ZendeNor.cSocialPlayerManager.GetInstance().GetMe().GetHighscore("Main"));
-        Assert.Equal(score, cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME));
+    /// <summary>From the results page, past its popups, straight into the next run.</summary>
+    static void Retry()
+    {
+        while (cPopupManager.GetInstance().AreAnyPopupsActive())
+        {
+            cPopupManager.GetInstance().CloseAllPopups();
+            Program.Wait(0.5f);
+        }
         Assert.True(Program.Press("Retry"));
         Program.Wait(4.0f);
         Assert.True(Game.IsRunnerAliveAndRunnerMode());
+    }
+
+    /// <summary>
+    /// J14: when the countdown ends the results bank the run's gems and submit its score; only a
+    /// better score replaces the highscore, and the results show it in a popup.
+    /// </summary>
+    [Fact]
+    public void TheResultsBankTheGemsAndKeepTheBestScore()
+    {
+        GameStart.FreshWorld();
+        GameStart.StartRun();
+        ZendeNor.cSocialPlayer me = ZendeNor.cSocialPlayerManager.GetInstance().GetMe();
+        string shown;
+        Touch(OnTrack(go => go.GetComponent<cGems>() != null));
+
+        int first = EndRun(out shown);
+        Assert.Equal(1, cFatStoreManager.GetInstance().GetItemBalance(FatStore.GEMS_CURRENCY_ITEM_ID));
+        Assert.Equal(first, me.GetHighscore("Main"));
+        Assert.Equal(first, cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME));
+        Assert.Null(shown);                                     // the first score beats nothing
+
+        Retry();
+        Program.Wait(8.0f);
+        int better = EndRun(out shown);
+        Assert.True(better > first);
+        Assert.Equal(better, me.GetHighscore("Main"));
+        Assert.Equal(better.ToString("#,##0"), shown);
+
+        Retry();
+        int lower = EndRun(out shown);
+        Assert.True(lower < better);
+        Assert.Equal(better, me.GetHighscore("Main"));
+        Assert.Null(shown);
+    }
+
+    /// <summary>J26: an area score perk (+5) pays in its area (the jungle, where runs start) and not elsewhere.</summary>
+    [Theory]
+    [InlineData(cCharacterManager.eRunner.JoannaGoodtug_flying, "x6")]     // +5 in the jungle
+    [InlineData(cCharacterManager.eRunner.DrQuantumFinger, "x1")]          // +5 in the town only
+    public void AnAreaScorePerkPaysInItsArea(cCharacterManager.eRunner runner, string multiplier)
+    {
+        GameStart.FreshWorld();
+        GameStart.Boot();
+        cCharacterManager characters = cCharacterManager.GetInstance();
+        cFatStoreManager.GetInstance().GiveItemForFreeIfNotOwned(characters.m_CharacterItemIDs[(int)runner], "test");
+        characters.EquipCharacter(runner);
+        Program.Wait(1.0f);
+
+        Program.Tap();
+        Program.Wait(4.0f);
+
+        Assert.True(Game.IsRunnerMode());
+        Assert.Equal(multiplier, GameObject.Find("InGame/InGame/Multiplier").GetComponent<TMPro.TextMeshProUGUI>().text);
     }
 }

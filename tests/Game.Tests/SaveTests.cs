@@ -1,74 +1,44 @@
-// J33 save and load, J16 missions: through the boot scene the host builds, with a data folder of the test's own.
-using System;
-using System.IO;
+// J33 save and load (the save file and the store's balances across a restart), J16 missions: from the program's start.
+using ElneRex;
 using UnityEngine;
 using Xunit;
 
-public class SaveTests : IDisposable
+public class SaveTests
 {
-    private readonly string m_DataDir = Path.Combine(Path.GetTempPath(), "savetests-" + Guid.NewGuid().ToString("N"));
-    private readonly string m_OldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-
-    public SaveTests()
+    static int CratesSmashed()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_DataDir);
-    }
-
-    public void Dispose()
-    {
-        PlayerLoopStandIn.Reset();
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_OldDataDir);
-        if (Directory.Exists(m_DataDir))
-            Directory.Delete(m_DataDir, true);
-    }
-
-    /// <summary>
-    /// A fresh start of the program's boot scene; the save system loads in its first frames.
-    /// </summary>
-    private static void StartBootScene()
-    {
-        PlayerLoopStandIn.Reset();
-        Scenes.Register();
-        Scenes.BuildBoot();
-        Program.Wait(0.1f);
+        return cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_CRATES_SMASHED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME);
     }
 
     [Fact]
-    public void StatIncrementedAndSavedIsReadBackAfterRestart()
+    public void WhatWasSavedAndWhatWasBoughtComeBackAfterARestartAndUnsavedChangesDoNot()
     {
-        StartBootScene();
+        GameStart.FreshWorld();
+        GameStart.Boot();
         cSaveDataComponent_Stats.GetInstance().IncrementStat(cStatsEnum.eIntStats.INTSTAT_CRATES_SMASHED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME, 7);
-        cSaveDataComponent_Player.GetInstance().GetSaveData().SetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_SETTINGS_MUSIC_DISABLED, true);
         cSaveDataManager.GetInstance().SaveGame();
+        cSaveDataComponent_Stats.GetInstance().IncrementStat(cStatsEnum.eIntStats.INTSTAT_CRATES_SMASHED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME, 5);
+        cFatStoreManager store = cFatStoreManager.GetInstance();
+        store.GiveItemForFree(FatStore.GEMS_CURRENCY_ITEM_ID, 1234, "test");
+        store.GiveItemForFreeIfNotOwned(FatStore.RILEY_GOOD_ITEM_ID, "test");
+        store.EquipItem(FatStore.RILEY_GOOD_ITEM_ID, false);
+        store.UpgradeVirtualGoodToLevel(FatStore.MAGNET_GOOD_ITEM_ID, 3, true, "test");
 
-        StartBootScene();
-        Assert.Equal(7, cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_CRATES_SMASHED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME));
-        Assert.True(cSaveDataComponent_Player.GetInstance().GetSaveData().GetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_SETTINGS_MUSIC_DISABLED));
-    }
+        GameStart.Restart();
 
-    [Fact]
-    public void UnsavedStatIsGoneAfterRestart()
-    {
-        StartBootScene();
-        cSaveDataComponent_Stats.GetInstance().IncrementStat(cStatsEnum.eIntStats.INTSTAT_CRATES_SMASHED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME, 7);
-
-        StartBootScene();
-        Assert.Equal(0, cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_CRATES_SMASHED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME));
+        Assert.Equal(7, CratesSmashed());
+        store = cFatStoreManager.GetInstance();
+        Assert.Equal(1234, store.GetItemBalance(FatStore.GEMS_CURRENCY_ITEM_ID));
+        Assert.True(store.IsEquipped(FatStore.RILEY_GOOD_ITEM_ID));
+        Assert.False(store.IsEquipped(FatStore.AGENT_DASH_GOOD_ITEM_ID));
+        Assert.Equal(3, store.GetVirtualGoodUpgradeLevel(FatStore.MAGNET_GOOD_ITEM_ID));
     }
 
     [Fact]
     public void MissionCompletesAfterItsCountOfEventsAndTheSetPaysItsRewards()
     {
-        // A returning player, so the start goes to the main menu rather than the tutorial run.
-        StartBootScene();
-        cSaveDataComponent_Player.GetInstance().GetSaveData().SetPlayerSetting(cSaveDataComponent_Player.ePlayerSettings.PLAYER_SETTINGS_PLAYED_TUTORIAL, true);
-        cSaveDataManager.GetInstance().SaveGame();
-
-        PlayerLoopStandIn.Reset();
-        Scenes.Register();
-        Scenes.BuildBoot();
-        Assert.True(Program.Boot(60.0f));
-        Assert.True(Program.IsInMenu());
+        GameStart.FreshWorld();
+        GameStart.Boot();
 
         cMissionManager missions = cMissionManager.GetInstance();
         Assert.Equal(1, missions.GetSaveData().m_CurrentSet);

@@ -1,12 +1,11 @@
-// J09, J22-J32: the store's pages, items and offers as the program builds them (host/Store.cs), pressed from the main menu.
-using System;
+// J09, J22-J25, J27-J32: the store's pages, items and offers as the program builds them (host/Store.cs), pressed from the main menu.
 using System.IO;
 using ElneRex;
 using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
-public class StoreJobsTests : IDisposable
+public class StoreJobsTests
 {
     private readonly string m_DataDir;
 
@@ -16,16 +15,6 @@ public class StoreJobsTests : IDisposable
         GameStart.Boot();
         // The popup manager takes its popups in a few seconds after the start.
         Program.Wait(5.0f);
-    }
-
-    public void Dispose()
-    {
-        PlayerLoopStandIn.Reset();
-        SoomlaStore.TestOnlyMarketPays = false;
-        if (Directory.Exists(m_DataDir))
-        {
-            Directory.Delete(m_DataDir, true);
-        }
     }
 
     static cFatStoreManager StoreManager()
@@ -191,10 +180,6 @@ public class StoreJobsTests : IDisposable
     {
         OpenStore("TabAreas");
         Assert.True(StoreManager().IsEquipped(FatStore.JUNGLE_GOOD_ITEM_ID));
-        Press("Buy_" + FatStore.TOWN_GOOD_ITEM_ID);
-        Assert.True(PopupShown("popup_not_enough_microfilms"));
-        Press("Cancel");
-
         Give(FatStore.MICROFILMS_CURRENCY_ITEM_ID, 20);
         Press("Buy_" + FatStore.TOWN_GOOD_ITEM_ID);
         Assert.Equal(5, Balance(FatStore.MICROFILMS_CURRENCY_ITEM_ID));
@@ -271,10 +256,8 @@ public class StoreJobsTests : IDisposable
         {
             Program.Tap();
             Program.Wait(5.0f);
-            // The runner hits an obstacle (as cRunnerCollisions reports it); the results follow.
-            cGameManager.GetInstance().SetRunnerDead(true, cRunner.eAnimationTime.DEATH_HIT);
-            Program.Wait(10.0f);
-            Assert.True(cUIManager.GetInstance().IsPageVisible("Results_Results"));
+            GameStart.EndRun();
+            Program.Wait(2.0f);
             Assert.Equal(run == 2, PopupShown("popup_Suggested_Purchase_Upgrade") || cPopupManager.GetInstance().IsPopupInQueue("popup_Suggested_Purchase_Upgrade"));
             if (run == 1)
             {

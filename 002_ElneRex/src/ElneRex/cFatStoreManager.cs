@@ -971,20 +971,12 @@ namespace ElneRex
 
 		#region Icons
 		/// <summary>
-		/// Icon of a currency at the given size, loaded once from Resources
-		/// (m_IconResourcesPath + currencyId + "_64").
+		/// Icon of a currency at the given size (SIZE_64 is the only one), loaded once from
+		/// Resources (m_IconResourcesPath + currencyId + "_64").
 		/// </summary>
 		public Texture2D GetCurrencyIcon(string currencyId, eCurrencyIconSizes size)
 		{
-			string sizeSuffix = "_64";
-			switch (size)
-			{
-				case eCurrencyIconSizes.SIZE_64:
-					sizeSuffix = "_64";
-					break;
-			}
-
-			return GetIcon(currencyId + sizeSuffix);
+			return GetIcon(currencyId + "_64");
 		}
 
 		/// <summary>
