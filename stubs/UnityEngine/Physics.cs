@@ -88,6 +88,9 @@ namespace UnityEngine
 
     public static class Physics
     {
+        /// <summary>Unity's switch for the physics pass of each frame (a test that sends contacts itself turns it off).</summary>
+        public static bool autoSimulation { get; set; } = true;
+
         /// <summary>Nothing is simulated, so no ray ever hits.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {

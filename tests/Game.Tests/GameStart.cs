@@ -65,6 +65,7 @@ static class GameStart
     static void NewProcess()
     {
         PlayerLoopStandIn.Reset();
+        Physics.autoSimulation = true;
         StoreEvents.OnSoomlaStoreInitialized = delegate { };
         StoreEvents.OnItemPurchased = delegate { };
         StoreEvents.OnMarketPurchaseStarted = delegate { };
