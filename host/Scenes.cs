@@ -245,6 +245,9 @@ public static class Scenes
         Build.Popup<cPopupRateMePrompt>(parent, "popup_RateMe");
         Build.Popup<cPopupLocalNotificationPermissions>(parent, "popup_LocalNotificationPermissions");
         cPopupFFMessage message = Build.Popup<cPopupFFMessage>(parent, "popup_FF_Message");
+        // The title and body are on show in the popup (the placeholders are made hidden).
+        message.m_TitleText.gameObject.SetActive(true);
+        message.m_BodyText.gameObject.SetActive(true);
         Build.Button(message.gameObject, "OK", message.ButtonPressed);
         Build.Popup<cPopupWait>(parent, "popup_Wait");
         Build.Popup<cPopupSync>(parent, "popup_Sync");
