@@ -1,7 +1,7 @@
 // Stands in for UnityEngine.Application (scenes built by host-registered builders, data folder, platform, screenshots), AsyncOperation, RuntimePlatform, NetworkReachability and Screen.
 // Host-facing (not in Unity): Application.RegisterScene(name, builder); the screen is 750x1334;
 // the data folder (persistentDataPath, PlayerPrefs) is the environment variable GAME_DATA_DIR, read at each access (default: ./GameData);
-// internetReachability is the environment variable GAME_NETWORK, read at each access: "wifi" or "carrier" (default: no network); OpenURL logs the URL.
+// internetReachability is the environment variable GAME_NETWORK, read at each access: "wifi" reports a local-area network (default: no network); OpenURL logs the URL.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
     public class AsyncOperation : YieldInstruction
     {
@@ -109,14 +109,12 @@ namespace UnityEngine
             set { s_Platform = value; }
         }
 
-        /// <summary>Stand-in: the network named by GAME_NETWORK ("wifi" or "carrier"); anything else, or unset, is none.</summary>
+        /// <summary>Stand-in: a local-area network when GAME_NETWORK is "wifi"; otherwise, or unset, none.</summary>
         public static NetworkReachability internetReachability
         {
             get
             {
-                string network = Environment.GetEnvironmentVariable("GAME_NETWORK");
-                if (network == "wifi") return NetworkReachability.ReachableViaLocalAreaNetwork;
-                if (network == "carrier") return NetworkReachability.ReachableViaCarrierDataNetwork;
+                if (Environment.GetEnvironmentVariable("GAME_NETWORK") == "wifi") return NetworkReachability.ReachableViaLocalAreaNetwork;
                 return NetworkReachability.NotReachable;
             }
         }
