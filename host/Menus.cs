@@ -261,7 +261,7 @@ public static class Menus
     #region Popups
 
     /// <summary>
-    /// The weekly results popup and the answer buttons of the rate-me and notification prompts.
+    /// The weekly results popup (with its board) and the answer buttons of the rate-me and notification prompts.
     /// </summary>
     static void Popups(GameObject parent)
     {
@@ -271,6 +271,17 @@ public static class Menus
         leaderboard.m_RewardText = Text(weekly, "Reward");
         leaderboard.m_CloseButton = Build.Button(weekly, "WeeklyClose", () => leaderboard.ClosePopup(false)).GetComponent<Button>();
         Build.Art(leaderboard);
+        // Last week's Facebook board, five rows; its refresh works out the prize.
+        cLeaderboardDisplay board = Build.Child<cLeaderboardDisplay>("WeeklyBoard", weekly);
+        board.m_SocialTypes = new ZendeNor.eSocialType[] { ZendeNor.eSocialType.SOCIAL_FACEBOOK };
+        board.m_Rows = new cAvatarDisplay[5];
+        for (int i = 0; i < board.m_Rows.Length; i++)
+        {
+            board.m_Rows[i] = Build.Child<cAvatarDisplay>("Row" + (i + 1), board.gameObject);
+            board.m_Rows[i].m_NameText = Text(board.m_Rows[i].gameObject, "Name" + (i + 1));
+            board.m_Rows[i].m_ScoreText = Text(board.m_Rows[i].gameObject, "Score" + (i + 1));
+        }
+        board.m_OnRefreshFinished.AddListener(leaderboard.ActionAfterRefresh);
 
         cPopupBase rateMe = parent.transform.Find("popup_RateMe").GetComponent<cPopupBase>();
         Build.Button(rateMe.gameObject, "RateNow", () => { cRateMeManager.GetInstance().PlayerResponse_Rate(); rateMe.ClosePopup(false); });

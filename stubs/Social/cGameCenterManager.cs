@@ -1,4 +1,4 @@
-// Stands in for the in-house social library's (ZendeNor) Game Center manager: the player is never authenticated, so no challenge is sent and Game Center is not shown.
+// Stands in for the in-house social library's (ZendeNor) Game Center manager: the player is authenticated when the sign-in file (GAME_SIGNIN_FILE) names them on the platform's service ("native"); the first-ever authentication is raised once ever (kept in PlayerPrefs); a challenge logs what it would send; Game Center is not shown.
 using System;
 using UnityEngine;
 
@@ -18,7 +18,11 @@ namespace ZendeNor
 
 		public static event Action OnFirstEverAuthenticatedSuccess;
 
+		private const string m_FirstAuthenticatedKey = "ZendeNor_GameCenterAuthenticated";
+
 		private static cGameCenterManager m_Instance = null;
+
+		private bool m_bAuthenticationChecked = false;
 
 		void Awake()
 		{
@@ -33,9 +37,49 @@ namespace ZendeNor
 			}
 		}
 
+		/// <summary>
+		/// The listeners belong to this session: they go with it.
+		/// </summary>
+		void OnDestroy()
+		{
+			if(m_Instance == this)
+			{
+				OnFirstEverAuthenticatedSuccess = null;
+			}
+		}
+
 		public static cGameCenterManager GetInstance()
 		{
 			return m_Instance;
+		}
+
+		/// <summary>
+		/// The authentication happens on the first frame, once every listener has started.
+		/// </summary>
+		void Update()
+		{
+			if(m_bAuthenticationChecked)
+			{
+				return;
+			}
+			m_bAuthenticationChecked = true;
+
+			if(!IsAuthenticated() || PlayerPrefs.HasKey(m_FirstAuthenticatedKey))
+			{
+				return;
+			}
+			PlayerPrefs.SetInt(m_FirstAuthenticatedKey, 1);
+			PlayerPrefs.Save();
+			Debug.Log("ZendeNor: first Game Center authentication");
+			if(OnFirstEverAuthenticatedSuccess != null)
+			{
+				OnFirstEverAuthenticatedSuccess();
+			}
+		}
+
+		private bool IsAuthenticated()
+		{
+			return cSocialPlayerManager.GetInstance() != null && cSocialPlayerManager.GetInstance().IsConnectedToSocialService(eSocialType.SOCIAL_NATIVE);
 		}
 
 		/// <summary>
@@ -50,7 +94,12 @@ namespace ZendeNor
 
 		public void CreateLeaderboardChallenge(string leaderboardName, string message)
 		{
-			Debug.Log("ZendeNor: not authenticated with Game Center, no challenge sent on " + leaderboardName);
+			if(!IsAuthenticated())
+			{
+				Debug.Log("ZendeNor: not authenticated with Game Center, no challenge sent on " + leaderboardName);
+				return;
+			}
+			Debug.Log("ZendeNor: challenge sent to Game Center friends on " + leaderboardName + ": " + message);
 		}
 
 		public void LaunchGameCenter_Game()

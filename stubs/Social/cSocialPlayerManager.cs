@@ -1,5 +1,8 @@
-// Stands in for the in-house social library's (ZendeNor, also called FFSocial) player manager: nobody is signed in, no friends; the local player ("me") keeps the highscores the game reports.
+// Stands in for the in-house social library's (ZendeNor, also called FFSocial) player manager: who is signed in (Facebook, the platform's service) and their friends with their scores come from the JSON file named by GAME_SIGNIN_FILE (default: none, nobody signed in, no friends); the local player ("me") keeps the highscores the game reports; a share logs what it would post.
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using UnityEngine;
 
 namespace ZendeNor
@@ -19,10 +22,17 @@ namespace ZendeNor
 			public int ShowWeeklyLeaderboardIndex = -1;
 		}
 
+		public const string m_SignInFileSetting = "GAME_SIGNIN_FILE";
+
+		// The week whose results were last shown, per leaderboard.
+		private const string m_WeeklyResultsShownKeyPrefix = "ZendeNor_WeeklyResultsShown_";
+
 		private static cSocialPlayerManager m_Instance = null;
 
-		// Without a signed-in service the only listed player is me.
-		private cSocialPlayer m_Me = new cSocialPlayer();
+		private cSocialPlayer m_Me = new cSocialPlayer(true);
+
+		// Me and the friends of the sign-in file, in the order of the last sort.
+		private List<cSocialPlayer> m_Players = new List<cSocialPlayer>();
 
 		private Dictionary<string, cLeaderboardMode> m_LeaderboardModes = new Dictionary<string, cLeaderboardMode>();
 
@@ -34,6 +44,8 @@ namespace ZendeNor
 			{
 				m_Instance = this;
 				DontDestroyOnLoad(gameObject);
+				m_Players.Add(m_Me);
+				ReadSignInFile(Environment.GetEnvironmentVariable(m_SignInFileSetting));
 			}
 			else
 			{
@@ -44,6 +56,41 @@ namespace ZendeNor
 		public static cSocialPlayerManager GetInstance()
 		{
 			return m_Instance;
+		}
+
+		/// <summary>
+		/// The file is me ("facebook", "native", "highscores", "weekly", see cSocialPlayer.Read)
+		/// with "friends": a list of players of the same form.
+		/// </summary>
+		private void ReadSignInFile(string path)
+		{
+			if(string.IsNullOrEmpty(path))
+			{
+				return;
+			}
+			try
+			{
+				using(JsonDocument document = JsonDocument.Parse(File.ReadAllText(path)))
+				{
+					m_Me.Read(document.RootElement);
+					JsonElement friends;
+					if(document.RootElement.TryGetProperty("friends", out friends))
+					{
+						foreach(JsonElement friend in friends.EnumerateArray())
+						{
+							cSocialPlayer player = new cSocialPlayer(false);
+							player.Read(friend);
+							m_Players.Add(player);
+						}
+					}
+				}
+				Debug.Log("ZendeNor: signed in from " + path + ": Facebook '" + m_Me.GetFirstName(eSocialType.SOCIAL_FACEBOOK) + "', native '"
+					+ m_Me.GetFirstName(eSocialType.SOCIAL_NATIVE) + "', " + (m_Players.Count - 1) + " friends");
+			}
+			catch(Exception e)
+			{
+				Debug.LogError("ZendeNor: can't read sign-in file " + path + ": " + e.Message);
+			}
 		}
 
 		#endregion
@@ -65,7 +112,15 @@ namespace ZendeNor
 
 		public int GetNumberOfSocialPlayersForSocialService(eSocialType[] types)
 		{
-			return IsPlayerOnAnyService(m_Me, types) ? 1 : 0;
+			int count = 0;
+			for(int i = 0; i < m_Players.Count; ++i)
+			{
+				if(IsPlayerOnAnyService(m_Players[i], types))
+				{
+					++count;
+				}
+			}
+			return count;
 		}
 
 		/// <summary>
@@ -73,14 +128,45 @@ namespace ZendeNor
 		/// </summary>
 		public cSocialPlayer GetPlayerAtIndexForSocialService(int index, eSocialType[] types)
 		{
-			return index == 0 && IsPlayerOnAnyService(m_Me, types) ? m_Me : null;
+			for(int i = 0; i < m_Players.Count; ++i)
+			{
+				if(IsPlayerOnAnyService(m_Players[i], types) && index-- == 0)
+				{
+					return m_Players[i];
+				}
+			}
+			return null;
+		}
+
+		public void SortListByAllTimeHighScore(string leaderboardName, eEqualResult equalResult)
+		{
+			SortList(leaderboardName, -1);
 		}
 
 		/// <summary>
-		/// Only me is listed, so the list is already in order.
+		/// Best first by the highscore (historyIndex -1) or a week's score; on equal scores me first,
+		/// the others keep their order.
 		/// </summary>
-		public void SortListByAllTimeHighScore(string leaderboardName, eEqualResult equalResult)
+		private void SortList(string leaderboardName, int historyIndex)
 		{
+			for(int i = 1; i < m_Players.Count; ++i)
+			{
+				cSocialPlayer player = m_Players[i];
+				int score = GetSortScore(player, leaderboardName, historyIndex);
+				int j = i - 1;
+				while(j >= 0 && (GetSortScore(m_Players[j], leaderboardName, historyIndex) < score
+					|| (player == m_Me && GetSortScore(m_Players[j], leaderboardName, historyIndex) == score)))
+				{
+					m_Players[j + 1] = m_Players[j];
+					j--;
+				}
+				m_Players[j + 1] = player;
+			}
+		}
+
+		private int GetSortScore(cSocialPlayer player, string leaderboardName, int historyIndex)
+		{
+			return historyIndex < 0 ? player.GetHighscore(leaderboardName) : player.GetScore(leaderboardName, historyIndex);
 		}
 
 		private bool IsPlayerOnAnyService(cSocialPlayer player, eSocialType[] types)
@@ -114,7 +200,7 @@ namespace ZendeNor
 		}
 
 		/// <summary>
-		/// A refresh is only waited for while signed in, so never.
+		/// The sign-in file is read at start, so no refresh is ever waited for.
 		/// </summary>
 		public bool IsWaitingForServiceRefresh(eSocialType type)
 		{
@@ -122,18 +208,29 @@ namespace ZendeNor
 		}
 
 		/// <summary>
-		/// Sharing needs a signed-in Facebook session: nothing is shared.
+		/// Sharing needs a Facebook sign-in: the story is logged as it would be posted, and the
+		/// share succeeds.
 		/// </summary>
 		public bool ShareStory(string storyID, string placeholder, string value, string analyticsID)
 		{
-			Debug.Log("ZendeNor: not signed in to Facebook, story " + storyID + " is not shared");
-			return false;
+			if(!IsConnetedToFacebook())
+			{
+				Debug.Log("ZendeNor: not signed in to Facebook, story " + storyID + " is not shared");
+				return false;
+			}
+			Debug.Log("ZendeNor: shared story " + storyID + " on Facebook for " + m_Me.GetFirstName(eSocialType.SOCIAL_FACEBOOK) + ": " + placeholder + " = " + value + " (" + analyticsID + ")");
+			cFacebookManager.ShareStorySucceeded();
+			return true;
 		}
 
 		#endregion
 
 		#region Weekly tournament
 
+		/// <summary>
+		/// Signed in to Facebook, last week's results (index 1) are to be shown once a week when a
+		/// Facebook player scored in that week; the players are then in that week's order.
+		/// </summary>
 		public cLeaderboardMode GetLeaderboardMode(string leaderboardName)
 		{
 			cLeaderboardMode mode;
@@ -141,13 +238,23 @@ namespace ZendeNor
 			{
 				mode = new cLeaderboardMode();
 				m_LeaderboardModes[leaderboardName] = mode;
+				if(IsConnetedToFacebook() && PlayerPrefs.GetInt(m_WeeklyResultsShownKeyPrefix + leaderboardName, -1) != cSocialPlayer.GetWeekNumber())
+				{
+					eSocialType[] facebook = new eSocialType[] { eSocialType.SOCIAL_FACEBOOK };
+					for(int i = 0; i < GetNumberOfSocialPlayersForSocialService(facebook); ++i)
+					{
+						if(GetPlayerAtIndexForSocialService(i, facebook).GetScore(leaderboardName, 1) > 0)
+						{
+							mode.ShowWeeklyLeaderboardIndex = 1;
+							SortList(leaderboardName, 1);
+							break;
+						}
+					}
+				}
 			}
 			return mode;
 		}
 
-		/// <summary>
-		/// Weekly results come from the server; without one there are none to show (-1).
-		/// </summary>
 		public int GetShowWeeklyResultsIndex(string leaderboardName)
 		{
 			return GetLeaderboardMode(leaderboardName).ShowWeeklyLeaderboardIndex;
@@ -158,9 +265,14 @@ namespace ZendeNor
 			return GetShowWeeklyResultsIndex(leaderboardName) >= 0;
 		}
 
+		/// <summary>
+		/// The results were shown: not again this week (kept in PlayerPrefs).
+		/// </summary>
 		public void ResetWeeklyResultsIndex(string leaderboardName)
 		{
 			GetLeaderboardMode(leaderboardName).ShowWeeklyLeaderboardIndex = -1;
+			PlayerPrefs.SetInt(m_WeeklyResultsShownKeyPrefix + leaderboardName, cSocialPlayer.GetWeekNumber());
+			PlayerPrefs.Save();
 		}
 
 		#endregion
