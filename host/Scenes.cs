@@ -59,7 +59,7 @@ public static class Scenes
         GameObject save = Build.Root("SaveData");
         Build.Add<cSaveDataManager>(save);
         Build.Add<cSaveDataComponent_Player>(save);
-        Build.Add<cSaveDataComponent_Stats>(save);
+        Build.Add<cSaveDataComponent_Stats>(save).m_DBSyncKey = "stats";
         order.Add(save);
 
         // Outside services (stand-ins): ads, device, social sign-in, remote data.

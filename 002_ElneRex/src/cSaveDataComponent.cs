@@ -76,6 +76,26 @@ public abstract class cSaveDataComponent : MonoBehaviour
     #endregion
 
     #region Database sync
+    /// <summary>
+    /// Called by cSaveDataManager on save: adds this component's sync entries to the upload.
+    /// </summary>
+    public void UploadToDatabase(Dictionary<string, object> dict)
+    {
+        ProcessDBSyncForUpload(dict);
+    }
+
+    /// <summary>
+    /// Called by cSaveDataManager at start, after loading, with the database's copy of this
+    /// component's data (null when it has none) and the downloaded sync entries: merges them.
+    /// </summary>
+    public void DownloadFromDatabase(cSaveData downloadedSaveData, Dictionary<string, object> dict)
+    {
+        m_DownloadedSaveData = downloadedSaveData;
+        m_HasDownloadedSaveData = downloadedSaveData != null;
+        ProcessDBSyncForDownload(dict);
+        AfterDatabaseDownloadGameData();
+    }
+
     protected virtual void ProcessDBSyncForUpload(Dictionary<string, object> dict)
     {
     }

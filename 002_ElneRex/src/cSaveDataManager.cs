@@ -8,7 +8,9 @@ using UnityEngine;
 /// Loads and saves the data of every cSaveDataComponent in one XML file under
 /// Application.persistentDataPath. Each component has an entry keyed by its class name, holding its
 /// [Serializable] save data written by the runtime's DataContractSerializer (all fields, private
-/// ones included). Entries of components that are not present are kept on save.
+/// ones included). Entries of components that are not present are kept on save. Each save is
+/// also uploaded to the database (cFFDatabaseController) with the components' sync entries; at
+/// start, after loading, the database's copy is downloaded and each component merges it.
 /// </summary>
 public class cSaveDataManager : MonoBehaviour
 {
@@ -49,6 +51,41 @@ public class cSaveDataManager : MonoBehaviour
         {
             DestroyImmediate(gameObject);
         }
+    }
+
+    /// <summary>
+    /// Every component has loaded its saved copy by now (they are all in the boot scene).
+    /// </summary>
+    void Start()
+    {
+        if (cFFDatabaseController.GetInstance() == null)
+            return;
+
+        Dictionary<string, object> download = cFFDatabaseController.GetInstance().DownloadGameData();
+        if (download == null)
+            return;
+
+        for (int i = 0; i < m_Components.Count; i++)
+        {
+            string key = GetKey(m_Components[i]);
+            cSaveDataComponent.cSaveData saveData = null;
+            object xml;
+            if (download.TryGetValue(key, out xml) && xml is string)
+            {
+                try
+                {
+                    XmlDocument doc = new XmlDocument();
+                    doc.LoadXml((string)xml);
+                    saveData = ReadSaveData(m_Components[i], doc.DocumentElement);
+                }
+                catch (System.Exception e)
+                {
+                    Debug.LogError("cSaveDataManager: cannot read the downloaded " + key + ": " + e.Message);
+                }
+            }
+            m_Components[i].DownloadFromDatabase(saveData, download);
+        }
+        Debug.Log("cSaveDataManager: merged the database's copy into " + m_Components.Count + " components");
     }
 
     public static cSaveDataManager GetInstance()
@@ -106,14 +143,7 @@ public class cSaveDataManager : MonoBehaviour
 
         try
         {
-            DataContractSerializer serializer = CreateSerializer(component.GetSaveDataToWrite().GetType());
-            object saveData;
-            using (XmlNodeReader reader = new XmlNodeReader(dataNode))
-            {
-                saveData = serializer.ReadObject(reader);
-            }
-
-            component.LoadSaveData((cSaveDataComponent.cSaveData)saveData);
+            component.LoadSaveData(ReadSaveData(component, dataNode));
             Debug.Log("cSaveDataManager: loaded " + key);
         }
         catch (System.Exception e)
@@ -133,6 +163,7 @@ public class cSaveDataManager : MonoBehaviour
         doc.AppendChild(root);
 
         List<string> written = new List<string>();
+        Dictionary<string, object> upload = new Dictionary<string, object>();
         for (int i = m_Components.Count - 1; i >= 0; i--)
         {
             // Destroyed components drop out of the list; their last saved entry is carried over below.
@@ -158,6 +189,8 @@ public class cSaveDataManager : MonoBehaviour
                 CreateSerializer(saveData.GetType()).WriteObject(writer, saveData);
             }
             written.Add(key);
+            upload[key] = entry.SelectSingleNode("*").OuterXml;
+            m_Components[i].UploadToDatabase(upload);
         }
 
         if (m_SaveFile != null && m_SaveFile.DocumentElement != null)
@@ -186,6 +219,9 @@ public class cSaveDataManager : MonoBehaviour
         {
             Debug.LogError("cSaveDataManager: cannot write " + path + ": " + e.Message);
         }
+
+        if (cFFDatabaseController.GetInstance() != null)
+            cFFDatabaseController.GetInstance().UploadGameData(upload);
     }
     #endregion
 
@@ -207,6 +243,14 @@ public class cSaveDataManager : MonoBehaviour
                 return entry;
         }
         return null;
+    }
+
+    private static cSaveDataComponent.cSaveData ReadSaveData(cSaveDataComponent component, XmlNode dataNode)
+    {
+        using (XmlNodeReader reader = new XmlNodeReader(dataNode))
+        {
+            return (cSaveDataComponent.cSaveData)CreateSerializer(component.GetSaveDataToWrite().GetType()).ReadObject(reader);
+        }
     }
 
     private static DataContractSerializer CreateSerializer(System.Type saveDataType)

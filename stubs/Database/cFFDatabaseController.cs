@@ -1,4 +1,4 @@
-// Stands in for the game's cloud database client: there is no server; the legacy save a server would send is read from the JSON file named by the GAME_LEGACY_DATA_FILE environment variable, if set.
+// Stands in for the game's cloud database client: there is no server; the legacy save a server would send is read from the JSON file named by the GAME_LEGACY_DATA_FILE environment variable, if set; uploaded game data is kept in the JSON file named by GAME_CLOUD_SAVE_FILE, if set, and downloaded from it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,6 +8,7 @@ using UnityEngine;
 public class cFFDatabaseController : MonoBehaviour
 {
 	public const string m_LegacyDataFileSetting = "GAME_LEGACY_DATA_FILE";
+	public const string m_CloudSaveFileSetting = "GAME_CLOUD_SAVE_FILE";
 
 	public static event Action<Dictionary<string, object>> OnDatabaseDownloadLegacyData;
 
@@ -15,6 +16,7 @@ public class cFFDatabaseController : MonoBehaviour
 
 	private string m_LegacyDataFile = null;
 	private bool m_bLegacyDataSent = false;
+	private string m_CloudSaveFile = null;
 
 	#region Init
 
@@ -25,6 +27,7 @@ public class cFFDatabaseController : MonoBehaviour
 			m_Instance = this;
 			DontDestroyOnLoad(gameObject);
 			m_LegacyDataFile = Environment.GetEnvironmentVariable(m_LegacyDataFileSetting);
+			m_CloudSaveFile = Environment.GetEnvironmentVariable(m_CloudSaveFileSetting);
 		}
 		else
 		{
@@ -59,7 +62,7 @@ public class cFFDatabaseController : MonoBehaviour
 		}
 		m_bLegacyDataSent = true;
 
-		Dictionary<string, object> data = ReadLegacyData(m_LegacyDataFile);
+		Dictionary<string, object> data = ReadJsonFile(m_LegacyDataFile);
 		if(data != null)
 		{
 			Debug.Log("FFDatabase: legacy data downloaded from " + m_LegacyDataFile);
@@ -91,14 +94,57 @@ public class cFFDatabaseController : MonoBehaviour
 		Debug.Log("FFDatabase: no server, data not uploaded");
 	}
 
+	/// <summary>
+	/// Keeps the game data in the cloud file: each entry replaces the kept one of its key, the
+	/// others stay. Without a cloud file nothing is kept.
+	/// </summary>
+	public void UploadGameData(Dictionary<string, object> data)
+	{
+		if(string.IsNullOrEmpty(m_CloudSaveFile))
+		{
+			return;
+		}
+		Dictionary<string, object> cloud = DownloadGameData();
+		if(cloud == null)
+		{
+			cloud = new Dictionary<string, object>();
+		}
+		foreach(KeyValuePair<string, object> entry in data)
+		{
+			cloud[entry.Key] = entry.Value;
+		}
+		try
+		{
+			File.WriteAllText(m_CloudSaveFile, JsonSerializer.Serialize(cloud));
+			Debug.Log("FFDatabase: uploaded " + data.Count + " entries to " + m_CloudSaveFile);
+		}
+		catch(Exception e)
+		{
+			Debug.LogError("FFDatabase: can't write " + m_CloudSaveFile + ": " + e.Message);
+		}
+	}
+
+	/// <summary>
+	/// The game data kept in the cloud file (as the legacy data is read); null when nothing was
+	/// uploaded yet.
+	/// </summary>
+	public Dictionary<string, object> DownloadGameData()
+	{
+		if(string.IsNullOrEmpty(m_CloudSaveFile) || !File.Exists(m_CloudSaveFile))
+		{
+			return null;
+		}
+		return ReadJsonFile(m_CloudSaveFile);
+	}
+
 	#endregion
 
-	#region Legacy data file
+	#region JSON files
 
 	/// <summary>
 	/// Objects become Dictionary&lt;string, object&gt;, arrays List&lt;object&gt;, whole numbers long.
 	/// </summary>
-	private Dictionary<string, object> ReadLegacyData(string path)
+	private Dictionary<string, object> ReadJsonFile(string path)
 	{
 		try
 		{
@@ -106,7 +152,7 @@ public class cFFDatabaseController : MonoBehaviour
 			{
 				if(document.RootElement.ValueKind != JsonValueKind.Object)
 				{
-					Debug.LogError("FFDatabase: legacy data in " + path + " is not a JSON object");
+					Debug.LogError("FFDatabase: " + path + " is not a JSON object");
 					return null;
 				}
 				return (Dictionary<string, object>)ToObject(document.RootElement);
@@ -114,7 +160,7 @@ public class cFFDatabaseController : MonoBehaviour
 		}
 		catch(Exception e)
 		{
-			Debug.LogError("FFDatabase: can't read legacy data " + path + ": " + e.Message);
+			Debug.LogError("FFDatabase: can't read " + path + ": " + e.Message);
 			return null;
 		}
 	}

@@ -7,9 +7,13 @@ using ZendeNor;
 
 public class SocialSyncTests : IDisposable
 {
+    readonly string m_CloudFile = Path.Combine(Path.GetTempPath(), "cloud-" + Guid.NewGuid().ToString("N") + ".json");
+
     public void Dispose()
     {
         Environment.SetEnvironmentVariable(cSocialPlayerManager.m_SignInFileSetting, null);
+        Environment.SetEnvironmentVariable(cFFDatabaseController.m_CloudSaveFileSetting, null);
+        File.Delete(m_CloudFile);
     }
 
     [Fact]
@@ -27,5 +31,24 @@ public class SocialSyncTests : IDisposable
         Assert.Equal("Bob", GameObject.Find("Name1").GetComponent<TMPro.TextMeshProUGUI>().text);
         Assert.Equal("4000", GameObject.Find("Score2").GetComponent<TMPro.TextMeshProUGUI>().text);
         Assert.Equal("Welcome Ann!", GameObject.Find("FacebookWelcomeNotification").GetComponent<cFacebookWelcomeNotification>().m_DescriptionText.text);
+    }
+
+    [Fact]
+    public void ASecondDataFolderDownloadsTheLaterMissionSetAndTheHigherAllTimeStats()
+    {
+        Environment.SetEnvironmentVariable(cFFDatabaseController.m_CloudSaveFileSetting, m_CloudFile);
+        GameStart.FreshWorld();
+        GameStart.Boot();
+        cMissionManager.GetInstance().GetSaveData().m_CurrentSet = 3;
+        cSaveDataComponent_Stats.GetInstance().IncrementStat(cStatsEnum.eIntStats.INTSTAT_CRATES_SMASHED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME, 7);
+        cSaveDataManager.GetInstance().SaveGame();
+
+        // Another device: a new data folder, the same cloud file.
+        GameStart.FreshWorld();
+        GameStart.Boot();
+
+        Assert.Equal(3, cMissionManager.GetInstance().GetSaveData().m_CurrentSet);
+        Assert.Equal(3.0f, cSaveDataComponent_Player.GetInstance().GetSaveData().GetScoreMultiplier());
+        Assert.Equal(7, cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_CRATES_SMASHED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME));
     }
 }
