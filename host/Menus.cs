@@ -1,4 +1,4 @@
-// The menu screens built in code (the repository has no scene files): settings, credits, missions, daily challenge, weekly tournament, social and new-item badges, the prompts' answer buttons.
+// The menu screens built in code (the repository has no scene files): settings, credits, missions, daily challenge, weekly tournament, social and new-item badges, the prompts' answer buttons, results values, share, challenge, friends, score chase and wallets.
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
@@ -27,6 +27,17 @@ public static class Menus
         PauseExit(ui.transform.Find("pause_ui/pause_ui_page/Home").gameObject);
         StorePages(ui.transform.Find("StorePages").gameObject, hub);
         Popups(cPopupManager.GetInstance().m_PopupsAttachedTo.gameObject);
+        Results(ui.transform.Find("Results/Results_Results").gameObject);
+        Share(cPopupManager.GetInstance().m_PopupsAttachedTo.Find("popup_unlocked_message").gameObject, "ShareUnlock");
+        Friends(ui, hub);
+        ScoreChase(ui.transform.Find("InGame/InGame").gameObject);
+        WeeklyBoard(cPopupManager.GetInstance().m_PopupsAttachedTo.Find("popup_WeeklyLeaderboard").gameObject);
+        // The HUB's top bar is the one the menu shows on the HUB (cEasyMenu.ShowTopBar).
+        Wallet(cEasyMenu.GetInstance().m_TopBar);
+        foreach (string page in new string[] { "StorePages/gadget", "StorePages/characters", "StorePages/starting_areas", "StorePages/goodies", "StorePages/deals", "StorePages/Gradient_BG_Gems", "StorePages/Gradient_BG_Microfilms" })
+        {
+            Wallet(ui.transform.Find(page).gameObject);
+        }
     }
 
     #region HUB
@@ -280,6 +291,137 @@ public static class Menus
         cLocalNotificationButtonResponder responder = Build.Add<cLocalNotificationButtonResponder>(notifications.gameObject);
         Build.Button(notifications.gameObject, "AllowNotifications", () => { responder.DoAcceptNotifications(); notifications.ClosePopup(false); });
         Build.Button(notifications.gameObject, "DenyNotifications", () => { responder.DontAcceptNotifications(); notifications.ClosePopup(false); });
+    }
+
+    #endregion
+
+    #region Results, social and wallet
+
+    /// <summary>
+    /// The results page's run values (score, highscore, distance, gems), its share button (found
+    /// by cResultsUpdateScore) and its challenge button.
+    /// </summary>
+    static void Results(GameObject results)
+    {
+        RunValue(results, "RunScore", cDisplayRunScore.eScoreType.SCORE);
+        RunValue(results, "RunHighscore", cDisplayRunScore.eScoreType.HIGH_SCORE);
+        RunValue(results, "RunDistance", cDisplayRunScore.eScoreType.DISTANCE);
+        RunValue(results, "RunGems", cDisplayRunScore.eScoreType.GEMS);
+        Share(results, "Share");
+        cChallengeAction challenge = Build.Child<cChallengeAction>("Challenge", results);
+        challenge.m_LeaderboardName = "Main";
+        challenge.gameObject.AddComponent<Button>().onClick.AddListener(challenge.OnChallenge);
+    }
+
+    static void RunValue(GameObject parent, string name, cDisplayRunScore.eScoreType type)
+    {
+        GameObject go = Build.Child(name, parent, false);
+        cDisplayRunScore display = Build.Add<cDisplayRunScore>(go);
+        display.m_ScoreType = type;
+        display.m_Text = Build.Add<TextMeshProUGUI>(go);
+        go.SetActive(true);
+    }
+
+    /// <summary>
+    /// A share button with the stories it posts (highscore, score, character unlock).
+    /// </summary>
+    static void Share(GameObject parent, string name)
+    {
+        GameObject go = Build.Child(name, parent, false);
+        Build.Add<RectTransform>(go);
+        cShareAction share = Build.Add<cShareAction>(go);
+        share.m_HighscoreStoryID = "new_highscore";
+        share.m_StandardStoryID = "score";
+        share.m_UnlockedStoryID = "character_unlock";
+        Build.Add<Button>(go).onClick.AddListener(share.OnShare);
+        go.SetActive(true);
+        cPopupUnlockedMessage unlocked = parent.GetComponent<cPopupUnlockedMessage>();
+        if (unlocked != null)
+        {
+            unlocked.m_ShareAction = share;
+        }
+    }
+
+    /// <summary>
+    /// The friends page (opened from the HUB): the friends' all-time highscores; opening it counts
+    /// for the "check out your friends' scores" mission.
+    /// </summary>
+    static void Friends(GameObject ui, GameObject hub)
+    {
+        GameObject page = Build.Page(Build.Group(ui, "Leaderboard", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY), "Leaderboard_White_Background");
+        cFriendsButtonPressed pressed = Build.Add<cFriendsButtonPressed>(page);
+        cLeaderboardDisplay board = Board(page, "Friends", cLeaderboardDisplay.eLeaderboardDisplayType.ALL_TIME_HIGHSCORES);
+        Build.Button(hub.transform.Find("HUB_Buttons").gameObject, "OpenFriends", () =>
+        {
+            pressed.OnFriendsPageOpened();
+            cUIManager.GetInstance().ShowPage("Leaderboard_White_Background");
+            board.RequestRefresh(true);
+        });
+        Build.Button(page, "FriendsClose", () => cUIManager.GetInstance().HidePage("Leaderboard_White_Background"));
+    }
+
+    /// <summary>
+    /// A leaderboard of the player and their Facebook friends on "Main", five rows.
+    /// </summary>
+    static cLeaderboardDisplay Board(GameObject parent, string name, cLeaderboardDisplay.eLeaderboardDisplayType type)
+    {
+        GameObject go = Build.Child(name, parent, false);
+        cLeaderboardDisplay board = Build.Add<cLeaderboardDisplay>(go);
+        board.m_LeaderboardName = "Main";
+        board.m_DisplayType = type;
+        board.m_SocialTypes = new ZendeNor.eSocialType[] { ZendeNor.eSocialType.SOCIAL_SELF, ZendeNor.eSocialType.SOCIAL_FACEBOOK };
+        board.m_Rows = new cAvatarDisplay[5];
+        for (int i = 0; i < board.m_Rows.Length; i++)
+        {
+            GameObject row = Build.Child(name + "Row_" + (i + 1), go);
+            cAvatarDisplay avatar = Build.Add<cAvatarDisplay>(row);
+            avatar.m_NameText = Text(row, name + (i + 1) + "Name");
+            avatar.m_ScoreText = Text(row, name + (i + 1) + "Score");
+            board.m_Rows[i] = avatar;
+        }
+        go.SetActive(true);
+        return board;
+    }
+
+    /// <summary>
+    /// In a run: the next player above the current score and the points still needed to pass them.
+    /// </summary>
+    static void ScoreChase(GameObject inGame)
+    {
+        GameObject go = Build.Child("ScoreChase", inGame, false);
+        Build.Add<Canvas>(go);
+        cAvatarDisplay avatar = Build.Add<cAvatarDisplay>(go);
+        avatar.m_NameText = Text(go, "ChaseName");
+        avatar.m_ScoreText = Text(go, "ChaseScore");
+        cScoreChaseAvatar chase = Build.Add<cScoreChaseAvatar>(go);
+        chase.m_LeaderboardType = cLeaderboardDisplay.eLeaderboardDisplayType.ALL_TIME_HIGHSCORES;
+        chase.m_SocialTypes = new ZendeNor.eSocialType[] { ZendeNor.eSocialType.SOCIAL_SELF, ZendeNor.eSocialType.SOCIAL_FACEBOOK };
+        chase.m_DisplayType = cScoreChaseAvatar.eDisplayType.SHOW_DIFFERENCE;
+        chase.m_DisplayObject = go;
+        go.SetActive(true);
+    }
+
+    /// <summary>
+    /// The weekly popup's board of the week shown; once refreshed the popup gives the prize.
+    /// </summary>
+    static void WeeklyBoard(GameObject weekly)
+    {
+        cLeaderboardDisplay board = Board(weekly, "Weekly", cLeaderboardDisplay.eLeaderboardDisplayType.WEEKLY_SCORES);
+        board.m_OnRefreshFinished.AddListener(weekly.GetComponent<cPopupWeeklyLeaderboard>().ActionAfterRefresh);
+    }
+
+    /// <summary>
+    /// The gem and microfilm balances of a top bar or store page.
+    /// </summary>
+    static void Wallet(GameObject page)
+    {
+        foreach (string currency in new string[] { FatStore.GEMS_CURRENCY_ITEM_ID, FatStore.MICROFILMS_CURRENCY_ITEM_ID })
+        {
+            GameObject go = Build.Child(currency == FatStore.GEMS_CURRENCY_ITEM_ID ? "Balance_Gems" : "Balance_Microfilms", page, false);
+            Build.Add<TextMeshProUGUI>(go);
+            Build.Add<cCurrencyBalance>(go).m_Currency = currency;
+            go.SetActive(true);
+        }
     }
 
     #endregion

@@ -1,4 +1,4 @@
-// The store's pages built in code, as the scene and its prefabs would hold them: categories, items, their popups and buttons (blank art).
+// The store's pages built in code, as the scene and its prefabs would hold them: categories, items, their popups and buttons (blank art), deal buttons, suggestion popups, mystery box prizes.
 using System.Reflection;
 using TMPro;
 using UnityEngine;
@@ -99,6 +99,10 @@ public static class Store
         UnlockedMessage(popups.Find("popup_unlocked_message").GetComponent<cPopupUnlockedMessage>());
         MysteryBoxPopup(popups.gameObject);
         SuggestedPurchases(popups.gameObject);
+        OtherSuggestions(popups.gameObject);
+        DealButtons(deals);
+        MysteryBoxPrizes(gadgets, popups.gameObject);
+        SingleUseItems(group, gadgets, ui);
     }
 
     #region Pages and buttons
@@ -453,6 +457,95 @@ public static class Store
         manager.m_PurchaseOptions.Add(fewGems);
     }
 
+    /// <summary>
+    /// The other suggestions, each in its own popup with its buy and ignore buttons: a starting
+    /// area, the gem cloner, a character, a mission skip, and the placeholder (the airdrop). The
+    /// double agent is not in the catalogue (FatStore.cs), so it is never suggested.
+    /// </summary>
+    static void OtherSuggestions(GameObject parent)
+    {
+        cSuggestedPurchaseManager manager = cSuggestedPurchaseManager.GetInstance();
+
+        cPopupSuggestedPurchase_Area area = Build.Popup<cPopupSuggestedPurchase_Area>(parent, "popup_Suggested_Purchase_Area");
+        area.m_Text.gameObject.name = "AreaText";
+        area.m_Text.text = "Start your runs in [AREA]";
+        area.m_Text.gameObject.SetActive(true);
+        area.m_StringToReplace = "[AREA]";
+        string[] areas = { FatStore.JUNGLE_GOOD_ITEM_ID, FatStore.TOWN_GOOD_ITEM_ID, FatStore.SNOW_AREA_GOOD_ITEM_ID };
+        string[] unlocks = { FatStore.JUNGLE_UNLOCK_GOOD_ITEM_ID, FatStore.TOWN_UNLOCK_GOOD_ITEM_ID, FatStore.SNOW_UNLOCK_GOOD_ITEM_ID };
+        area.m_StartingAreaOptions = new cStartingAreaItem[areas.Length];
+        for (int i = 0; i < areas.Length; i++)
+        {
+            cStartingAreaItem item = Item<cStartingAreaItem>(area.gameObject, areas[i], "PurchaseItem", "Suggested_" + areas[i]);
+            item.m_AlternatePriceSoomlaItemID = unlocks[i];
+            // Its success handler does not close the wait popup (cStartingAreaItem.OnPurchaseSuccess).
+            item.m_ShowWaitPopupOnStartPurchase = false;
+            item.m_PurchaseCostText = Build.Child("CostText", item.gameObject, false);
+            item.m_PurchaseEquipText = Build.Child("EquipText", item.gameObject, false);
+            item.m_Action_OnSuccess.AddListener(area.SuccessfulPurchase);
+            area.m_StartingAreaOptions[i] = item;
+        }
+        Build.Button(area.gameObject, "BuyArea", area.PurchaseArea);
+        Build.Button(area.gameObject, "NoThanks", area.IgnorePurchase);
+        Open(manager.m_Action_SuggestArea, "popup_Suggested_Purchase_Area");
+
+        cPopupSuggestedPurchase_GemCloner cloner = Build.Popup<cPopupSuggestedPurchase_GemCloner>(parent, "popup_Suggested_Purchase_GemCloner");
+        cStoreSpecialItem clonerItem = Item<cStoreSpecialItem>(cloner.gameObject, FatStore.GEM_CLONER_GOOD_ITEM_ID, "PurchaseItem", "Suggested_" + FatStore.GEM_CLONER_GOOD_ITEM_ID);
+        clonerItem.m_Action_OnSuccess.AddListener(cloner.SuccessfulPurchase);
+        Build.Button(cloner.gameObject, "NoThanks", cloner.IgnorePurchase);
+        Open(manager.m_Action_SuggestGemCloner, "popup_Suggested_Purchase_GemCloner");
+
+        cPopupSuggestedPurchase_Character character = Build.Popup<cPopupSuggestedPurchase_Character>(parent, "popup_Suggested_Purchase_Character");
+        character.m_StoreItem = Item<cCharacterSuggestionItem>(character.gameObject, string.Empty, "PurchaseItem", "SuggestedCharacter");
+        Build.Button(character.gameObject, "BuyCharacter", character.BuyCharacter);
+        Build.Button(character.gameObject, "NoThanks", character.IgnorePurchase);
+        Open(manager.m_Action_SuggestCharacter, "popup_Suggested_Purchase_Character");
+
+        cPopupSuggestedPurchase_Mission mission = Build.Popup<cPopupSuggestedPurchase_Mission>(parent, "popup_Suggested_Purchase_Mission");
+        mission.m_StoreItem = Item<cMissionSuggestedItem>(mission.gameObject, string.Empty, "PurchaseItem", "SuggestedMission");
+        mission.m_MissionTitle.gameObject.name = "MissionTitle";
+        mission.m_MissionTitle.gameObject.SetActive(true);
+        mission.m_MissionDescription.gameObject.name = "MissionDescription";
+        mission.m_MissionDescription.gameObject.SetActive(true);
+        Build.Button(mission.gameObject, "BuyMission", mission.BuyMission);
+        Build.Button(mission.gameObject, "NoThanks", mission.IgnorePurchase);
+        Open(manager.m_Action_SuggestMissionObjective, "popup_Suggested_Purchase_Mission");
+
+        cPopupSuggestedPurchase_Placeholder placeholder = Build.Popup<cPopupSuggestedPurchase_Placeholder>(parent, "popup_Suggested_Purchase_Placeholder");
+        placeholder.m_PlaceholderType.gameObject.name = "Suggestion";
+        placeholder.m_PlaceholderType.gameObject.SetActive(true);
+        Open(manager.m_Action_Placeholder, "popup_Suggested_Purchase_Placeholder");
+
+        // After some runs without a change, the matching offer comes first (higher priority than
+        // the gadget options; the list stays sorted by priority, lowest first).
+        manager.m_PurchaseOptions.Add(Rule(Option("Long run", 3, cSuggestedPurchaseManager.eSuggestedPurchaseType.GEM_CLONER, cSuggestedPurchaseManager.eSuggestedPurchaseType.AIRDROP),
+            cSuggestedPurchaseManager.eRuleType.DISTANCE_RUN, 2000));
+        manager.m_PurchaseOptions.Add(Rule(Option("Same area", 4, cSuggestedPurchaseManager.eSuggestedPurchaseType.AREAS),
+            cSuggestedPurchaseManager.eRuleType.RUNS_SINCE_CHANGED_AREA, 10));
+        manager.m_PurchaseOptions.Add(Rule(Option("Same character", 4, cSuggestedPurchaseManager.eSuggestedPurchaseType.BUY_CHARACTER),
+            cSuggestedPurchaseManager.eRuleType.RUNS_SINCE_BOUGHT_CHARACTER, 10));
+        manager.m_PurchaseOptions.Add(Rule(Option("Stuck on a mission", 5, cSuggestedPurchaseManager.eSuggestedPurchaseType.SKIP_OBJECTIVE),
+            cSuggestedPurchaseManager.eRuleType.RUNS_SINCE_COMPLETED_OBJECTIVE, 5));
+    }
+
+    static void Open(UnityEngine.Events.UnityEvent action, string popupName)
+    {
+        action.AddListener(() => cPopupManager.GetInstance().OpenPopup(popupName));
+    }
+
+    /// <summary>
+    /// The option's rule: the value at least this much.
+    /// </summary>
+    static cSuggestedPurchaseManager.cSuggestedPurchaseOptions Rule(cSuggestedPurchaseManager.cSuggestedPurchaseOptions option, cSuggestedPurchaseManager.eRuleType type, int atLeast)
+    {
+        cSuggestedPurchaseManager.cSuggestedPurchaseRules rule = new cSuggestedPurchaseManager.cSuggestedPurchaseRules();
+        rule.m_RuleType = type;
+        rule.m_Comparison = cSuggestedPurchaseManager.eRuleComparison.GREATER_THAN_OR_EQUAL_TO;
+        rule.m_Value = atLeast;
+        option.m_Rules.Add(rule);
+        return option;
+    }
+
     static void Suggest(UnityEngine.Events.UnityEvent action, cSetupSuggestedPopup setup, string category)
     {
         action.AddListener(() => cPopupManager.GetInstance().OpenPopup("popup_Suggested_Purchase_Upgrade"));
@@ -467,6 +560,68 @@ public static class Store
         option.m_Suggestions.AddRange(suggestions);
         option.SetupSuggestions();
         return option;
+    }
+
+    /// <summary>
+    /// On the deals page, beside the deal cards: a button per pack prompt (starter, bargain,
+    /// value, premium).
+    /// </summary>
+    static void DealButtons(GameObject deals)
+    {
+        Build.GameButton(deals, "OpenStarterDeal", cButton.eButton.OPEN_STARTERPACK);
+        Build.GameButton(deals, "OpenBargainDeal", cButton.eButton.OPEN_BARGAINPACK);
+        Build.GameButton(deals, "OpenValueDeal", cButton.eButton.OPEN_VALUEPACK);
+        Build.GameButton(deals, "OpenPremiumDeal", cButton.eButton.OPEN_PREMIUM_PACK);
+    }
+
+    /// <summary>
+    /// The mystery box's prizes (a row each: icon, amount, name) and its jackpot, in a popup opened
+    /// from the mystery box's store card.
+    /// </summary>
+    static void MysteryBoxPrizes(GameObject gadgets, GameObject parent)
+    {
+        cPopupMysteryBriefcase popup = Build.Popup<cPopupMysteryBriefcase>(parent, "popup_MysteryBriefcase_Prizes");
+        popup.m_JackpotTitleText.gameObject.name = "JackpotTitle";
+        popup.m_JackpotTitleText.gameObject.SetActive(true);
+        popup.m_JackpotAmountText.gameObject.name = "JackpotAmount";
+        popup.m_JackpotAmountText.gameObject.SetActive(true);
+        // One row a prize the popup lists (cPopupMysteryBriefcase.m_PrizeList).
+        popup.m_PrizeBoxes = new cMysteryBoxInfoBox[9];
+        for (int i = 0; i < popup.m_PrizeBoxes.Length; i++)
+        {
+            GameObject row = Build.Child("Prize_" + (i + 1), popup.gameObject, false);
+            cMysteryBoxInfoBox box = Build.Add<cMysteryBoxInfoBox>(row);
+            box.m_Icon = Build.Child<Image>("Icon", row);
+            box.m_Amount = Build.Child("Amount", row);
+            box.m_AmountText = Build.Child<TextMeshProUGUI>("Prize" + (i + 1) + "Amount", box.m_Amount);
+            box.m_TitleText = Build.Child<TextMeshProUGUI>("Prize" + (i + 1) + "Name", row);
+            row.SetActive(true);
+            popup.m_PrizeBoxes[i] = box;
+        }
+
+        GameObject card = gadgets.transform.Find("Item_" + FatStore.MYSTERY_BOX_GOOD_ITEM_ID).gameObject;
+        GameObject button = Build.Child("MysteryBoxPrizes", card);
+        cOpenPopup open = Build.Add<cOpenPopup>(button);
+        Build.Add<Button>(button).onClick.AddListener(() => open.OpenPopup("popup_MysteryBriefcase_Prizes"));
+    }
+
+    /// <summary>
+    /// The single-use items refreshed after a mystery box prize (drones, boxes, +5 and airdrops
+    /// owned) and whose "new" banners the badges check: the mystery box card (with its banner) and
+    /// the run's +5 and airdrop items. The store's drone item is made from its category's template
+    /// when the page opens, so no scene object can name it.
+    /// </summary>
+    static void SingleUseItems(GameObject group, GameObject gadgets, GameObject ui)
+    {
+        cSingleUseStoreItemManager manager = Build.Child<cSingleUseStoreItemManager>("SingleUseItems", group);
+        cMysteryBoxStoreItem box = gadgets.transform.Find("Item_" + FatStore.MYSTERY_BOX_GOOD_ITEM_ID).GetComponent<cMysteryBoxStoreItem>();
+        TextMeshProUGUI banner = Build.Child<TextMeshProUGUI>("MysteryBoxNew", box.gameObject);
+        banner.text = "NEW";
+        box.m_NewBanner = banner.gameObject;
+        manager.m_MysteryBoxItem = box;
+        manager.m_MultiplierItem = ui.transform.Find("InGame/Plus5Multiplier").GetComponent<cStoreItem>();
+        manager.m_AirdropItem = ui.transform.Find("InGame/AirDrop").GetComponent<cStoreItem>();
+        cNewItemNotificationManager.GetInstance().m_SingleUseItemsManager = manager;
     }
 
     #endregion

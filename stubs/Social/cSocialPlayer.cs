@@ -1,4 +1,5 @@
-// Stands in for the in-house social library's (ZendeNor) player: only the local player exists, signed in nowhere; their highscores are kept in PlayerPrefs.
+// Stands in for the in-house social library's (ZendeNor) player: only the local player exists, signed in nowhere; their highscores are kept in PlayerPrefs, a week's score forced on them is kept for the session.
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace ZendeNor
@@ -30,19 +31,24 @@ namespace ZendeNor
 			}
 		}
 
+		// Weekly scores come from the server; there is none, so a week has only the score forced on it.
+		private Dictionary<string, int> m_WeeklyScores = new Dictionary<string, int>();
+
 		/// <summary>
-		/// Weekly scores come from the server; there is none, so no week has a score.
+		/// The score of a week (0 the current one), 0 when none.
 		/// </summary>
 		public int GetScore(string leaderboardName, int historyIndex)
 		{
-			return 0;
+			int score;
+			return m_WeeklyScores.TryGetValue(leaderboardName + "/" + historyIndex, out score) ? score : 0;
 		}
 
 		/// <summary>
-		/// Would fetch a past week's score from the server; there is none.
+		/// Sets the score of a week.
 		/// </summary>
 		public void ForceScoreUpdate(int score, string leaderboardName, int historyIndex)
 		{
+			m_WeeklyScores[leaderboardName + "/" + historyIndex] = score;
 		}
 
 		#endregion
