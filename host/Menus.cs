@@ -28,7 +28,8 @@ public static class Menus
         StorePages(ui.transform.Find("StorePages").gameObject, hub);
         Popups(cPopupManager.GetInstance().m_PopupsAttachedTo.gameObject);
         Results(ui.transform.Find("Results/Results_Results").gameObject);
-        Share(cPopupManager.GetInstance().m_PopupsAttachedTo.Find("popup_unlocked_message").gameObject, "ShareUnlock");
+        cPopupUnlockedMessage unlocked = cPopupManager.GetInstance().m_PopupsAttachedTo.Find("popup_unlocked_message").GetComponent<cPopupUnlockedMessage>();
+        unlocked.m_ShareAction = Share(unlocked.gameObject, "ShareUnlock");
         Friends(ui, hub);
         ScoreChase(ui.transform.Find("InGame/InGame").gameObject);
         WeeklyBoard(cPopupManager.GetInstance().m_PopupsAttachedTo.Find("popup_WeeklyLeaderboard").gameObject);
@@ -325,7 +326,7 @@ public static class Menus
     /// <summary>
     /// A share button with the stories it posts (highscore, score, character unlock).
     /// </summary>
-    static void Share(GameObject parent, string name)
+    static cShareAction Share(GameObject parent, string name)
     {
         GameObject go = Build.Child(name, parent, false);
         Build.Add<RectTransform>(go);
@@ -335,11 +336,7 @@ public static class Menus
         share.m_UnlockedStoryID = "character_unlock";
         Build.Add<Button>(go).onClick.AddListener(share.OnShare);
         go.SetActive(true);
-        cPopupUnlockedMessage unlocked = parent.GetComponent<cPopupUnlockedMessage>();
-        if (unlocked != null)
-        {
-            unlocked.m_ShareAction = share;
-        }
+        return share;
     }
 
     /// <summary>
@@ -397,7 +394,6 @@ public static class Menus
         chase.m_LeaderboardType = cLeaderboardDisplay.eLeaderboardDisplayType.ALL_TIME_HIGHSCORES;
         chase.m_SocialTypes = new ZendeNor.eSocialType[] { ZendeNor.eSocialType.SOCIAL_SELF, ZendeNor.eSocialType.SOCIAL_FACEBOOK };
         chase.m_DisplayType = cScoreChaseAvatar.eDisplayType.SHOW_DIFFERENCE;
-        chase.m_DisplayObject = go;
         go.SetActive(true);
     }
 
