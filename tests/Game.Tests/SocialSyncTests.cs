@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using ElneRex;
 using Xunit;
 using ZendeNor;
 
@@ -17,20 +18,30 @@ public class SocialSyncTests : IDisposable
     }
 
     [Fact]
-    public void ASignedInPlayerSeesLastWeeksBoardAndIsWelcomed()
+    public void ASignedInPlayerSeesLastWeeksBoardWinsItsPrizeAndIsWelcomed()
     {
         string signIn = Path.Combine(GameStart.FreshWorld(), "signin.json");
         File.WriteAllText(signIn, "{ \"facebook\": \"Ann\", \"weekly\": { \"Main\": [0, 4000] }, \"friends\": ["
-            + " { \"facebook\": \"Bob\", \"weekly\": { \"Main\": [0, 5000] } }, { \"facebook\": \"Cy\", \"weekly\": { \"Main\": [0, 500] } } ] }");
+            + " { \"facebook\": \"Bob\", \"weekly\": { \"Main\": [0, 3000] } }, { \"facebook\": \"Cy\", \"weekly\": { \"Main\": [0, 500] } } ] }");
         Environment.SetEnvironmentVariable(cSocialPlayerManager.m_SignInFileSetting, signIn);
         GameStart.Boot();
+        int gems = cFatStoreManager.GetInstance().GetItemBalance(FatStore.GEMS_CURRENCY_ITEM_ID);
         Program.Wait(5.0f);
 
-        // J20: last week's Facebook board, best first; J21: the welcome with the Facebook first name.
+        // J20: last week's board, best first; its refresh gives the winner the prize, paid when the popup closes.
         Assert.True(cPopupManager.GetInstance().IsPopupActive("popup_WeeklyLeaderboard"));
-        Assert.Equal("Bob", GameObject.Find("Name1").GetComponent<TMPro.TextMeshProUGUI>().text);
-        Assert.Equal("4000", GameObject.Find("Score2").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.Equal("3000", Text("Weekly2Score"));
+        Assert.Equal("You've won 1 Diamonds", Text("Reward"));
+        Assert.True(Program.Press("WeeklyClose"));
+        Program.Wait(2.0f);
+        Assert.Equal(gems + 1, cFatStoreManager.GetInstance().GetItemBalance(FatStore.GEMS_CURRENCY_ITEM_ID));
+        // J21: the welcome with the Facebook first name.
         Assert.Equal("Welcome Ann!", GameObject.Find("FacebookWelcomeNotification").GetComponent<cFacebookWelcomeNotification>().m_DescriptionText.text);
+    }
+
+    static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<TMPro.TextMeshProUGUI>().text;
     }
 
     [Fact]
