@@ -83,7 +83,8 @@ public class cUIManager : MonoBehaviour
             }
         }
 
-        // The back button closes the topmost popup, or else the topmost overlay.
+        // The back button closes the topmost popup, or else the topmost overlay; on the pause page
+        // it resumes, as the page's Resume button does.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (cPopupManager.GetInstance() != null && cPopupManager.GetInstance().SendBackButtonEvent())
@@ -94,7 +95,14 @@ public class cUIManager : MonoBehaviour
             cUIPageGroup l_Overlay = GetTopMostPageGroupOfType(cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY);
             if (l_Overlay != null && !IsWaitingForPages())
             {
-                HideGroup(l_Overlay);
+                if (l_Overlay.GetCurrentPage() == "pause_ui_page")
+                {
+                    cEasyMenu.GetInstance().ButtonResumePressed();
+                }
+                else
+                {
+                    HideGroup(l_Overlay);
+                }
                 cUIPage.OnPageClosedViaBackButton();
             }
         }
