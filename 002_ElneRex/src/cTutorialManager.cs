@@ -155,6 +155,13 @@ public class cTutorialManager : MonoBehaviour
         m_bSloMoUsed = false;
         m_WaitForInput = eInput.TAP;
         m_Stage = eStage.RUNNING;
+
+        // As Play does (cEasyMenu.ButtonPlayPressed): the run replaces the HUB, also when the
+        // tutorial is replayed from the settings.
+        if (cUIManager.GetInstance() != null)
+        {
+            cUIManager.GetInstance().ForceHidePageGroup("HUB");
+        }
     }
 
     public void SetTutorialStage(eStage stage)
