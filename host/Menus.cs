@@ -88,7 +88,8 @@ public static class Menus
 
     /// <summary>
     /// The mission screen: one row a mission with its name, description, skip price and skip
-    /// (buy) button; the set's progress bar and next multiplier; a close button.
+    /// (buy) button (under the part shown only while the mission is incomplete); the set's
+    /// progress bar and next multiplier; a close button.
     /// </summary>
     static void Missions(GameObject page)
     {
@@ -110,7 +111,7 @@ public static class Menus
             item.DescriptionText = Text(row, "Description");
             item.Incomplete = Build.Child("Incomplete", row);
             item.Complete = Build.Child("Complete", row);
-            Build.Button(row, "Skip_" + (i + 1), item.PurchaseItem);
+            Build.Button(item.Incomplete, "Skip_" + (i + 1), item.PurchaseItem);
             screen.m_MissionItems[i] = item;
         }
         Build.Button(page, "MissionsClose", () => cUIManager.GetInstance().HidePage("Mission_Objectives"));
