@@ -443,7 +443,8 @@ public static class Scenes
         Build.Add<cTapToPlay>(tapArea).m_TapArea = tapArea.GetComponent<RectTransform>();
         GameObject hubButtons = Build.Child("HUB_Buttons", hub);
         Build.GameButton(hubButtons, "Play", cButton.eButton.TAP_TO_PLAY);
-        Build.GameButton(hubButtons, "Shop", cButton.eButton.SHOP);
+        // The store opens on its background page (cHUBActions saves when it closes) with the gadgets.
+        Build.GameButton(hubButtons, "Shop", cButton.eButton.SHOP).GetComponent<Button>().onClick.AddListener(() => cUIManager.GetInstance().ShowPage("Store_White_Background_Bottom"));
         Build.GameButton(hubButtons, "Missions", cButton.eButton.SHOW_MISSIONS);
         Build.GameButton(hubButtons, "Gems", cButton.eButton.SHOW_IAP_GEMS);
         Build.GameButton(hubButtons, "Microfilms", cButton.eButton.SHOW_IAP_MICROFILMS);
@@ -502,7 +503,7 @@ public static class Scenes
         Build.Page(settings, "Credits");
         GameObject storePages = Build.Group(ui, "StorePages", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY);
         Build.Page(storePages, "gadget");
-        Build.Page(storePages, "Store_White_Background_Bottom");
+        Build.Page(storePages, "Store_White_Background_Bottom", false);
         Build.Page(storePages, "Gradient_BG_Gems");
         Build.Page(storePages, "Gradient_BG_Microfilms");
         Build.Page(Build.Group(ui, "Missions", cUIPageGroup.eGroupType.GROUP_TYPE_OVERLAY), "Mission_Objectives");

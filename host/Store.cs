@@ -104,12 +104,13 @@ public static class Store
     #region Pages and buttons
 
     /// <summary>
-    /// The page's close button (the store's tabs are on the store group, host/Menus.cs).
+    /// The page's close button (the store's tabs are on the store group, host/Menus.cs). It closes
+    /// the store's background with the page (host/Scenes.cs shows it with the store).
     /// </summary>
     static void CloseButton(GameObject page)
     {
         string pageName = page.name;
-        Build.Button(page, "Store_Close", () => cUIManager.GetInstance().HidePage(pageName));
+        Build.Button(page, "Store_Close", () => { cUIManager.GetInstance().HidePage(pageName); cUIManager.GetInstance().HidePage("Store_White_Background_Bottom"); });
     }
 
     /// <summary>
