@@ -59,16 +59,22 @@ public class MenuTests
         Program.Wait(2.0f);
     }
 
-    /// <summary>From the results back to the menu; the back key closes what the results opened (offers).</summary>
+    /// <summary>From the results back to the menu; the back key closes what the results opened (offers), which covers the Menu button.</summary>
     static void ResultsToMenu()
     {
+        ClosePopups();
         Press("Menu");
         Program.Wait(1.0f);
+        ClosePopups();
+        Assert.True(Program.IsInMenu());
+    }
+
+    static void ClosePopups()
+    {
         for (int i = 0; i < 5 && (cPopupManager.GetInstance().AreAnyPopupsActive() || cPopupManager.GetInstance().AreAnyPopupsInQueue()); i++)
         {
             Back();
         }
-        Assert.True(Program.IsInMenu());
     }
 
     [Fact]
