@@ -329,6 +329,8 @@ public static class Scenes
         character.m_LaneMovementHelper = Linear();
         character.m_JetpackMovementHelper = Linear();
         GameObject drone = Build.Child("Drone", runner);
+        // The drone model's animator (its controller is art: parameters are kept, no states are waited for).
+        Build.Add<Animator>(drone);
         Build.Add<cDroneAnimator>(drone).m_LaneSwitch = Linear();
         cDrone droneScript = Build.Add<cDrone>(drone);
         Build.Blanks(droneScript, "m_DestroyObstacleEffect", "m_DroneLensBeam", "m_DroneObject");
