@@ -94,6 +94,11 @@ public static class Track
             runner.m_fAnimationTime[i] = 1.5f;
         }
         Build.Blanks(runner, "m_RunnerMesh", "m_GemMagnetTrigger", "m_GemJetpackTrigger");
+        // The body mesh's renderer, whose shader the cloak swaps (no materials: nothing is drawn).
+        Build.Add<MeshRenderer>(runner.m_RunnerMesh);
+        // A gadget's place and size on the runner, one each, indexed by cBoostsManager.eBoosts.
+        runner.m_GadgetOffset = new Vector3[(int)cBoostsManager.eBoosts.BOOST_COUNT];
+        runner.m_GadgetScale = new Vector3[] { Vector3.one, Vector3.one, Vector3.one, Vector3.one, Vector3.one };
 
         GameObject body = Build.Child("PlayerCollider", prefab, false);
         Build.Add<Rigidbody>(body);
