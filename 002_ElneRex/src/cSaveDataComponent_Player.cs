@@ -181,12 +181,19 @@ public class cSaveDataComponent_Player : cSaveDataComponent
 
         #region Multipliers
         /// <summary>
-        /// The earned multiplier alone, or with the temporary and perk bonuses added for a run.
+        /// The earned multiplier alone, or with the temporary and perk bonuses added for a run,
+        /// doubled while the multiplier gadget ("Multiply score") is active.
         /// </summary>
         public float GetScoreMultiplier(bool includeBonuses = false)
         {
             if (includeBonuses)
-                return m_fScoreMultiplier + m_fTemporaryScoreMultiplier + m_fPerkScoreMultiplier;
+            {
+                float multiplier = m_fScoreMultiplier + m_fTemporaryScoreMultiplier + m_fPerkScoreMultiplier;
+                cGameManager game = cGameManager.GetInstance();
+                if (game && game.m_BoostsManager && game.m_BoostsManager.IsBoostActive(cBoostsManager.eBoosts.BOOST_MULTIPLIER) != null)
+                    multiplier *= 2.0f;
+                return multiplier;
+            }
 
             return m_fScoreMultiplier;
         }
