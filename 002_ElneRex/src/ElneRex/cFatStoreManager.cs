@@ -652,7 +652,8 @@ namespace ElneRex
 		/// <summary>
 		/// Buys the item. An in-game price is paid at once; a market (real money) price goes to the
 		/// market and the callbacks come when it answers. bShowWaitPopup shows the wait popup
-		/// while the market works. A purchase asked for during a store sync is refused.
+		/// while the market works. A purchase asked for during a store sync is refused; an owned
+		/// equippable good succeeds without a charge.
 		/// </summary>
 		public void StartPurchaseItem(string itemId, bool bShowWaitPopup, StartPurchaseCallback onStart, SuccessfulPurchaseCallback onSuccess, FailedPurchaseCallback onFailed)
 		{
@@ -662,6 +663,21 @@ namespace ElneRex
 				if (onFailed != null)
 				{
 					onFailed();
+				}
+				return;
+			}
+
+			// An owned equippable good is switched to by buying it (cStartingAreaItem.PurchaseItem):
+			// that succeeds without a charge.
+			if (item is EquippableVG && GetItemBalance(itemId) > 0)
+			{
+				if (onStart != null)
+				{
+					onStart();
+				}
+				if (onSuccess != null)
+				{
+					onSuccess();
 				}
 				return;
 			}
