@@ -46,7 +46,8 @@ public static class Store
         }
         Category<cDroneStoreItem>(gadgets, "Drones", FatStore.STANDARD_DRONE_GOOD_ITEM_ID);
         Category<cStoreSpecialItem>(gadgets, "Special", FatStore.GEM_CLONER_GOOD_ITEM_ID);
-        Item<cMysteryBoxStoreItem>(gadgets, FatStore.MYSTERY_BOX_GOOD_ITEM_ID, "Purchase");
+        // The single-use items' manager refreshes the box when its prize is dismissed.
+        Build.Add<cSingleUseStoreItemManager>(gadgets).m_MysteryBoxItem = Item<cMysteryBoxStoreItem>(gadgets, FatStore.MYSTERY_BOX_GOOD_ITEM_ID, "Purchase");
 
         Characters(characters);
 

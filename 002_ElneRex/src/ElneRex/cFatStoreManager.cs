@@ -420,7 +420,7 @@ namespace ElneRex
 		}
 
 		/// <summary>
-		/// Takes amount of the item; a balance never goes below 0.
+		/// Takes amount of the item (a balance never goes below 0); the shown store items are refreshed.
 		/// </summary>
 		public void TakeItem(string itemId, int amount, string reason)
 		{
@@ -428,6 +428,7 @@ namespace ElneRex
 			{
 				StoreInventory.TakeItem(itemId, amount);
 				Debug.Log("cFatStoreManager: took " + amount + " " + itemId + " (" + reason + ")");
+				RefreshStoreCategories();
 			}
 			catch (VirtualItemNotFoundException e)
 			{
