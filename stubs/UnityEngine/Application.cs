@@ -1,6 +1,7 @@
 // Stands in for UnityEngine.Application (scenes built by host-registered builders, data folder, platform, screenshots), AsyncOperation, RuntimePlatform, NetworkReachability and Screen.
 // Host-facing (not in Unity): Application.RegisterScene(name, builder); the screen is 750x1334;
-// the data folder (persistentDataPath, PlayerPrefs) is the environment variable GAME_DATA_DIR, read at each access (default: ./GameData).
+// the data folder (persistentDataPath, PlayerPrefs) is the environment variable GAME_DATA_DIR, read at each access (default: ./GameData);
+// the platform is the environment variable GAME_PLATFORM (a RuntimePlatform name), read at each access (default: as the host sets it, else the host's OS).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -95,11 +96,13 @@ namespace UnityEngine
 
         static RuntimePlatform? s_Platform;
 
-        /// <summary>The player this runs as: the host's OS by default; the setter (not in Unity) lets the host play as a phone.</summary>
+        /// <summary>The player this runs as: the one named by GAME_PLATFORM (e.g. IPhonePlayer); else as the setter (not in Unity) set it, so the host plays as a phone; else the host's OS.</summary>
         public static RuntimePlatform platform
         {
             get
             {
+                RuntimePlatform named;
+                if (Enum.TryParse(Environment.GetEnvironmentVariable("GAME_PLATFORM"), out named)) return named;
                 if (s_Platform.HasValue) return s_Platform.Value;
                 if (OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
                 if (OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;

@@ -1,4 +1,6 @@
-// Stands in for UnityEngine.iOS: Device.generation (no known iPhone model), DeviceGeneration, and the notification registration (nothing is shown).
+// Stands in for UnityEngine.iOS: Device.generation (the model named by the environment variable GAME_DEVICE_GENERATION, a DeviceGeneration name; default iPhoneUnknown), DeviceGeneration, and the notification registration (nothing is shown).
+using System;
+
 namespace UnityEngine.iOS
 {
     /// <summary>Unity's values (the game compares them with &lt;=, so the order matters).</summary>
@@ -16,8 +18,16 @@ namespace UnityEngine.iOS
 
     public static class Device
     {
-        /// <summary>Not one of the old models the game treats as low-end (Unity's answer for an iPhone it does not know).</summary>
-        public static DeviceGeneration generation { get { return DeviceGeneration.iPhoneUnknown; } }
+        /// <summary>The model named by GAME_DEVICE_GENERATION (e.g. iPhone4), read at each access; by default iPhoneUnknown, not one of the old models the game treats as low-end (Unity's answer for an iPhone it does not know).</summary>
+        public static DeviceGeneration generation
+        {
+            get
+            {
+                DeviceGeneration named;
+                if (Enum.TryParse(Environment.GetEnvironmentVariable("GAME_DEVICE_GENERATION"), out named)) return named;
+                return DeviceGeneration.iPhoneUnknown;
+            }
+        }
     }
 
     [System.Flags]
