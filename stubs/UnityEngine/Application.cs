@@ -1,7 +1,6 @@
-// Stands in for UnityEngine.Application (scenes built by host-registered builders, data folder, platform, screenshots), AsyncOperation, RuntimePlatform, NetworkReachability and Screen.
+// Stands in for UnityEngine.Application (scenes built by host-registered builders, data folder, platform: the environment variable GAME_PLATFORM if set, screenshots), AsyncOperation, RuntimePlatform, NetworkReachability and Screen.
 // Host-facing (not in Unity): Application.RegisterScene(name, builder); the screen is 750x1334;
-// the data folder (persistentDataPath, PlayerPrefs) is the environment variable GAME_DATA_DIR, read at each access (default: ./GameData);
-// the platform is the environment variable GAME_PLATFORM (a RuntimePlatform name), read at each access (default: as the host sets it, else the host's OS).
+// the data folder (persistentDataPath, PlayerPrefs) is the environment variable GAME_DATA_DIR, read at each access (default: ./GameData).
 using System;
 using System.Collections.Generic;
 using System.IO;
