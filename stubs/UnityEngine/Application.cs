@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Application (scenes built by host-registered builders, data folder, platform, screenshots), AsyncOperation, RuntimePlatform, NetworkReachability and Screen.
+// Stands in for UnityEngine.Application (scenes built by host-registered builders, data folder, platform: the environment variable GAME_PLATFORM if set, screenshots), AsyncOperation, RuntimePlatform, NetworkReachability and Screen.
 // Host-facing (not in Unity): Application.RegisterScene(name, builder); the screen is 750x1334;
 // the data folder (persistentDataPath, PlayerPrefs) is the environment variable GAME_DATA_DIR, read at each access (default: ./GameData);
 // internetReachability is the environment variable GAME_NETWORK, read at each access: "wifi" reports a local-area network (default: no network); OpenURL logs the URL.
@@ -96,11 +96,13 @@ namespace UnityEngine
 
         static RuntimePlatform? s_Platform;
 
-        /// <summary>The player this runs as: the host's OS by default; the setter (not in Unity) lets the host play as a phone.</summary>
+        /// <summary>The player this runs as: the one named by GAME_PLATFORM (e.g. IPhonePlayer); else as the setter (not in Unity) set it, so the host plays as a phone; else the host's OS.</summary>
         public static RuntimePlatform platform
         {
             get
             {
+                RuntimePlatform named;
+                if (Enum.TryParse(Environment.GetEnvironmentVariable("GAME_PLATFORM"), out named)) return named;
                 if (s_Platform.HasValue) return s_Platform.Value;
                 if (OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
                 if (OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;

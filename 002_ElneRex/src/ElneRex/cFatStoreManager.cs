@@ -420,7 +420,7 @@ namespace ElneRex
 		}
 
 		/// <summary>
-		/// Takes amount of the item; a balance never goes below 0.
+		/// Takes amount of the item (a balance never goes below 0); the shown store items are refreshed.
 		/// </summary>
 		public void TakeItem(string itemId, int amount, string reason)
 		{
@@ -428,6 +428,7 @@ namespace ElneRex
 			{
 				StoreInventory.TakeItem(itemId, amount);
 				Debug.Log("cFatStoreManager: took " + amount + " " + itemId + " (" + reason + ")");
+				RefreshStoreCategories();
 			}
 			catch (VirtualItemNotFoundException e)
 			{
@@ -652,7 +653,8 @@ namespace ElneRex
 		/// <summary>
 		/// Buys the item. An in-game price is paid at once; a market (real money) price goes to the
 		/// market and the callbacks come when it answers. bShowWaitPopup shows the wait popup
-		/// while the market works. A purchase asked for during a store sync is refused.
+		/// while the market works. A purchase asked for during a store sync is refused; an owned
+		/// equippable good succeeds without a charge.
 		/// </summary>
 		public void StartPurchaseItem(string itemId, bool bShowWaitPopup, StartPurchaseCallback onStart, SuccessfulPurchaseCallback onSuccess, FailedPurchaseCallback onFailed)
 		{
@@ -662,6 +664,21 @@ namespace ElneRex
 				if (onFailed != null)
 				{
 					onFailed();
+				}
+				return;
+			}
+
+			// An owned equippable good is switched to by buying it (cStartingAreaItem.PurchaseItem):
+			// that succeeds without a charge.
+			if (item is EquippableVG && GetItemBalance(itemId) > 0)
+			{
+				if (onStart != null)
+				{
+					onStart();
+				}
+				if (onSuccess != null)
+				{
+					onSuccess();
 				}
 				return;
 			}
