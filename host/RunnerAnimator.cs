@@ -1,10 +1,13 @@
-// Stands in for the runner's animator controller (an art asset not in the repository): enters the states the scripts wait for from the parameters they set.
+// Stands in for the runner's animator controller (an art asset not in the repository): enters the states the scripts wait for from the parameters they set, and moves the body as the clips' root motion would (the pelvis rises in a jump, the body lowers in a slide).
 using UnityEngine;
 
 /// <summary>
 /// The engine's Animator stand-in keeps parameters but runs no state machine. This sits on the
 /// runner prefab and moves its Animator between the states the game's scripts read back
 /// ("_idle", "_run", "_jump", "_slide_loop", "Unload Runner", ...), with plain durations.
+/// As the clips would, it moves the runner's body: in "_jump" the pelvis rises on an arc (which
+/// cRunnerCollisions follows with the capsule), in "_slide_loop" the pelvis drops and the capsule
+/// is lowered (after cRunnerCollisions' Update has reset it, as an animated property is).
 /// </summary>
 public class RunnerAnimator : MonoBehaviour
 {
@@ -13,6 +16,11 @@ public class RunnerAnimator : MonoBehaviour
     public float m_fJumpTime = 0.7f;
 
     public float m_fResurrectionTime = 1.5f;
+
+    /// The pelvis' rest height, its rise at the top of a jump and its drop in a slide (metres).
+    public const float PELVIS_HEIGHT = 1.0f;
+    public float m_fJumpHeight = 1.5f;
+    public float m_fSlideDrop = 0.5f;
 
     private Animator m_Animator;
 
@@ -70,6 +78,41 @@ public class RunnerAnimator : MonoBehaviour
         else if (In("_run") || In("_run_with_gun") || In("_jump") || In("_slide_loop"))
         {
             Running();
+        }
+        RootMotion();
+    }
+
+    /// <summary>
+    /// The body as the current clip holds it: the pelvis' height, and in a slide a capsule half
+    /// as tall (in the other states the capsule's own values, as cRunnerCollisions sets them).
+    /// </summary>
+    private void RootMotion()
+    {
+        cRunner runner = GetComponent<cRunner>();
+        cRunnerCollisions body = runner.m_PlayerCollider ? runner.m_PlayerCollider.GetComponent<cRunnerCollisions>() : null;
+        if (!body)
+        {
+            return;
+        }
+        float height = PELVIS_HEIGHT;
+        if (In("_jump"))
+        {
+            height += m_fJumpHeight * Mathf.Sin(Mathf.PI * Mathf.Clamp01(Seconds() / m_fJumpTime));
+        }
+        bool sliding = In("_slide_loop");
+        if (sliding)
+        {
+            height -= m_fSlideDrop;
+        }
+        body.m_Pelvis.localPosition = new Vector3(0.0f, height, 0.0f);
+        body.m_Collider.center = new Vector3(0.0f, sliding ? 0.5f : 1.0f, 0.0f);
+        if (sliding)
+        {
+            body.m_Collider.height = 1.0f;
+        }
+        else if (body.m_Collider.height < 1.5f)
+        {
+            body.m_Collider.height = 2.0f;
         }
     }
 

@@ -1,4 +1,4 @@
-// Track content for the host: the prefabs the scripts load by path (runners, sections, obstacle and gem pools), built blank (no meshes) with the components, tags and layers the scripts read.
+// Track content for the host: the prefabs the scripts load by path (runners, sections, obstacle and gem pools), built blank (no meshes) with the components, tags, layers and collider shapes the scripts and the physics stand-in read.
 using UnityEngine;
 using TMPro;
 
@@ -8,6 +8,9 @@ using TMPro;
 /// collection sets (XMLs/setlist.xml, read by cSectionSetManager); the pools give the objects.
 /// Colliders carry the tags and layers cRunnerCollisions reads: 25 gadget pickups, 26 gems,
 /// 27 animated/destructible objects, 28 dodge helpers (with cObstacle), others by tag Collision_*.
+/// Shapes are plain boxes from the lanes (x = -2, 0, 2, 1.8 wide) and the runner's height (2):
+/// jump obstacles low (1), slide obstacles high (from 1.2), lane blockers, crates and walls full
+/// height (3); gems and pickups at the runner's height.
 /// </summary>
 public static class Track
 {
@@ -67,7 +70,7 @@ public static class Track
     {
         GameObject prefab = Build.Root(path.Substring(path.LastIndexOf('/') + 1));
         prefab.layer = layer;
-        Build.Add<SphereCollider>(prefab);
+        Build.Add<SphereCollider>(prefab).center = new Vector3(0.0f, 1.0f, 0.0f);
         Resources.RegisterAsset(path, prefab);
         prefab.SetActive(true);
         return prefab;
@@ -99,13 +102,56 @@ public static class Track
         Build.Add<Rigidbody>(body);
         CapsuleCollider capsule = Build.Add<CapsuleCollider>(body);
         capsule.height = 2.0f;
+        capsule.center = new Vector3(0.0f, 1.0f, 0.0f);
         cRunnerCollisions collisions = Build.Add<cRunnerCollisions>(body);
         collisions.m_Collider = capsule;
         collisions.m_Pelvis = Build.Child("Pelvis", prefab).transform;
+        collisions.m_Pelvis.localPosition = new Vector3(0.0f, RunnerAnimator.PELVIS_HEIGHT, 0.0f);
+        collisions.m_DefaultPelvisPositionY = RunnerAnimator.PELVIS_HEIGHT;
         Build.Add<cRunnerCollisionsEffects>(body);
         body.SetActive(true);
         runner.m_PlayerCollider = body;
+        RunnerTriggers(runner);
         return prefab;
+    }
+
+    /// <summary>
+    /// The runner's other triggers: the gem magnet (cMagnetCollision, switched by
+    /// cCharacterController.SwitchMagnet) and the helper that brings the base's targets into
+    /// range ahead ("Player_Helper_Collider", read by cShootingDestructible).
+    /// </summary>
+    static void RunnerTriggers(cRunner runner)
+    {
+        GameObject magnet = runner.m_GemMagnetTrigger.gameObject;
+        magnet.SetActive(false);
+        Build.Add<Rigidbody>(magnet);
+        Build.Add<cMagnetCollision>(magnet);
+        runner.m_GemMagnetTrigger.center = new Vector3(0.0f, 1.0f, 0.0f);
+        runner.m_GemMagnetTrigger.radius = 8.0f;
+        magnet.SetActive(true);
+
+        GameObject helper = Build.Child("ShootingHelper", runner.gameObject, false);
+        helper.tag = "Player_Helper_Collider";
+        Build.Add<Rigidbody>(helper);
+        BoxCollider range = Build.Add<BoxCollider>(helper);
+        range.center = new Vector3(0.0f, 1.0f, 30.0f);
+        range.size = new Vector3(30.0f, 6.0f, 60.0f);
+        helper.SetActive(true);
+    }
+
+    /// <summary>
+    /// A plain box collider on the object: its size, standing on the object's origin.
+    /// </summary>
+    static BoxCollider Box(GameObject go, float width, float bottom, float top, float depth)
+    {
+        BoxCollider box = go.GetComponent<BoxCollider>();
+        if (box == null)
+        {
+            box = Build.Add<BoxCollider>(go);
+        }
+        box.center = new Vector3(0.0f, (bottom + top) * 0.5f, 0.0f);
+        box.size = new Vector3(width, top - bottom, depth);
+        return box;
     }
 
     /// <summary>
@@ -131,8 +177,39 @@ public static class Track
         {
             section.m_SectionSets = Build.Child("Sets", prefab);
         }
+        if (type != cSection.eSectionType.TYPE_STRAIGHT)
+        {
+            // The dead end of a turn, past the crossing road (|z| < 3): a runner that takes no
+            // side runs into it (a death on a T-junction counts as one by T-junction).
+            GameObject wall = Build.Child("DeadEndWall", prefab);
+            wall.tag = "Collision_Hit";
+            Box(wall, 6.0f, 0.0f, 3.0f, 1.0f);
+            wall.transform.localPosition = new Vector3(0.0f, 0.0f, -5.0f);
+        }
+        if (env == cSectionsManager.eEnvironment.BASE && number == 6 && type == cSection.eSectionType.TYPE_STRAIGHT && !path.Contains("_transition_"))
+        {
+            BaseTargets(prefab);
+        }
         Resources.RegisterAsset(path, prefab);
         prefab.SetActive(true);
+    }
+
+    /// <summary>
+    /// The villain base's shootable buildings on the shooting section (base section 6): beside
+    /// the road, intact until shot down.
+    /// </summary>
+    static void BaseTargets(GameObject section)
+    {
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject target = Build.Child("ShootingTarget" + i, section, false);
+            target.transform.localPosition = new Vector3(i % 2 == 0 ? -8.0f : 8.0f, 0.0f, 15.0f - 10.0f * i);
+            Box(target, 4.0f, 0.0f, 6.0f, 4.0f);
+            cShootingDestructible destructible = Build.Add<cShootingDestructible>(target);
+            destructible.m_pDefaultObject = Build.Child("Intact", target);
+            destructible.m_pDestroyedObject = Build.Child("Destroyed", target, false);
+            target.SetActive(true);
+        }
     }
 
     /// <summary>
@@ -160,7 +237,8 @@ public static class Track
     {
         GameObject prefab = Build.Root(path.Substring(path.LastIndexOf('/') + 1));
         prefab.layer = 26;
-        Build.Add<SphereCollider>(prefab);
+        prefab.tag = "Collision_Gems";
+        Build.Add<SphereCollider>(prefab).center = new Vector3(0.0f, 1.0f, 0.0f);
         cGems gem = Build.Add<cGems>(prefab);
         gem.m_Type = type;
         gem.m_Renderer = Build.Add<MeshRenderer>(prefab);
@@ -204,19 +282,31 @@ public static class Track
 
     /// <summary>
     /// An obstacle: the root (hidden when the drone absorbs the hit), its deadly "Collision" child
-    /// and, if any, its dodge helper.
+    /// and, if any, its dodge helper (the lane's full height, so it is passed however the runner
+    /// dodges). A jump obstacle is low, a slide obstacle high; one without a helper (lane blocker,
+    /// crate) fills the lane's height and its sides stop a lane change into it (layer 23, read by
+    /// cCharacterController.IsLaneAvailable).
     /// </summary>
     static GameObject Obstacle(string name, string collisionTag, string helperTag, cObstacle.eObstacleType type)
     {
         GameObject prefab = Build.Root(name);
-        Build.Child<BoxCollider>("Collision", prefab).gameObject.tag = collisionTag;
+        BoxCollider collision = Build.Child<BoxCollider>("Collision", prefab);
+        collision.gameObject.tag = collisionTag;
+        Box(collision.gameObject, 1.8f, helperTag == "Trigger_Helper_Slide" ? 1.2f : 0.0f, helperTag == "Trigger_Helper_Jump" ? 1.0f : 3.0f, 1.0f);
+        if (helperTag == null)
+        {
+            GameObject sides = Build.Child("Sides", prefab);
+            sides.tag = "Collision_Move";
+            sides.layer = 23;
+            Box(sides, 1.8f, 0.0f, 3.0f, 1.0f);
+        }
         if (helperTag != null)
         {
             cObstacle helper = Build.Child<cObstacle>("Helper", prefab);
             helper.m_Type = type;
             helper.gameObject.tag = helperTag;
             helper.gameObject.layer = 28;
-            Build.Add<BoxCollider>(helper.gameObject);
+            Box(helper.gameObject, 1.8f, 0.0f, 3.0f, 1.0f);
         }
         Resources.RegisterAsset("ObstaclesPool/" + name, prefab);
         prefab.SetActive(true);
@@ -231,7 +321,8 @@ public static class Track
     {
         GameObject prefab = Obstacle(name, "Collision_Hit_Crate", null, cObstacle.eObstacleType.NOT_SET);
         GameObject crate = Build.Child("Crate", prefab, false);
-        Build.Add<BoxCollider>(crate);
+        crate.layer = 27;
+        Box(crate, 1.8f, 0.0f, 3.0f, 1.0f);
         cSectionAnimation smash = Build.Add<cSectionAnimation>(crate);
         smash.m_AnimationType = cSectionAnimation.eType.PLAYED_ON_DESTRUCTIBLE_OBJECT;
         smash.m_MeshToDisable = Build.Child<MeshRenderer>("destructible_crate", crate);
@@ -251,7 +342,7 @@ public static class Track
         pickup.m_Type = type;
         pickup.gameObject.tag = tags[(int)type];
         pickup.gameObject.layer = 25;
-        Build.Add<SphereCollider>(pickup.gameObject);
+        Build.Add<SphereCollider>(pickup.gameObject).center = new Vector3(0.0f, 1.0f, 0.0f);
     }
 
     #endregion

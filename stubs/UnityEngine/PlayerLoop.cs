@@ -1,5 +1,5 @@
 // Stands in for the Unity engine's player loop (the part the engine runs between the scripts). Host-facing, the only member Unity lacks:
-//   PlayerLoopStandIn.Step(float deltaSeconds) - one frame: Start, Update, coroutines, Invoke, LateUpdate, WaitForEndOfFrame, destroys, scene load.
+//   PlayerLoopStandIn.Step(float deltaSeconds) - one frame: Start, the physics pass (trigger messages), Update, coroutines, Invoke, LateUpdate, WaitForEndOfFrame, destroys, scene load.
 //   PlayerLoopStandIn.Reset()                  - destroys every object and clears time, input, scenes' state (for tests booting afresh).
 //   PlayerLoopStandIn.MarkAsPrefab(go)          - takes an object out of the scene as a prefab template (no messages; Instantiate gives live copies).
 //   PlayerLoopStandIn.SendToAll(name, arg)      - a message to every live MonoBehaviour (OnApplicationPause(bool), OnApplicationFocus(bool), OnApplicationQuit).
@@ -24,6 +24,7 @@ namespace UnityEngine
             {
                 Time.Advance(deltaSeconds);
                 RunStarts();
+                Physics.Simulate();
                 foreach (Behaviour b in s_Behaviours.ToArray())
                 {
                     if (!b.m_Live || IsObjectDestroyed(b)) continue;
@@ -56,6 +57,7 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_Destroys.Clear();
+            Physics.ResetStandIn();
             Time.ResetStandIn();
             Input.ResetStandIn();
             Application.ResetStandIn();
