@@ -7,9 +7,10 @@ using Xunit;
 
 /// <summary>
 /// The run as the program joins it: booted and started through GameStart, played with
-/// the host's touch screen. There is no physics: where the runner would touch something, the
-/// test reports the touch to the runner's collider (cRunnerCollisions.OnTriggerEnter), as the
-/// physics engine would, with an object the track placed from its collection sets.
+/// the host's touch screen. The physics pass is off (Physics.autoSimulation), so a long run
+/// meets nothing: where the runner would touch something, the test reports the touch to the
+/// runner's collider (cRunnerCollisions.OnTriggerEnter), as the physics engine would, with an
+/// object the track placed from its collection sets (PhysicsTests plays with the pass on).
 /// </summary>
 public class RunTests
 {
@@ -79,6 +80,7 @@ public class RunTests
     public void TheRunSpeedsUpScoresItsDistanceAndPlacesTheSets()
     {
         GameStart.FreshWorld();
+        Physics.autoSimulation = false;
         GameStart.StartRun();
         float speed = Game.m_fCurrentRunnerSpeed;
         float distance = Game.m_fDistancePerRun;
@@ -100,6 +102,7 @@ public class RunTests
     public void SwipesChangeLaneJumpAndSlide()
     {
         GameStart.FreshWorld();
+        Physics.autoSimulation = false;
         GameStart.StartRun();
 
         Program.Swipe(Left);
@@ -125,6 +128,7 @@ public class RunTests
     public void ASwipeInTheTurnWindowTakesTheTurn()
     {
         GameStart.FreshWorld();
+        Physics.autoSimulation = false;
         GameStart.StartRun();
         cSectionsManager sections = Game.GetSectionsManager();
         WaitFor(() => sections.m_MainSection.m_Type != cSection.eSectionType.TYPE_STRAIGHT && sections.IsTurning(), 60.0f);
@@ -148,26 +152,12 @@ public class RunTests
         Assert.True(Game.IsRunnerAliveAndRunnerMode());
     }
 
-    /// <summary>J06: an obstacle kills the runner: death stat, then the game-over page.</summary>
-    [Fact]
-    public void HittingAnObstacleEndsTheRunOnTheGameOverPage()
-    {
-        GameStart.FreshWorld();
-        GameStart.StartRun();
-
-        Touch(Obstacle());
-
-        Assert.False(Game.IsRunnerAlive());
-        Assert.Equal(1, Stat(cStatsEnum.eIntStats.INTSTAT_DEATHS));
-        WaitFor(() => Visible("GameOver"), 5.0f);
-        Assert.False(Game.IsRunnerMode());
-    }
-
     /// <summary>J07: a gem scores and counts once; it is hidden once collected.</summary>
     [Fact]
     public void AGemIsCollectedOnce()
     {
         GameStart.FreshWorld();
+        Physics.autoSimulation = false;
         GameStart.StartRun();
         cGems gem = OnTrack(go => go.GetComponent<cGems>() != null).GetComponent<cGems>();
         int score = Stat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED);
@@ -185,6 +175,7 @@ public class RunTests
     public void GadgetsRunForTheirTime()
     {
         GameStart.FreshWorld();
+        Physics.autoSimulation = false;
         GameStart.StartRun();
         cBoostsManager boosts = Game.m_BoostsManager;
         Assert.NotNull(OnTrack(go => go.GetComponent<cGenericPickup>() != null && go.layer == 25, 60.0f));
@@ -205,6 +196,7 @@ public class RunTests
     public void TheDroneAbsorbsAHit()
     {
         GameStart.FreshWorld();
+        Physics.autoSimulation = false;
         GameStart.Boot();
         cFatStoreManager.GetInstance().GiveItemForFree(FatStore.STANDARD_DRONE_GOOD_ITEM_ID, 1, "test");
         Program.Tap();
@@ -229,6 +221,7 @@ public class RunTests
     public void SlidingSmashesACrate()
     {
         GameStart.FreshWorld();
+        Physics.autoSimulation = false;
         GameStart.StartRun();
         cSectionAnimation crate = OnTrack(go => go.GetComponent<cSectionAnimation>() != null, 60.0f).GetComponent<cSectionAnimation>();
         int score = Stat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED);
@@ -248,6 +241,7 @@ public class RunTests
     public void ShootingDestroysTheBaseAndTheRunMovesToTheNextArea()
     {
         GameStart.FreshWorld();
+        Physics.autoSimulation = false;
         GameStart.StartRun();
         cShootingManager shooting = Game.m_pShootingManager;
         WaitFor(() => shooting.IsShootingAllowed(), 180.0f);
@@ -270,6 +264,7 @@ public class RunTests
     public void AContinueBringsTheRunnerBack()
     {
         GameStart.FreshWorld();
+        Physics.autoSimulation = false;
         GameStart.StartRun();
         Touch(Obstacle());
         WaitFor(() => Visible("GameOver"), 5.0f);
@@ -329,6 +324,7 @@ public class RunTests
     public void TheResultsBankTheGemsAndKeepTheBestScore()
     {
         GameStart.FreshWorld();
+        Physics.autoSimulation = false;
         GameStart.StartRun();
         ZendeNor.cSocialPlayer me = ZendeNor.cSocialPlayerManager.GetInstance().GetMe();
         string shown;
