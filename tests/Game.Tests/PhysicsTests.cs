@@ -22,7 +22,7 @@ public class PhysicsTests
 
     static int Stat(cStatsEnum.eIntStats stat) { return cSaveDataComponent_Stats.GetInstance().GetIntStat(stat, cStatsEnum.eStatPeriod.STATPERIOD_CURRENT_GAME); }
 
-    /// <summary>What `show` lists ahead in the left, middle and right lanes, nearest first ("gem 24 m").</summary>
+    /// <summary>What `show` lists ahead in the left, middle and right lanes, nearest first ("gem 24 m"); nothing outside a run.</summary>
     static string[][] Ahead()
     {
         TextWriter console = Console.Out;
@@ -37,7 +37,7 @@ public class PhysicsTests
             Console.SetOut(console);
         }
         string[] names = { "left", "middle", "right" };
-        string[][] lanes = new string[3][];
+        string[][] lanes = { new string[0], new string[0], new string[0] };
         foreach (string line in text.ToString().Split('\n'))
         {
             for (int i = 0; i < 3; i++)
