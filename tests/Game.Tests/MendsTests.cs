@@ -52,6 +52,7 @@ public class MendsTests
     public void ASectionPlacesTheOneGadgetPickupNotAlreadyOutAndNoneWhenAllAreOut()
     {
         GameStart.FreshWorld();
+        Physics.autoSimulation = false;
         GameStart.StartRun();
         cGameManager game = cGameManager.GetInstance();
         cBoostsManager boosts = game.m_BoostsManager;

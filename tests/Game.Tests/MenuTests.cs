@@ -52,6 +52,7 @@ public class MenuTests
     /// <summary>A run from the menu that ends on an obstacle (killed as cRunnerCollisions does on a hit), to the results.</summary>
     static void RunToResults()
     {
+        Physics.autoSimulation = false;
         Program.Tap();
         Program.Wait(5.0f);
         Assert.True(cGameManager.GetInstance().IsRunnerMode());
@@ -81,6 +82,7 @@ public class MenuTests
     public void PauseResumeBackgroundAndQuitToTheMenuEndTheRunWithItsChecks()
     {
         string data = GameStart.FreshWorld();
+        Physics.autoSimulation = false;     // the run lasts until it is quit
         GameStart.StartRun();
         Program.Wait(3.0f);
 

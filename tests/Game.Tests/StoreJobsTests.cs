@@ -71,6 +71,7 @@ public class StoreJobsTests
     {
         Give(FatStore.FIVEX_MULTIPLIER_GOOD_ITEM_ID, 1);
         Give(FatStore.GEMS_CURRENCY_ITEM_ID, 3000);
+        Physics.autoSimulation = false;
         Program.Tap();
         Program.Wait(3.5f);
         Assert.True(cGameManager.GetInstance().IsRunnerMode());
@@ -252,6 +253,7 @@ public class StoreJobsTests
     [Fact]
     public void AfterTheSecondRunAGadgetUpgradeIsSuggestedAndCanBeBought()
     {
+        Physics.autoSimulation = false;
         for (int run = 1; run <= 2; run++)
         {
             Program.Tap();
