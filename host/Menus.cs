@@ -23,11 +23,11 @@ public static class Menus
         Missions(ui.transform.Find("Missions/Mission_Objectives").gameObject);
         DailyChallenge(ui, hub);
         // The results page submits the run's score (highscore, rate-me and notification prompts).
-        Build.Add<cResultsUpdateScore>(ui.transform.Find("Results/Results_Results").gameObject);
+        Build.Add<cResultsUpdateScore>(ui.transform.Find("InGame/Results_Results").gameObject);
         PauseExit(ui.transform.Find("pause_ui/pause_ui_page/Home").gameObject);
         StorePages(ui.transform.Find("StorePages").gameObject, hub);
         Popups(cPopupManager.GetInstance().m_PopupsAttachedTo.gameObject);
-        Results(ui.transform.Find("Results/Results_Results").gameObject);
+        Results(ui.transform.Find("InGame/Results_Results").gameObject);
         cPopupUnlockedMessage unlocked = cPopupManager.GetInstance().m_PopupsAttachedTo.Find("popup_unlocked_message").GetComponent<cPopupUnlockedMessage>();
         unlocked.m_ShareAction = Share(unlocked.gameObject, "ShareUnlock");
         Friends(ui, hub);

@@ -491,8 +491,9 @@ public static class Scenes
         Build.Page(inGameGroup, "ingame_TapToShootPage", false);
         Build.Page(inGameGroup, "ingame_BaseDestroyedPage", false);
 
-        // End of a run: game over (continue), then the results.
-        GameObject resultsGroup = Build.Group(ui, "Results", cUIPageGroup.eGroupType.GROUP_TYPE_ROOT_LEVEL);
+        // End of a run: game over (continue), then the results; root pages of the run's group, so
+        // each one shown replaces the other (the game shows "InGame" again on a continue).
+        GameObject resultsGroup = inGameGroup;
         Build.Page(resultsGroup, "GameOver");
         GameObject results = Build.Page(resultsGroup, "Results_Results");
         Build.Button(results, "Retry", () => cEasyMenu.GetInstance().ButtonResultsRestartPressed());

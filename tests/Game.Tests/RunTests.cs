@@ -281,6 +281,7 @@ public class RunTests
         Assert.Equal(0, cFatStoreManager.GetInstance().GetItemBalance(FatStore.MICROFILMS_CURRENCY_ITEM_ID));
         Assert.Equal(1, Stat(cStatsEnum.eIntStats.INTSTAT_CONTINUES_USED));
         Assert.True(Visible("InGame"));
+        Assert.False(Visible("GameOver"));
         float distance = Game.m_fDistancePerRun;
         Program.Wait(1.0f);
         Assert.True(Game.m_fDistancePerRun > distance);
