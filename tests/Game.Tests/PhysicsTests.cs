@@ -62,30 +62,35 @@ public class PhysicsTests
 
     /// <summary>
     /// Whether a lane whose first obstacle is this suits: farther than 20 m and, if a kind is
-    /// wanted, of that kind; without one, also one that a jump or a slide passes.
+    /// wanted, of that kind; without one, clear for 25 m or, if passable, one that a jump or a
+    /// slide passes.
     /// </summary>
-    static bool Fits(string obstacle, string wanted)
+    static bool Fits(string obstacle, string wanted, bool passable)
     {
         if (wanted != null)
         {
             return obstacle != null && Kind(obstacle) == wanted && Metres(obstacle) > 20;
         }
-        return obstacle == null || Metres(obstacle) > 25 || Kind(obstacle) == "jump" || Kind(obstacle) == "slide";
+        return obstacle == null || Metres(obstacle) > 25 || (passable && (Kind(obstacle) == "jump" || Kind(obstacle) == "slide"));
     }
 
     /// <summary>J06, J07, J14: steered once into a lane whose first item is a gem, the runner collects it and dies at the first obstacle of that lane; the game-over page follows.</summary>
     [Fact]
     public void ARunWithoutInputCollectsTheGemsInItsLaneAndDiesAtItsFirstObstacle()
     {
-        GameStart.FreshWorld();
-        GameStart.StartRun();
         int lane = -1;
-        for (float t = 0.0f; lane < 0; t += Program.FRAME)
+        for (int attempt = 0; lane < 0; attempt++)
         {
-            Assert.True(t < 20.0f, "no lane starts with a gem");
-            string[][] ahead = Ahead();
-            lane = Array.FindIndex(ahead, items => items.Length > 0 && Kind(items[0]) == "gem" && Metres(items[0]) > 20);
-            Program.Step();
+            // A new run when this one ends before any lane starts with a gem (the track is random).
+            Assert.True(attempt < 5, "no lane starts with a gem");
+            GameStart.FreshWorld();
+            GameStart.StartRun();
+            for (float t = 0.0f; lane < 0 && Game.IsRunnerAlive() && t < 20.0f; t += Program.FRAME)
+            {
+                string[][] ahead = Ahead();
+                lane = Array.FindIndex(ahead, items => items.Length > 0 && Kind(items[0]) == "gem" && Metres(items[0]) > 20);
+                Program.Step();
+            }
         }
         if (lane != Lane)
         {
@@ -147,7 +152,11 @@ public class PhysicsTests
                 string wanted = jumped == 0 ? "jump" : "slide";
                 bool away = first != null && Metres(first) <= 25 && Kind(first) != "jump" && Kind(first) != "slide";
                 int[] sides = { Lane - 1, Lane + 1 };
-                int other = Array.FindIndex(sides, i => i >= 0 && i <= 2 && Fits(FirstObstacle(ahead[i]), away ? null : wanted));
+                int other = Array.FindIndex(sides, i => i >= 0 && i <= 2 && Fits(FirstObstacle(ahead[i]), away ? null : wanted, false));
+                if (other < 0 && away)
+                {
+                    other = Array.FindIndex(sides, i => i >= 0 && i <= 2 && Fits(FirstObstacle(ahead[i]), null, true));
+                }
                 if (other >= 0 && (away || first == null || Metres(first) > 20))
                 {
                     Program.Swipe(Sideways[other]);
