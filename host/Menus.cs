@@ -23,7 +23,10 @@ public static class Menus
         Missions(ui.transform.Find("Missions/Mission_Objectives").gameObject);
         DailyChallenge(ui, hub);
         // The results page submits the run's score (highscore, rate-me and notification prompts).
-        Build.Add<cResultsUpdateScore>(ui.transform.Find("InGame/Results_Results").gameObject);
+        // Its Home and Retry stay locked until the run's results are processed.
+        cResultsUpdateScore results = Build.Add<cResultsUpdateScore>(ui.transform.Find("InGame/Results_Results").gameObject);
+        results.m_HomeButton = results.transform.Find("Menu").GetComponent<Button>();
+        results.m_RetryButton = results.transform.Find("Retry").GetComponent<Button>();
         PauseExit(ui.transform.Find("pause_ui/pause_ui_page/Home").gameObject);
         StorePages(ui.transform.Find("StorePages").gameObject, hub);
         Popups(cPopupManager.GetInstance().m_PopupsAttachedTo.gameObject);

@@ -228,9 +228,12 @@ public static class Scenes
     /// </summary>
     static void Popups(GameObject parent)
     {
+        // Short of currency, a purchase's popup shows over the popup it was bought from.
         cPopupNotEnoughGems gems = Build.Popup<cPopupNotEnoughGems>(parent, "popup_not_enough_gems");
+        gems.m_ShowOverOtherPopups = true;
         Build.Button(gems.gameObject, "Cancel", gems.CancelPopUp);
         cPopupNotEnoughGems microfilms = Build.Popup<cPopupNotEnoughGems>(parent, "popup_not_enough_microfilms");
+        microfilms.m_ShowOverOtherPopups = true;
         Build.Button(microfilms.gameObject, "Cancel", microfilms.CancelPopUp);
         cPopupsStarterPackPrompt starter = Build.Popup<cPopupsStarterPackPrompt>(parent, "popup_StarterDeal");
         Build.Button(starter.gameObject, "NoThanks", starter.IgnorePurchase);

@@ -403,6 +403,7 @@ public static class Track
         Build.Add<RectTransform>(go).anchoredPosition = new Vector2(0.0f, -400.0f);
         cStoreItemContinue item = Build.Art(Build.Add<cStoreItemContinue>(go));
         item.m_SoomlaItemID = ElneRex.FatStore.CONTINUE_GOOD_ITEM_ID;
+        item.m_PriceText.m_TextMeshPro = Build.Child<TextMeshProUGUI>("Price", go);
         Build.Add<UnityEngine.UI.Button>(go).onClick.AddListener(item.PurchaseItem);
         go.SetActive(true);
         return go;

@@ -351,6 +351,22 @@ public class RunTests
         Assert.Null(shown);
     }
 
+    /// <summary>J14: the results keep Home locked until they are processed, so Menu pressed as they show still banks the run's gems.</summary>
+    [Fact]
+    public void MenuPressedAsTheResultsShowStillBanksTheGems()
+    {
+        GameStart.FreshWorld();
+        Physics.autoSimulation = false;
+        GameStart.StartRun();
+        Touch(OnTrack(go => go.GetComponent<cGems>() != null));
+        GameStart.EndRun();
+
+        Assert.False(Program.Press("Menu"));
+        Program.Wait(3.0f);
+        Assert.Equal(1, cFatStoreManager.GetInstance().GetItemBalance(FatStore.GEMS_CURRENCY_ITEM_ID));
+        Assert.True(Program.Press("Menu"));
+    }
+
     /// <summary>J26: an area score perk (+5) pays in its area (the jungle, where runs start) and not elsewhere.</summary>
     [Theory]
     [InlineData(cCharacterManager.eRunner.JoannaGoodtug_flying, "x6")]     // +5 in the jungle
