@@ -389,6 +389,17 @@ public static class Scenes
         return new AnimationCurve(new Keyframe(0.0f, 0.0f, 1.0f, 1.0f), new Keyframe(1.0f, 1.0f, 1.0f, 1.0f));
     }
 
+    /// <summary>
+    /// An animation clip of a plain length, where art would hold a clip (nothing is posed).
+    /// </summary>
+    static AnimationClip Clip(string name, float length)
+    {
+        AnimationClip clip = new AnimationClip();
+        clip.name = name;
+        clip.length = length;
+        return clip;
+    }
+
     static cCurvedWorldManager.cFogForScene[] Fog()
     {
         cCurvedWorldManager.cFogForScene[] fog = new cCurvedWorldManager.cFogForScene[(int)cSectionsManager.eEnvironment.COUNT];
@@ -552,6 +563,12 @@ public static class Scenes
         ingame.m_Canvas = Build.Add<Canvas>(go);
         ingame.m_Raycaster = Build.Add<GraphicRaycaster>(go);
         ingame.m_Animation = Build.Add<Animation>(go);
+        // The fade clips it plays, of a plain length; what the fade-out does is stood in for by HUDButtonFade.
+        foreach (string fade in new string[] { "FadeIn_Slide_Left", "FadeIn_Slide_Right", "FadeOut_Slide_Left", "FadeOut_Slide_Right" })
+        {
+            ingame.m_Animation.AddClip(Clip(fade, HUDButtonFade.FADE_TIME), fade);
+        }
+        Build.Add<HUDButtonFade>(go);
         ingame.m_Text = Build.Child<TextMeshProUGUI>("Text", go);
     }
 

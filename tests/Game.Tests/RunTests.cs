@@ -287,6 +287,24 @@ public class RunTests
         Assert.True(Game.m_fDistancePerRun > distance);
     }
 
+    /// <summary>J06: after a death the Pause button has faded out, so the GameOver page's Pause and Home can't end the run a second time.</summary>
+    [Fact]
+    public void NoSecondEndOfRunFromADeadRunsPause()
+    {
+        GameStart.FreshWorld();
+        Physics.autoSimulation = false;
+        GameStart.StartRun();
+        Touch(Obstacle());
+        WaitFor(() => Visible("GameOver"), 5.0f);
+
+        Assert.False(Program.Press("Pause"));
+        Program.Press("Home");
+        WaitFor(() => Visible("Results_Results"), 10.0f);
+        Program.Wait(2.0f);
+
+        Assert.Equal(1, cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_DEATHS, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME));
+    }
+
     /// <summary>Ends the run on an obstacle; returns its score and the text of the highscore popup the results raised (null if none).</summary>
     static int EndRun(out string highscoreShown)
     {
