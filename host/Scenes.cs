@@ -131,12 +131,12 @@ public static class Scenes
         GameObject notifications = Build.Root("NotificationManager");
         Build.Add<Canvas>(notifications);
         cNotificationManager notificationManager = Build.Add<cNotificationManager>(notifications);
-        notificationManager.m_MissionNotification = Build.Art(Build.Child<cMissionNotification>("MissionNotification", notifications));
-        notificationManager.m_AchievementNotification = Build.Art(Build.Child<cAchievementNotification>("AchievementNotification", notifications));
-        notificationManager.m_MissionSetCompleteNotification = Build.Art(Build.Child<cMissionSetCompleteNotification>("MissionSetCompleteNotification", notifications));
-        notificationManager.m_MoneyRewardNotification = Build.Art(Build.Child<cMoneyRewardNotification>("MoneyRewardNotification", notifications));
-        notificationManager.m_FacebookWelcomeNotification = Build.Art(Build.Child<cFacebookWelcomeNotification>("FacebookWelcomeNotification", notifications));
-        notificationManager.m_DailyChallengeNotification = Build.Art(Build.Child<cDailyChallengeNotification>("DailyChallengeNotification", notifications));
+        notificationManager.m_MissionNotification = Notification<cMissionNotification>(notifications, "MissionNotification");
+        notificationManager.m_AchievementNotification = Notification<cAchievementNotification>(notifications, "AchievementNotification");
+        notificationManager.m_MissionSetCompleteNotification = Notification<cMissionSetCompleteNotification>(notifications, "MissionSetCompleteNotification");
+        notificationManager.m_MoneyRewardNotification = Notification<cMoneyRewardNotification>(notifications, "MoneyRewardNotification");
+        notificationManager.m_FacebookWelcomeNotification = Notification<cFacebookWelcomeNotification>(notifications, "FacebookWelcomeNotification");
+        notificationManager.m_DailyChallengeNotification = Notification<cDailyChallengeNotification>(notifications, "DailyChallengeNotification");
         order.Add(notifications);
 
         GameObject popups = Build.Root("PopupManager");
@@ -152,6 +152,21 @@ public static class Scenes
         {
             root.SetActive(true);
         }
+    }
+
+    /// <summary>
+    /// A notification view as its prefab has it: its texts (and art) on show, and its Animation with
+    /// a clip of a plain length, the time it stays on screen (the manager drops it when the clip ends).
+    /// </summary>
+    static T Notification<T>(GameObject parent, string name) where T : Component
+    {
+        T view = Build.Art(Build.Child<T>(name, parent));
+        foreach (Transform child in view.transform)
+        {
+            child.gameObject.SetActive(true);
+        }
+        view.GetComponentsInChildren<Animation>(true)[0].clip = Clip(name, 2.5f);
+        return view;
     }
 
     /// <summary>
