@@ -131,12 +131,12 @@ public static class Scenes
         GameObject notifications = Build.Root("NotificationManager");
         Build.Add<Canvas>(notifications);
         cNotificationManager notificationManager = Build.Add<cNotificationManager>(notifications);
-        notificationManager.m_MissionNotification = Build.Art(Build.Child<cMissionNotification>("MissionNotification", notifications));
-        notificationManager.m_AchievementNotification = Build.Art(Build.Child<cAchievementNotification>("AchievementNotification", notifications));
-        notificationManager.m_MissionSetCompleteNotification = Build.Art(Build.Child<cMissionSetCompleteNotification>("MissionSetCompleteNotification", notifications));
-        notificationManager.m_MoneyRewardNotification = Build.Art(Build.Child<cMoneyRewardNotification>("MoneyRewardNotification", notifications));
-        notificationManager.m_FacebookWelcomeNotification = Build.Art(Build.Child<cFacebookWelcomeNotification>("FacebookWelcomeNotification", notifications));
-        notificationManager.m_DailyChallengeNotification = Build.Art(Build.Child<cDailyChallengeNotification>("DailyChallengeNotification", notifications));
+        notificationManager.m_MissionNotification = Notification<cMissionNotification>(notifications, "MissionNotification");
+        notificationManager.m_AchievementNotification = Notification<cAchievementNotification>(notifications, "AchievementNotification");
+        notificationManager.m_MissionSetCompleteNotification = Notification<cMissionSetCompleteNotification>(notifications, "MissionSetCompleteNotification");
+        notificationManager.m_MoneyRewardNotification = Notification<cMoneyRewardNotification>(notifications, "MoneyRewardNotification");
+        notificationManager.m_FacebookWelcomeNotification = Notification<cFacebookWelcomeNotification>(notifications, "FacebookWelcomeNotification");
+        notificationManager.m_DailyChallengeNotification = Notification<cDailyChallengeNotification>(notifications, "DailyChallengeNotification");
         order.Add(notifications);
 
         GameObject popups = Build.Root("PopupManager");
@@ -152,6 +152,21 @@ public static class Scenes
         {
             root.SetActive(true);
         }
+    }
+
+    /// <summary>
+    /// A notification view as its prefab has it: its texts (and art) on show, and its Animation with
+    /// a clip of a plain length, the time it stays on screen (the manager drops it when the clip ends).
+    /// </summary>
+    static T Notification<T>(GameObject parent, string name) where T : Component
+    {
+        T view = Build.Art(Build.Child<T>(name, parent));
+        foreach (Transform child in view.transform)
+        {
+            child.gameObject.SetActive(true);
+        }
+        view.GetComponentsInChildren<Animation>(true)[0].clip = Clip(name, 2.5f);
+        return view;
     }
 
     /// <summary>
@@ -392,6 +407,17 @@ public static class Scenes
         return new AnimationCurve(new Keyframe(0.0f, 0.0f, 1.0f, 1.0f), new Keyframe(1.0f, 1.0f, 1.0f, 1.0f));
     }
 
+    /// <summary>
+    /// An animation clip of a plain length, where art would hold a clip (nothing is posed).
+    /// </summary>
+    static AnimationClip Clip(string name, float length)
+    {
+        AnimationClip clip = new AnimationClip();
+        clip.name = name;
+        clip.length = length;
+        return clip;
+    }
+
     static cCurvedWorldManager.cFogForScene[] Fog()
     {
         cCurvedWorldManager.cFogForScene[] fog = new cCurvedWorldManager.cFogForScene[(int)cSectionsManager.eEnvironment.COUNT];
@@ -555,6 +581,12 @@ public static class Scenes
         ingame.m_Canvas = Build.Add<Canvas>(go);
         ingame.m_Raycaster = Build.Add<GraphicRaycaster>(go);
         ingame.m_Animation = Build.Add<Animation>(go);
+        // The fade clips it plays, of a plain length; what the fade-out does is stood in for by HUDButtonFade.
+        foreach (string fade in new string[] { "FadeIn_Slide_Left", "FadeIn_Slide_Right", "FadeOut_Slide_Left", "FadeOut_Slide_Right" })
+        {
+            ingame.m_Animation.AddClip(Clip(fade, HUDButtonFade.FADE_TIME), fade);
+        }
+        Build.Add<HUDButtonFade>(go);
         ingame.m_Text = Build.Child<TextMeshProUGUI>("Text", go);
     }
 
