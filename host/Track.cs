@@ -358,7 +358,9 @@ public static class Track
     /// The game-over page (continue with an owned continue, the perk, its price, or a video; a 3 s
     /// countdown, shortened by a tap outside the buttons) and the results page's gem payout, wired
     /// as the scene wires them: when the countdown ends the results page shows, the run's gems
-    /// are banked and the end-of-run checks (stats, missions, achievements, save) run.
+    /// are banked and the end-of-run checks (stats, missions, achievements, save) run; the
+    /// picked-up briefcases are left to the results page (cResultsUpdateScore), which processes
+    /// them once.
     /// </summary>
     public static void RunEnd(GameObject resultsGroup)
     {
@@ -383,7 +385,10 @@ public static class Track
         timer.m_ContinueButtonChoiceController = choice;
         timer.m_ActionOnCompletion.AddListener(() => cUIManager.GetInstance().ShowPage("Results_Results"));
         timer.m_ActionOnCompletion.AddListener(currency.ProcessUpdates);
-        timer.m_ActionOnCompletion.AddListener(checks.PauseExit);
+        timer.m_ActionOnCompletion.AddListener(checks.EndGameStatsUpdate);
+        timer.m_ActionOnCompletion.AddListener(checks.EndGameMissionsUpdate);
+        timer.m_ActionOnCompletion.AddListener(checks.EndGameAchievementsUpdate);
+        timer.m_ActionOnCompletion.AddListener(Build.Add<cSaveGame_Trigger>(results).SaveGame);
         cContinueSkip skip = Build.Add<cContinueSkip>(countdown);
         skip.m_ScreenRectTransform = Build.Add<RectTransform>(countdown);
         skip.m_ScreenRectTransform.sizeDelta = new Vector2(Screen.width, Screen.height);

@@ -370,4 +370,21 @@ public class RunTests
         Assert.True(Game.IsRunnerMode());
         Assert.Equal(multiplier, GameObject.Find("InGame/InGame/Multiplier").GetComponent<TMPro.TextMeshProUGUI>().text);
     }
+
+    /// <summary>J29: a briefcase picked up in a run is banked and rolls its prize once when the run ends.</summary>
+    [Fact]
+    public void OneBriefcaseOnePrize()
+    {
+        GameStart.FreshWorld();
+        Physics.autoSimulation = false;
+        GameStart.StartRun();
+        Touch(Game.GetSectionsManager().m_MysteryBox.m_Box);
+
+        GameStart.EndRun();
+        Program.Wait(4.0f);
+
+        Assert.Equal(1, cFatStoreManager.GetInstance().GetItemBalance(FatStore.MYSTERY_BOX_GOOD_ITEM_ID));
+        Assert.Equal(1, cMysteryBoxManager.GetInstance().GetCurrentBoxCount());
+        Assert.True(cPopupManager.GetInstance().IsPopupActive("popup_MysteryBriefcase"));
+    }
 }
