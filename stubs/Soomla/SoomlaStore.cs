@@ -1,4 +1,4 @@
-// Stands in for the Soomla Store SDK (Soomla.Store): SoomlaStore, initialisation and the market (billing), which never pays.
+// Stands in for the Soomla Store SDK (Soomla.Store): SoomlaStore, initialisation and the market (billing), which never pays and answers a restore on a later frame.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,11 +24,11 @@ namespace Soomla.Store
 			StoreEvents.OnSoomlaStoreInitialized();
 		}
 
-		/// <summary>No market to ask: nothing is restored.</summary>
+		/// <summary>No market to ask: nothing is restored. As a store's, the answer comes on a later frame.</summary>
 		public static void RestoreTransactions()
 		{
 			Debug.Log("SOOMLA SoomlaStore: no market; restore finds no paid purchases");
-			StoreEvents.OnRestoreTransactionsFinished(true);
+			Object.DontDestroyOnLoad(new GameObject("SoomlaRestore").AddComponent<SoomlaRestoreAnswer>().gameObject);
 		}
 
 		internal static void BuyMarketItem(PurchaseWithMarket purchase, string payload)
@@ -48,6 +48,21 @@ namespace Soomla.Store
 			pvi.Give(1);
 			StoreEvents.OnMarketPurchase(pvi, token, new Dictionary<string, string>());
 			StoreEvents.OnItemPurchased(pvi, payload);
+		}
+	}
+
+	/// <summary>The market's answer to a restore: raised on the frame after it was asked, then gone.</summary>
+	public class SoomlaRestoreAnswer : MonoBehaviour
+	{
+		private int m_iAskedFrame = Time.frameCount;
+
+		void Update()
+		{
+			if (Time.frameCount > m_iAskedFrame)
+			{
+				Destroy(gameObject);
+				StoreEvents.OnRestoreTransactionsFinished(true);
+			}
 		}
 	}
 }
