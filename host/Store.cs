@@ -80,13 +80,15 @@ public static class Store
         dealBuy.m_ButtonAction = cDealsItem.eButtonAction.PURCHASE;
         dealPopup.GetComponent<cPopupDealsPurchase>().m_DealsItem = dealBuy;
         dealBuy.m_OnCompletedPurchase.AddListener(() => cPopupManager.GetInstance().ClosePopup("popup_Deals_Purchase"));
-        // The starter-pack prompt sells its deal on the spot.
-        GameObject starterPopup = popups.Find("popup_StarterDeal").gameObject;
-        cDealsItem starterBuy = Item<cDealsItem>(starterPopup, FatStore.STARTER_PACK_GOOD_ITEM_ID, "PurchaseItem");
-        starterBuy.m_ButtonAction = cDealsItem.eButtonAction.PURCHASE;
-        starterBuy.m_RetainSoomlaID = true;
-        cPopupsStarterPackPrompt starterPrompt = starterPopup.GetComponent<cPopupsStarterPackPrompt>();
-        starterBuy.m_OnCompletedPurchase.AddListener(starterPrompt.SuccessfulPurchase);
+        // Each pack prompt sells its deal on the spot.
+        cPopupsStarterPackPrompt starterPrompt = popups.Find("popup_StarterDeal").GetComponent<cPopupsStarterPackPrompt>();
+        DealPrompt(starterPrompt, FatStore.STARTER_PACK_GOOD_ITEM_ID, starterPrompt.SuccessfulPurchase);
+        cPopupsBargainPackPrompt bargainPrompt = popups.Find("popup_BargainDeal").GetComponent<cPopupsBargainPackPrompt>();
+        DealPrompt(bargainPrompt, FatStore.BARGAIN_PACK_GOOD_ITEM_ID, bargainPrompt.SuccessfulPurchase);
+        cPopupsValuePackPrompt valuePrompt = popups.Find("popup_ValueDeal").GetComponent<cPopupsValuePackPrompt>();
+        DealPrompt(valuePrompt, FatStore.VALUE_PACK_GOOD_ITEM_ID, valuePrompt.SuccessfulPurchase);
+        cPopupsPremiumPackPrompt premiumPrompt = popups.Find("popup_PremiumDeal").GetComponent<cPopupsPremiumPackPrompt>();
+        DealPrompt(premiumPrompt, FatStore.PREMIUM_PACK_GOOD_ITEM_ID, premiumPrompt.SuccessfulPurchase);
 
         // Currency packs (real money).
         IAPCategory(gems, FatStore.GEMS_CURRENCY_ITEM_ID);
@@ -163,6 +165,18 @@ public static class Store
         View(item, name, buyMethod);
         go.SetActive(true);
         return item;
+    }
+
+    /// <summary>
+    /// A pack prompt's deal item: it buys its deal (its Soomla id kept) and a completed purchase
+    /// goes to the prompt.
+    /// </summary>
+    static void DealPrompt(Component prompt, string dealId, UnityEngine.Events.UnityAction success)
+    {
+        cDealsItem buy = Item<cDealsItem>(prompt.gameObject, dealId, "PurchaseItem");
+        buy.m_ButtonAction = cDealsItem.eButtonAction.PURCHASE;
+        buy.m_RetainSoomlaID = true;
+        buy.m_OnCompletedPurchase.AddListener(success);
     }
 
     /// <summary>
