@@ -376,7 +376,7 @@ public static class Store
         Build.Add<RectTransform>(item.m_Image.gameObject);
         Build.Child("Tick", template, false);
         Build.Child("Tick_Purchased", template, false);
-        Build.Child("NewIcon", template, false);
+        Build.Child("NewIcon", template);
         Call(Build.Add<Button>(template), item, "ItemClicked");
         Build.Add<StoreItemNames>(template);
         PlayerLoopStandIn.MarkAsPrefab(template);
