@@ -266,12 +266,11 @@ public static class Scenes
         // The title and body are on show in the popup (the placeholders are made hidden).
         message.m_TitleText.gameObject.SetActive(true);
         message.m_BodyText.gameObject.SetActive(true);
-        // With a link, OK (opens it) beside a close; without, its close alone (cPopupFFMessage.SetButtons).
+        // With a link, OK (opens it) beside the popup's close; without, its close alone (cPopupFFMessage.SetButtons).
+        // The close stays outside both layouts: the back key presses it (cPopupBase.BackButtonPressed).
         message.m_Doublebuttons = Build.Child("DoubleButtons", message.gameObject);
         Build.Button(message.m_Doublebuttons, "OK", message.ButtonPressed);
-        Build.Button(message.m_Doublebuttons, "Close", () => message.ClosePopup(false));
         message.m_SingleButton = Build.Child("SingleButton", message.gameObject);
-        message.m_CloseButton.transform.SetParent(message.m_SingleButton.transform, false);
         Build.Popup<cPopupWait>(parent, "popup_Wait");
         Build.Popup<cPopupSync>(parent, "popup_Sync");
     }
