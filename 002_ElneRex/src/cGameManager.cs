@@ -1484,8 +1484,9 @@ public class cGameManager : MonoBehaviour {
             GetCharacterController().SetRunnerEnabled(true);
             GetAnimationController().ContinueGame();
             // The runner is marked dead again during the animation, so speed stays 0 and the run
-            // does not advance. This call does not trigger death stats because no alive-to-dead
-            // change is counted twice.
+            // does not advance. The flag is set first, so the call sees no alive-to-dead change
+            // and the death's stats and side effects do not run again.
+            m_bRunnerDead = true;
             SetRunnerDead(true, cRunner.eAnimationTime.COUNT);
             m_ContinueStage = stage;
         }

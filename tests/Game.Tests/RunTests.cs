@@ -259,7 +259,7 @@ public class RunTests
         Assert.True(Game.IsRunnerAliveAndRunnerMode());
     }
 
-    /// <summary>J13: no video ready (one button); an unaffordable continue opens the not-enough popup, then, paid, the run goes on.</summary>
+    /// <summary>J13: no video ready (one button); an unaffordable continue opens the not-enough popup, then, paid, the run goes on, its one death counted once.</summary>
     [Fact]
     public void AContinueBringsTheRunnerBack()
     {
@@ -280,6 +280,7 @@ public class RunTests
 
         Assert.Equal(0, cFatStoreManager.GetInstance().GetItemBalance(FatStore.MICROFILMS_CURRENCY_ITEM_ID));
         Assert.Equal(1, Stat(cStatsEnum.eIntStats.INTSTAT_CONTINUES_USED));
+        Assert.Equal(1, Stat(cStatsEnum.eIntStats.INTSTAT_DEATHS));
         Assert.True(Visible("InGame"));
         Assert.False(Visible("GameOver"));
         float distance = Game.m_fDistancePerRun;
