@@ -93,7 +93,7 @@ public class cScoreChaseAvatar : MonoBehaviour
                     case eDisplayType.SHOW_DIFFERENCE:
                         if( m_Avatar != null )
                         {
-                            if( m_bNoHigherPlayers )
+                            if( m_bNoHigherPlayers && myScore >= m_NextHighScore )
                             {
                                 if( m_ShowMyHighscore )
                                 {
@@ -160,7 +160,8 @@ public class cScoreChaseAvatar : MonoBehaviour
                         isMe = true;
                     }
 
-                    // Reaching index 0 means nobody is ranked above this entry.
+                    // Reaching index 0 means nobody is ranked above this entry. Update takes it as
+                    // nobody above the player only once this entry's score is passed.
                     if( i == 0 )
                     {
                         m_bNoHigherPlayers = true;

@@ -39,6 +39,35 @@ public class SocialSyncTests : IDisposable
         Assert.Equal("Welcome Ann!", GameObject.Find("FacebookWelcomeNotification").GetComponent<cFacebookWelcomeNotification>().m_DescriptionText.text);
     }
 
+    [Fact]
+    public void TheScoreChaseShowsEachFriendAboveInTurnAndHidesOnceThePlayerPassesTheTop()
+    {
+        string signIn = Path.Combine(GameStart.FreshWorld(), "signin.json");
+        File.WriteAllText(signIn, "{ \"facebook\": \"Ann\", \"friends\": [ { \"facebook\": \"Bob\", \"highscores\": { \"Main\": 9000 } },"
+            + " { \"facebook\": \"Cat\", \"highscores\": { \"Main\": 7000 } } ] }");
+        Environment.SetEnvironmentVariable(cSocialPlayerManager.m_SignInFileSetting, signIn);
+        Physics.autoSimulation = false;
+        GameStart.StartRun();
+        Canvas chase = GameObject.Find("ScoreChase").GetComponent<Canvas>();
+
+        // J21: Cat, then Bob once Cat is passed, and nobody once Bob is passed.
+        Assert.True(chase.enabled);
+        Assert.Equal("Cat", Text("ChaseName"));
+        ScoreUpTo(7001);
+        Assert.True(chase.enabled);
+        Assert.Equal("Bob", Text("ChaseName"));
+        ScoreUpTo(9001);
+        Assert.False(chase.enabled);
+    }
+
+    static void ScoreUpTo(int score)
+    {
+        cSaveDataComponent_Stats stats = cSaveDataComponent_Stats.GetInstance();
+        stats.IncrementStat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED, cStatsEnum.eStatPeriod.STATPERIOD_CURRENT_GAME, score - stats.GetIntStat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED, cStatsEnum.eStatPeriod.STATPERIOD_CURRENT_GAME));
+        Program.Step();
+        Program.Step();
+    }
+
     static string Text(string name)
     {
         return GameObject.Find(name).GetComponent<TMPro.TextMeshProUGUI>().text;
