@@ -140,7 +140,12 @@ public abstract class cPopupBase : MonoBehaviour
     {
         SetupAnimation();
         // Contents are refreshed before the open animation so the first visible frame is current.
+        // A close that UpdateContents asked for is kept: the popup closes and the next one opens.
         UpdateContents();
+        if (m_PopupState == ePopupState.POPUP_CLOSING)
+        {
+            return true;
+        }
         if (m_Animation != null
             && m_OpenAnimationName.Length > 0
             && !immediate)

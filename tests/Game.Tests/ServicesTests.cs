@@ -1,4 +1,4 @@
-// J34 legacy save data: what the cloud database sends is checked and credited, from the program's start.
+// J34 legacy save data: what the cloud database sends is checked and credited; J37 the studio's message: from the program's start.
 using System;
 using System.IO;
 using ElneRex;
@@ -16,6 +16,7 @@ public class ServicesTests : IDisposable
     {
         Debug.LogWritten -= OnLog;
         Environment.SetEnvironmentVariable(cFFDatabaseController.m_LegacyDataFileSetting, null);
+        Environment.SetEnvironmentVariable(cRemoteDataManager.m_MessageFileSetting, null);
     }
 
     /// <summary>Boots to the main menu; the legacy data file is what the database would send.</summary>
@@ -68,5 +69,22 @@ public class ServicesTests : IDisposable
         Assert.Equal(399999, store.GetItemBalance("currency_microfilms"));
         Assert.Equal(2, store.GetVirtualGoodUpgradeLevel("Upgrade_Jetpack"));
         Assert.Equal(1, PlayerPrefs.GetInt("data_hasconverted"));
+    }
+
+    [Fact]
+    public void AStudioMessageWithoutABodyClosesAndTheNextPopupShows()
+    {
+        string messageFile = Path.Combine(GameStart.FreshWorld(), "message.json");
+        File.WriteAllText(messageFile, "{ \"title\": \"News\" }");
+        Environment.SetEnvironmentVariable(cRemoteDataManager.m_MessageFileSetting, messageFile);
+        GameStart.Boot();
+        // Five runs since the starter pack was last offered: the menu queues it after the message.
+        cSaveDataComponent_Stats.GetInstance().IncrementStat(cStatsEnum.eIntStats.INTSTAT_RUNS_STARTED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME, 5);
+
+        Program.Wait(7.0f);
+
+        Assert.False(cRemoteDataManager.GetInstance().HasGotNewFFMessage());
+        Assert.False(cPopupManager.GetInstance().IsPopupActive("popup_FF_Message"));
+        Assert.True(cPopupManager.GetInstance().IsPopupActive("popup_StarterDeal"));
     }
 }
