@@ -110,16 +110,16 @@ public class cHUBActions : MonoBehaviour
 				m_bLowQualityStartMusicOnce = false;
 			}
 
-			// Advance the timer
-			if (m_fFFMessageDelay > 0.0f)
+			// Advance the timer (0 once done)
+			if (m_fFFMessageDelay != 0.0f)
 			{
 				if (cSaveDataComponent_Player.GetInstance() != null)
 				{
 					m_fFFMessageDelay -= Time.deltaTime;
 					if (m_fFFMessageDelay <= 0)
 					{
-						// While other pop-ups are active or queued the delay stays at or below
-						// zero without being reset, so the check is retried every frame until the
+						// While other pop-ups are active or queued the delay stays below zero
+						// without being reset, so the check is retried every frame until the
 						// queue is clear.
 						if(cRemoteDataManager.GetInstance() != null && 
 							cPopupManager.GetInstance() != null &&

@@ -17,6 +17,7 @@ public class ServicesTests : IDisposable
         Debug.LogWritten -= OnLog;
         Environment.SetEnvironmentVariable(cFFDatabaseController.m_LegacyDataFileSetting, null);
         Environment.SetEnvironmentVariable(cRemoteDataManager.m_MessageFileSetting, null);
+        Environment.SetEnvironmentVariable(ZendeNor.cSocialPlayerManager.m_SignInFileSetting, null);
     }
 
     /// <summary>Boots to the main menu; the legacy data file is what the database would send.</summary>
@@ -86,5 +87,24 @@ public class ServicesTests : IDisposable
         Assert.False(cRemoteDataManager.GetInstance().HasGotNewFFMessage());
         Assert.False(cPopupManager.GetInstance().IsPopupActive("popup_FF_Message"));
         Assert.True(cPopupManager.GetInstance().IsPopupActive("popup_StarterDeal"));
+    }
+
+    [Fact]
+    public void TheStudioMessageWaitsForTheWeeklyBoardToClose()
+    {
+        string folder = GameStart.FreshWorld();
+        File.WriteAllText(Path.Combine(folder, "message.json"), "{ \"title\": \"News\", \"body\": \"A new area is out.\" }");
+        File.WriteAllText(Path.Combine(folder, "signin.json"), "{ \"facebook\": \"Ann\", \"weekly\": { \"Main\": [0, 4000] } }");
+        Environment.SetEnvironmentVariable(cRemoteDataManager.m_MessageFileSetting, Path.Combine(folder, "message.json"));
+        Environment.SetEnvironmentVariable(ZendeNor.cSocialPlayerManager.m_SignInFileSetting, Path.Combine(folder, "signin.json"));
+        GameStart.Boot();
+
+        Program.Wait(6.0f);
+        Assert.True(cPopupManager.GetInstance().IsPopupActive("popup_WeeklyLeaderboard"));
+        Assert.False(cPopupManager.GetInstance().IsPopupActive("popup_FF_Message"));
+        Assert.True(Program.Press("WeeklyClose"));
+        Program.Wait(2.0f);
+
+        Assert.True(cPopupManager.GetInstance().IsPopupActive("popup_FF_Message"));
     }
 }
