@@ -535,9 +535,12 @@ public class cSectionSetManager : MonoBehaviour
             {
                 lObjTypeString          = node.SelectSingleNode("Type").InnerText;
             }
-            // A missing or invalid Type parses to 0, which is OBJECT_GEM, not OBJECT_NONE.
+            // A missing or invalid Type gives -1, which is OBJECT_NONE.
             int lObjType                = -1;
-            int.TryParse(lObjTypeString, out lObjType);
+            if (!int.TryParse(lObjTypeString, out lObjType))
+            {
+                lObjType                = -1;
+            }
             eSetObjectType lSetObjType  = (eSetObjectType)lObjType;
 
             string lPathString          = node.SelectSingleNode("Path").InnerText;
