@@ -139,7 +139,7 @@ public class c3DMenuCharacter : MonoBehaviour {
 			
 			// Setup gun			
 			m_GunManager = m_RunnerObject.GetComponent<cCharacterSelectGunManager>();
-			// Only the first load sets up guns here. Later loads rely on OnEnable.
+			// Each new load sets up guns here. Re-enabling relies on OnEnable.
 			if( m_GunManager && m_bSetupGun )
 			{
 				// Setup guns
@@ -204,6 +204,7 @@ public class c3DMenuCharacter : MonoBehaviour {
 		
 		// Remove current
 		Destroy( m_RunnerObject );
+		m_bSetupGun = true;
 		
 		// The path uses the enum name. An index with no matching member gives its number.
 		m_CharacterResource = Resources.LoadAsync("CharacterSelect/" + (cCharacterManager.eRunner)m_CharacterSelected);
