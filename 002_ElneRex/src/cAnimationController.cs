@@ -234,8 +234,8 @@ public class cAnimationController : MonoBehaviour
         {
             // The slide countdown and the stat accumulator move together. The countdown ends the
             // slide, and the accumulator holds the total time for the slide's stats.
-            m_fSlideTimer -= Time.fixedDeltaTime;           
-            m_fSlideTimerStat += Time.fixedDeltaTime;
+            m_fSlideTimer -= Time.deltaTime;           
+            m_fSlideTimerStat += Time.deltaTime;
 
             if (m_fSlideTimer <= 0.0f)
             {
