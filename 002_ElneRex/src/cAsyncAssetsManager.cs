@@ -38,6 +38,7 @@ public class cAsyncAssetsManager : MonoBehaviour {
 					m_MeshLoaded[env][uniqueID] = Resources.Load(objectData.m_MeshResourceName) as Mesh;
 				}
 				else {
+					objectData.m_MeshFilterReference.mesh = m_MeshLoaded[env][uniqueID];
 					return;
 				}
 			}
