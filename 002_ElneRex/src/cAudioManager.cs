@@ -312,6 +312,11 @@ public class cAudioManager : MonoBehaviour
                         m_LastFrameTime = m_MusicSource[m_CurrentMusicSource].time;
                     }
                 }
+                else
+                {
+                    // The clip already ended between frames, so hand off to the next stage now.
+                    bSwitch = true;
+                }
                 if (bSwitch)
                 {
                     m_CurrentMusic += 1;
