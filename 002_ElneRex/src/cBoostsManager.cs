@@ -501,9 +501,9 @@ public class cBoostsManager : MonoBehaviour {
 			
 			m_ActiveBoost.EnableBoost(true, true);
 
-			// Cloak keeps invincibility on itself; any other boost ends the cooldown and removes
-			// invincibility the cooldown granted.
-			if (m_bInvicibilityCooldown == true && boost != eBoosts.BOOST_CLOAK)
+			// Cloak and jetpack keep invincibility on themselves; any other boost ends the cooldown
+			// and removes invincibility the cooldown granted.
+			if (m_bInvicibilityCooldown == true && boost != eBoosts.BOOST_CLOAK && boost != eBoosts.BOOST_JETPACK)
 			{
 				m_GameManager.GetCharacterController().SetInvincible(false);
 				m_GameManager.GetCharacterController().SwitchCloakEffect(false, false);
