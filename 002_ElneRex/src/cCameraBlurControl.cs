@@ -66,6 +66,7 @@ public class cCameraBlurControl : MonoBehaviour {
 		if (m_State != eState.BLUR_IN && m_BlurComponent != null) {
 
 			if (instant) {
+				m_State = eState.IDLE;
 				m_BlurComponent.enabled = true;
 				m_BlurComponent.blurSize = m_BlurSizeTarget;
 			} else {
