@@ -237,6 +237,8 @@ public class cCurvedWorldManager : MonoBehaviour
 	/// </summary>
 	public void ResetForBase(bool bInstant = false)
 	{
+		m_BendStartX = CurvedWorld_GlobalController.get._V_CW_X_Bend_Size_GLOBAL;
+		m_BendStartY = CurvedWorld_GlobalController.get._V_CW_Y_Bend_Size_GLOBAL;
 		m_BendTargetX = 0;
 		m_BendTargetY = 0;
 		m_fTimer = 0.0f;	
