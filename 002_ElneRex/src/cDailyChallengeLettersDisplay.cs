@@ -17,6 +17,11 @@ public class cDailyChallengeLettersDisplay: MonoBehaviour
 		UpdateWord();
 	}
 
+	void OnDestroy()
+	{
+		cDailyChallengeManager.OnWordChanged -= UpdateWord;
+	}
+
 	void UpdateWord()
 	{
 		string word = cDailyChallengeManager.GetInstance().m_CurrentWord;
