@@ -68,6 +68,12 @@ public class cDailyChallengeScreen : MonoBehaviour {
         RefreshItems();
     }
 
+    void OnDestroy() {
+        cDailyChallengeManager.OnLettersCompleted -= CollectReward;
+        cDailyChallengeManager.OnLetterCollected -= ShowNotification;
+        cDailyChallengeManager.OnWordChanged -= RefreshItems;
+    }
+
     void Update () {
         if (!m_bHasInit) {
             return;
