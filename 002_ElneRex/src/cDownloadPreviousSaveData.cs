@@ -142,7 +142,7 @@ public class cDownloadPreviousSaveData : MonoBehaviour
 	            {
 	                // The unlock field is read as a bitmask, one bit per character slot; bits
 	                // above 14 are ignored.
-	                uint charUnlock = System.Convert.ToUInt16(progress["charunlock"]);
+	                uint charUnlock = System.Convert.ToUInt32(progress["charunlock"]);
 	
 	                // Just set number of keys that we are interested in
 	                bool[] isCharacterUnlocked = new bool[15];
@@ -243,16 +243,13 @@ public class cDownloadPreviousSaveData : MonoBehaviour
             try
             {
                 // Early out
-                if (!characterUnlocked[i])
+                if (!characterUnlocked[GetOldSaveFlags(i)])
                 {
                     continue;
                 }
 
-                // Get old save flag converted character index
-                int oldSaveInt = GetOldSaveFlags(i);
-
                 // Transform to collapsed character index
-                var convertedId = convertCharacterIndex(oldSaveInt);
+                var convertedId = convertCharacterIndex(i);
 
                 // If not main
                 if (!cCharacterManager.GetInstance().IsAMainCharacter(convertedId))
@@ -284,8 +281,7 @@ public class cDownloadPreviousSaveData : MonoBehaviour
     }
 
     /// <summary>
-    /// Maps a bit position in the old save to an old character index, which convertCharacterIndex
-    /// then turns into an eRunner. Unlisted ids fall back to 0.
+    /// Maps an old character index to its bit position in the old save. Unlisted ids fall back to 0.
     /// </summary>
     private int GetOldSaveFlags(int id)
     {
