@@ -406,9 +406,8 @@ public class cEasyMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Fades in the target page and fades out the page stored as previous, not the current one. The
-    /// page being left is only faded later, on the next switch. Does nothing if pageType is already
-    /// current or has no entry in m_EasyMenuPages.
+    /// Fades in the target page and fades out the current page, which is the page being left. Does
+    /// nothing if pageType is already current or has no entry in m_EasyMenuPages.
     /// </summary>
     public void SwitchPage(ePage pageType)
     {
@@ -425,7 +424,7 @@ public class cEasyMenu : MonoBehaviour
 
                 foreach (cEasyMenuPage lpOldPage in m_EasyMenuPages)
                 {
-                    if (lpOldPage.m_PageType == m_PreviousPage)
+                    if (lpOldPage.m_PageType == m_CurrentPage)
                     {
                         if (lpOldPage.m_PageObject != null)
                         {
