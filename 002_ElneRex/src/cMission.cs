@@ -181,10 +181,9 @@ public class cMission
 
     public void SetActive(bool bActive)
     {
-        // Returns early while the mission is active, so this method can never deactivate it and
-        // never resets it on a second activation. Deactivation goes through the other branch only
-        // while it is already inactive.
-        if (m_SaveData.m_bActive)
+        // Returns early when an active mission is activated again, so a second activation never
+        // resets it. Deactivation always goes through the other branch.
+        if (m_SaveData.m_bActive && bActive)
             return;
 
         // Activation is refused for a completed mission. Progress is zeroed unless the mission

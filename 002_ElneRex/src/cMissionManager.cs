@@ -631,8 +631,8 @@ public class cMissionManager : cSaveDataComponent
 						{
 								if (GetSaveData().GetActiveMissionID(i) == ID)
 								{
-										GetSaveData().SetActiveMissionID(i, -1);
 										index = GetSaveData().m_pActiveMissionIndexs[i];
+										GetSaveData().SetActiveMissionID(i, -1);
 										break;
 								}
 						}
