@@ -238,7 +238,7 @@ public class cMissionItem : cStoreItem
     /// </summary>
     void UpdateDescription()
     {
-        if ( m_iMissionID == -1)
+        if ( m_iMissionID == -1 || m_OriginalDescription == null)
             return;
 
         cMission mission = cMissionManager.GetInstance().GetMissionFromID(m_iMissionID);
