@@ -35,6 +35,11 @@ public class cMissionScreen : MonoBehaviour
 	    return;
 	}
 
+    void OnDestroy()
+    {
+        cMissionManager.OnMissionsChanged -= Refresh;
+    }
+
     void Update()
     {
         if (m_ProgressSliderBar != null)
