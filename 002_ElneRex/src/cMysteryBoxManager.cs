@@ -160,9 +160,8 @@ public class cMysteryBoxManager : MonoBehaviour
     //-------------------------------------------------------------------
     public void CheckForMysteryBoxesInventory()
     {
-        int iCurrentBoxes = ElneRex.cFatStoreManager.GetInstance().GetItemBalance("Mystery_Box");
-        // Rolls one prize per box held. Boxes already queued are rolled again, so call this only
-        // once per delay.
+        int iCurrentBoxes = ElneRex.cFatStoreManager.GetInstance().GetItemBalance("Mystery_Box") - m_CurrentList.Count;
+        // Rolls one prize per box held. Boxes already queued are not rolled again.
         for (int i = 0; i < iCurrentBoxes; i++)
         {
             AddMysteryBox();
