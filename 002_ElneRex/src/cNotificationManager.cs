@@ -153,8 +153,8 @@ public class cNotificationManager : MonoBehaviour
         }
         else
         {
-            // A queued pop-up whose view is not assigned is never shown or removed, which blocks
-            // every pop-up behind it.
+            // A queued pop-up whose view is not assigned is dropped, so it does not block the
+            // pop-ups behind it.
             ShowNewNotification();
         }
     }
@@ -240,6 +240,11 @@ public class cNotificationManager : MonoBehaviour
                         }
                         break;
                 }
+
+                if (!m_NotificationShowing)
+                {
+                    notificationList.RemoveAt(0);
+                }
             }
         }
     }
@@ -250,10 +255,10 @@ public class cNotificationManager : MonoBehaviour
     /// </summary>
     private void DisableCanvases()
     {
-        m_MissionNotification.DisableCanvas();
-        m_MissionSetCompleteNotification.DisableCanvas();
-        m_AchievementNotification.DisableCanvas();
-        m_FacebookWelcomeNotification.DisableCanvas();
+        if (m_MissionNotification != null) m_MissionNotification.DisableCanvas();
+        if (m_MissionSetCompleteNotification != null) m_MissionSetCompleteNotification.DisableCanvas();
+        if (m_AchievementNotification != null) m_AchievementNotification.DisableCanvas();
+        if (m_FacebookWelcomeNotification != null) m_FacebookWelcomeNotification.DisableCanvas();
     }
 
 
