@@ -41,7 +41,9 @@ public class cObjectPooler : MonoBehaviour
         if(m_bWillGrow)
         {
             // Create a new one
-            return CreateObject();
+            GameObject newObject = CreateObject();
+            newObject.SetActive(true);
+            return newObject;
         }
 
         // With growth disabled and every object in use, callers receive null.
