@@ -234,7 +234,7 @@ public class cPopupManager : MonoBehaviour
                     }
                 }
                 //hide the background and turn back on if there are no popups to show
-                if( m_PopupBackground != null && AreAnyPopupsActive() == false )
+                if( m_PopupBackground != null && AreAnyPopupsActive() == false && AreAnyPopupsInQueue() == false )
                 {
                     //no popups to show but it's visible then hide it
                     if( m_PopupBackground.IsVisible() )
@@ -448,6 +448,13 @@ public class cPopupManager : MonoBehaviour
     /// <param name="popupName">Popup name.</param>
     public void OpenPopup( string popupName )
     {
+        //popups not registered yet - queue it, unknown names are dropped once initialised
+        if( !m_PopupsInitialised )
+        {
+            m_PopupQueue.Add( popupName );
+            return;
+        }
+
         if( !m_Popups.ContainsKey( popupName ) )
         {
             Debug.LogError( "Popup " + popupName + " doesnt exist in m_Popups" );
@@ -610,22 +617,22 @@ public class cPopupManager : MonoBehaviour
         // a message. Both branches use the cPopupNotEnoughGems type.
         if( string.Compare( currencyId, "currency_gems" ) == 0 ) // gems
         {
-            // The popup is queued before it is set up. Both happen in the same call, so the
-            // purchase options are already in place before Update can open it.
-            OpenPopup( "popup_not_enough_gems" );
+            // The popup is set up, then queued, so the purchase options are already in place
+            // before Update can open it. Before the popups are registered there is none to set up.
             cPopupNotEnoughGems popup = (cPopupNotEnoughGems)GetPopup( "popup_not_enough_gems" );
             if( popup != null )
             {
                 popup.SetupPurchaseOptions( itemID, currencyId, itemCost, amountNeeded );
+                OpenPopup( "popup_not_enough_gems" );
             }
         }
         else if( string.Compare( currencyId, "currency_microfilms" ) == 0 ) // microfilms
         {
-            OpenPopup( "popup_not_enough_microfilms" );
             cPopupNotEnoughGems popup = (cPopupNotEnoughGems)GetPopup( "popup_not_enough_microfilms" );
             if( popup != null )
             {
                 popup.SetupPurchaseOptions( itemID, currencyId, itemCost, amountNeeded );
+                OpenPopup( "popup_not_enough_microfilms" );
             }
         }
     }
