@@ -100,7 +100,11 @@ public class cRunnerCollisions : MonoBehaviour
 		int layer = other.gameObject.layer;
 		if (layer == 27)
 		{
-			other.GetComponent<cSectionAnimation>().PlayAnimation();
+			cSectionAnimation sectionAnimation = other.GetComponent<cSectionAnimation>();
+			if (sectionAnimation != null)
+			{
+				sectionAnimation.PlayAnimation();
+			}
 		}
 		// In continue mode only section animations play. Pickups, gems, letters and deaths are all
 		// suppressed.
