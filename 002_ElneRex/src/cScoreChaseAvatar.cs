@@ -172,8 +172,7 @@ public class cScoreChaseAvatar : MonoBehaviour
                     }
 
                     bool usedMe = false;
-                    if( isMe == false &&
-                        highScore <= myScore )
+                    if( highScore <= myScore )
                     {
                         if( i == 0 )
                         {
@@ -194,7 +193,10 @@ public class cScoreChaseAvatar : MonoBehaviour
                         {
                             // Counts the players passed on the way. If any were passed,
                             // OnFriendPassed fires once for this search.
-                            nextPlayerIndex++;
+                            if( isMe == false )
+                            {
+                                nextPlayerIndex++;
+                            }
 
                             continue;
                         }
