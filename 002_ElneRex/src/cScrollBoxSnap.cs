@@ -178,7 +178,10 @@ public class cScrollBoxSnap : MonoBehaviour
         }
 
         // set our screen container position to our starting screen
-        m_ScreensContainer.localPosition = m_Positions[0];
+        if( m_Positions.Count > 0 )
+        {
+            m_ScreensContainer.localPosition = m_Positions[m_CurrentScreen];
+        }
         m_LerpTarget = m_ScreensContainer.localPosition;
         m_ScrollRect.verticalNormalizedPosition = (float)m_StartingScreen / (float)( m_NumScreens - 1 );
 
