@@ -251,14 +251,18 @@ public class cSection : MonoBehaviour {
 		}
 		else if (m_LoadingProgress == eProgress.PRE_GAME_MESH)
 		{
-			// One mesh child per call. Every child's Renderer is stored for the lightmap stage, so
-			// a child without a Renderer adds a null entry that IN_GAME_LIGHTMAP will later index.
+			// One mesh child per call. Every child's Renderer is stored for the lightmap stage; a
+			// child without a Renderer adds no entry.
 			if ( m_SectionMeshes && m_ObjectCreationIterator < m_SectionMeshes.transform.childCount)
 			{
 				m_InstanceOfObjectCreated =  m_SectionMeshes.transform.GetChild(m_ObjectCreationIterator).gameObject; // get reference to the object
-				m_SectionRenderers.Add(m_InstanceOfObjectCreated.transform.GetComponent<Renderer>());
-				m_InstanceOfObjectCreated.transform.GetComponent<Renderer>().castShadows = false;
-				m_InstanceOfObjectCreated.transform.GetComponent<Renderer>().receiveShadows = false;
+				Renderer childRenderer = m_InstanceOfObjectCreated.transform.GetComponent<Renderer>();
+				if (childRenderer)
+				{
+					m_SectionRenderers.Add(childRenderer);
+					childRenderer.castShadows = false;
+					childRenderer.receiveShadows = false;
+				}
 				
 				// Only the first async entry whose m_ObjectName matches the child name is bound;
 				// later duplicates with the same name keep no MeshFilter.
@@ -326,14 +330,17 @@ public class cSection : MonoBehaviour {
 				
 			}			
 			
+			else
+			{
 			if (cGameInit.m_Instance)
 			{
 				cGameInit.m_Instance.UpdateLoadingProgress(0.03f);
 			}
 			
-			// The move to PRE_GAME_EFFECTS is unconditional, so this stage runs for a single call.
+			// The move to PRE_GAME_EFFECTS happens once every light child has been processed.
 			m_LoadingProgress = eProgress.PRE_GAME_EFFECTS;
 			m_ObjectCreationIterator = 0;
+			}
 		}
 		else if (m_LoadingProgress == eProgress.PRE_GAME_EFFECTS)
 		{
