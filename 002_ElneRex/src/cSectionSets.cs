@@ -107,10 +107,12 @@ public class cSectionSets : ScriptableObject
         {
             difficultyLevel = 5;
         }
-        // The null check on the section comes after the array-length check, so an unfilled section
-        // number reaches the member access.
+        // The null checks come after the array-length checks, so an unfilled section number or
+        // turn returns null.
         if (sectionNum >= 0 && sectionNum < m_SectionNumbers.Length 
-			&& m_SectionNumbers[sectionNum].m_SectionAfterTurn.Length > sectionAfterTurn && sectionAfterTurn >= 0)
+			&& m_SectionNumbers[sectionNum] != null
+			&& m_SectionNumbers[sectionNum].m_SectionAfterTurn.Length > sectionAfterTurn && sectionAfterTurn >= 0
+			&& m_SectionNumbers[sectionNum].m_SectionAfterTurn[sectionAfterTurn] != null)
 		{			
 			Dictionary<int, int> possibleSetIndices = new Dictionary<int, int>();
 			int totalWeighting = 0;
