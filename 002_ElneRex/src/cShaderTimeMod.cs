@@ -24,7 +24,7 @@ public class cShaderTimeMod : MonoBehaviour
 		for(int i = 0; i < GetComponent<Renderer>().sharedMaterials.Length; i++)
 		{
 			// We need to replicate,if the original material if shared by other models, we need to modify individually
-			if(GetComponent<Renderer>().sharedMaterials[i].HasProperty("_FFmodtimer"))
+			if(GetComponent<Renderer>().sharedMaterials[i].HasProperty(m_MaterialPropertyName))
 			{
 				// New, cache, assign
 				m_Material.Add( GetComponent<Renderer>().materials[ i ] );
@@ -36,8 +36,8 @@ public class cShaderTimeMod : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		// The property name is set per instance, but Awake only picks up materials that have the
-		// "_FFmodtimer" property.
+		// The property name is set per instance, and Awake only picks up materials that have the
+		// configured property.
 		if(m_Material == null)
 		{
 			this.enabled = false;
