@@ -26,8 +26,8 @@ public class cShareAction : MonoBehaviour
 	
 	public void SetScoreShareDetails(bool isHighscore, int score)
 	{
-		// Each call adds another subscription; repeated calls before OnDisable make ShareCompleted
-		// fire more than once per share.
+		// Any earlier subscription is removed first so ShareCompleted fires once per share.
+		ZendeNor.cFacebookManager.OnShareStorySuccess -= ShareCompleted;
 		ZendeNor.cFacebookManager.OnShareStorySuccess += ShareCompleted;
 		m_ShareHighscore = isHighscore;
 		m_ScoreToShare = score.ToString("#,##0");
@@ -36,6 +36,7 @@ public class cShareAction : MonoBehaviour
 	
 	public void SetScoreShareDetails(bool isHighscore, string score)
 	{
+		ZendeNor.cFacebookManager.OnShareStorySuccess -= ShareCompleted;
 		ZendeNor.cFacebookManager.OnShareStorySuccess += ShareCompleted;
 		m_ShareHighscore = isHighscore;
 		m_ScoreToShare = score;
@@ -59,14 +60,14 @@ public class cShareAction : MonoBehaviour
 		{
 			if(string.IsNullOrEmpty(m_UnlockedStoryID) == false)
 			{
-				// "Riley" overwrites the serialized unlock story id, and it stays changed for
-				// later unlock shares.
+				// "Riley" uses its own unlock story id for this share only.
+				string unlockedStoryID = m_UnlockedStoryID;
 				if(string.Compare(m_CharacterName, "Riley") == 0)
 				{
-					m_UnlockedStoryID = "character_unlock_riley";
+					unlockedStoryID = "character_unlock_riley";
 				}
 
-				if(ZendeNor.cSocialPlayerManager.GetInstance().ShareStory(m_UnlockedStoryID, "[unlock]", m_CharacterName, m_CharacterSoomlaID))
+				if(ZendeNor.cSocialPlayerManager.GetInstance().ShareStory(unlockedStoryID, "[unlock]", m_CharacterName, m_CharacterSoomlaID))
 				{
 				}
 			}
