@@ -26,6 +26,7 @@ public class cStartingAreaItem : cStoreItem
 		{
 			m_StartingAreaItems = new List<cStartingAreaItem>();
 		}
+		m_StartingAreaItems.RemoveAll(item => item == null);
 		
 		// Keeps one registered item per Soomla id; despite its name, bIsUnique is true when the id
 		// is already listed.
