@@ -174,15 +174,15 @@ public class cStoreItemContinue : cStoreItem {
 
         bool wasSuccessfulPurchase = true;
 
-        // The checks run in the same order as in Refresh: owned first, then the perk, then paying.
-        if (GetItemBalance(m_SoomlaItemID) > 0) {
-            
-
-            ElneRex.cFatStoreManager.GetInstance().TakeItem(m_SoomlaItemID, 1, "");
+        // The checks run in the same order as in Refresh: the perk first, then owned, then paying.
+        if (cCharacterPerkManager.GetInstance().ShouldGiveFirstFreeContinue() && cGameManager.GetInstance().GetContinuesUsed() <= 0) {
 
             cEasyMenu.GetInstance().ButtonContinuePressed();
 
-        } else if (cCharacterPerkManager.GetInstance().ShouldGiveFirstFreeContinue() && cGameManager.GetInstance().GetContinuesUsed() <= 0) {
+        } else if (GetItemBalance(m_SoomlaItemID) > 0) {
+            
+
+            ElneRex.cFatStoreManager.GetInstance().TakeItem(m_SoomlaItemID, 1, "");
 
             cEasyMenu.GetInstance().ButtonContinuePressed();
 
