@@ -94,6 +94,7 @@ public class cUITransition : MonoBehaviour {
                 m_fTargetFloat = 1.0f;
                     break;
                 case eFadeType.SLIDE_IN_FROM_BOTTOM:
+                    m_fTargetFloat = 1.0f;
                     if (m_Animator != null)
                     {
                         m_Animator.SetTrigger("SlideIn");
@@ -103,12 +104,12 @@ public class cUITransition : MonoBehaviour {
         }
         else
         {
-            // Hiding always fades alpha, even for a slide type; but the timer only starts for
-            // FADE_ALPHA, so for slides Update does nothing.
+            // Hiding always fades alpha, even for a slide type; showing a slide type restores
+            // any alpha a hide left behind.
             m_fTargetFloat = 0.0f;
         }
 
-        if (m_FadeType == eFadeType.FADE_ALPHA)
+        if (m_FadeType == eFadeType.FADE_ALPHA || (m_CanvasGroup != null && (!bVisible || m_CanvasGroup.alpha != m_fTargetFloat)))
         {
             if (m_bFading != true)
             {
