@@ -37,8 +37,8 @@ public class cUpgrade3DObject : MonoBehaviour
             }
             
             // Adding the parent position on every change moves the object again on each later
-            // change, so it only settles once pos matches m_LastPos.
-            if (pos != m_LastPos)
+            // change, so it only settles once the object's position matches m_LastPos.
+            if (m_3DObject.position != m_LastPos)
             {
                 m_3DObject.position = pos + m_Transform.position;
                 m_LastPos = m_3DObject.position;
