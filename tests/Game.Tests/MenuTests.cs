@@ -179,6 +179,21 @@ public class MenuTests
         Assert.StartsWith("Come back in ", Text("Completed"));
     }
 
+    /// <summary>J43: a popup asked for before the popups register opens once they have.</summary>
+    [Fact]
+    public void APopupAskedForEarlyOpensOnceThePopupsRegister()
+    {
+        GameStart.FreshWorld();
+        GameStart.Boot();
+        cPopupManager popups = cPopupManager.GetInstance();
+        Assert.False(popups.m_PopupsInitialised);
+
+        popups.OpenPopup("popup_RateMe");
+        Program.Wait(8.0f);
+
+        Assert.True(popups.IsPopupActive("popup_RateMe"));
+    }
+
     [Fact]
     public void TheMenuWithoutServicesOpensNoPopupAndTheBackKeyClosesTheTopPopup()
     {

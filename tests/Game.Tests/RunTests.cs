@@ -95,6 +95,7 @@ public class RunTests
         Assert.NotEqual(first, Game.GetSectionsManager().m_MainSection);
         Assert.NotNull(OnTrack(go => go.GetComponent<cGems>() != null, 0.0f));
         Assert.NotNull(OnTrack(go => go.tag.StartsWith("Collision_"), 0.0f));
+        Assert.True(Game.m_AudioManager.m_MusicSource[Game.m_AudioManager.m_CurrentMusicSource].isPlaying);
     }
 
     /// <summary>J04: swipes change lane, jump and slide; a swipe into the wall is refused.</summary>
@@ -121,6 +122,9 @@ public class RunTests
         Assert.Equal(1, Stat(cStatsEnum.eIntStats.INTSTAT_SLIDE));
         Program.Swipe(Right);
         Assert.Equal(cCharacterController.eLane.LANE_MIDDLE, Runner.m_TargetLane);
+        float slideLeft = Game.GetAnimationController().m_fSlideTimer;
+        Program.Wait(0.5f);
+        Assert.Equal(slideLeft - 0.5f, Game.GetAnimationController().m_fSlideTimer, 2);
     }
 
     /// <summary>J05: a swipe in the turn window takes the turn; the runner comes out heading 90 degrees round.</summary>

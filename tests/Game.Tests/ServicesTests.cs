@@ -73,6 +73,17 @@ public class ServicesTests : IDisposable
     }
 
     [Fact]
+    public void LegacyDataWithTheLastCharacterUnlockedIsCredited()
+    {
+        StartGame("{ \"purchase_data\": { \"coins\": 5000, \"gems\": 399999 }, \"progress\": { \"charunlock\": 65537, \"upgrades\": [0, 2, 0, 0] } }");
+
+        Program.Wait(8.0f);
+
+        Assert.Equal(2, cFatStoreManager.GetInstance().GetVirtualGoodUpgradeLevel("Upgrade_Jetpack"));
+        Assert.Equal(1, PlayerPrefs.GetInt("data_hasconverted"));
+    }
+
+    [Fact]
     public void AStudioMessageWithoutABodyClosesAndTheNextPopupShows()
     {
         string messageFile = Path.Combine(GameStart.FreshWorld(), "message.json");
