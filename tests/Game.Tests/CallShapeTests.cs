@@ -1,11 +1,11 @@
-// Issue 7's mended call shapes and enum values, each under the job that runs through it: J29 the briefcase popup's prizes,
-// J08 gadget placement, J01 the track's loading check.
+// Call shapes and enum values that calls between classes rely on, each under the job that runs through it: the briefcase popup's prizes,
+// gadget placement, the track's loading check.
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using Xunit;
 
-public class MendsTests
+public class CallShapeTests
 {
     static TextMeshProUGUI Text(string name)
     {
