@@ -307,7 +307,7 @@ public static class Scenes
         cGameManager gameManager = Build.Add<cGameManager>(game);
         gameManager.m_Tweakables = TweakablesAsset();
         order.Add(game);
-        // J34: the legacy save is processed in the scene that lasts (the object is not kept across scenes).
+        // The legacy save is processed in the scene that lasts (the object is not kept across scenes).
         order.Add(Manager<cDownloadPreviousSaveData>("DownloadPreviousSaveData"));
 
         // The curved-world shader settings the camera's curve manager writes into.

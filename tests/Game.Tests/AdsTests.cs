@@ -1,4 +1,4 @@
-// J38 ads: with a network the main menu's rewarded video covers the game, which mutes and holds the menu, then restores them when the ad closes.
+// Ads: with a network the main menu's rewarded video covers the game, which mutes and holds the menu, then restores them when the ad closes.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J01 boot, J02 start a run, J40 tutorial: the start as the program joins it (the host's builders, frame step and commands).
+// Boot, start a run, tutorial: the start as the program joins it (the host's builders, frame step and commands).
 using UnityEngine;
 using Xunit;
 
@@ -6,7 +6,7 @@ public class BootTests
 {
     static cGameManager Game { get { return cGameManager.GetInstance(); } }
 
-    /// <summary>J01: the loading bar fills to 100% and the main menu comes up.</summary>
+    /// <summary>The loading bar fills to 100% and the main menu comes up.</summary>
     [Fact]
     public void BootFillsTheLoadingBarAndReachesTheMainMenu()
     {
@@ -21,7 +21,7 @@ public class BootTests
     }
 
     /// <summary>
-    /// J40: the first start runs the tutorial; answering each hint with its input completes it,
+    /// The first start runs the tutorial; answering each hint with its input completes it,
     /// saves "played tutorial", and the next start on the same data folder goes to the menu.
     /// </summary>
     [Fact]
@@ -54,7 +54,7 @@ public class BootTests
         Assert.True(Program.IsInMenu());
     }
 
-    /// <summary>J40: a tutorial step that waits for a swipe left ignores a swipe right.</summary>
+    /// <summary>A tutorial step that waits for a swipe left ignores a swipe right.</summary>
     [Fact]
     public void TheTutorialIgnoresTheWrongInput()
     {
@@ -88,7 +88,7 @@ public class BootTests
         }
     }
 
-    /// <summary>J02: a tap on the menu or its Play button counts 3-2-1, then the run goes on in "InGame".</summary>
+    /// <summary>A tap on the menu or its Play button counts 3-2-1, then the run goes on in "InGame".</summary>
     [Theory]
     [InlineData("tap")]
     [InlineData("press Play")]

@@ -1,4 +1,4 @@
-// J08, the multiplier gadget: started through GameStart, picked up as cRunnerCollisions reports a touch.
+// The multiplier gadget: started through GameStart, picked up as cRunnerCollisions reports a touch.
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -7,7 +7,7 @@ public class GadgetTests
 {
     static string HudMultiplier() { return GameObject.Find("Multiplier").GetComponent<TextMeshProUGUI>().text; }
 
-    /// <summary>J08: the multiplier gadget doubles the run's score multiplier while it lasts; then it drops back.</summary>
+    /// <summary>The multiplier gadget doubles the run's score multiplier while it lasts; then it drops back.</summary>
     [Fact]
     public void TheMultiplierGadgetDoublesTheMultiplierWhileItLasts()
     {

@@ -1,4 +1,4 @@
-// J01 (the loading bar): cGameInit.Update moves the shown progress by the rules in its comment and writes "NN% Complete".
+// The loading bar: cGameInit.Update moves the shown progress by the rules in its comment and writes "NN% Complete".
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

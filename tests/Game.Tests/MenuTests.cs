@@ -1,4 +1,4 @@
-// The menus (J15-J21, J33, J35-J39, J41-J43, J45) from the program's start: the host's scenes, its frame step, buttons pressed by name.
+// The menus from the program's start: the host's scenes, its frame step, buttons pressed by name.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -86,7 +86,7 @@ public class MenuTests
         GameStart.StartRun();
         Program.Wait(3.0f);
 
-        // J15: the pause page stops the run; resume goes through the 3-2-1 counter.
+        // The pause page stops the run; resume goes through the 3-2-1 counter.
         Press("Pause");
         Assert.True(cGameManager.GetInstance().IsGamePaused());
         Assert.True(Visible("pause_ui_page"));
@@ -103,7 +103,7 @@ public class MenuTests
         Assert.False(cGameManager.GetInstance().IsGamePaused());
         Assert.Equal(1, cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_TIMES_APPLICATION_PAUSED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME));
 
-        // Quit from the pause page: back to the menu; the run's end checks ran (J17 achievement, J33 save).
+        // Quit from the pause page: back to the menu; the run's end checks ran (achievement, save).
         int run = (int)cGameManager.GetInstance().m_fDistancePerRun;
         Assert.True(run >= 100);
         Press("Pause");
@@ -132,16 +132,16 @@ public class MenuTests
         Assert.Equal(first.GetName(), GameObject.Find("Mission_1/Name").GetComponent<TextMeshProUGUI>().text);
         Assert.DoesNotContain("[RemainingCount]", GameObject.Find("Mission_1/Description").GetComponent<TextMeshProUGUI>().text);
 
-        // J16: a skip is bought with gems.
+        // A skip is bought with gems.
         ElneRex.cFatStoreManager.GetInstance().GiveItemForFree("currency_gems", 5000, "test");
         List<string> log = Logged(() => { Press("Skip_1"); Program.Wait(1.0f); });
         Assert.True(first.IsComplete());
-        // J41: the completion is an analytics event, written to the log.
+        // The completion is an analytics event, written to the log.
         Assert.Contains(log, line => line.StartsWith("Analytics") && line.Contains("Missions"));
         Assert.True(ElneRex.cFatStoreManager.GetInstance().GetItemBalance("currency_gems") < 5000);
         Assert.Equal("33% Complete", Text("SetComplete"));
 
-        // Back (Escape) closes the overlay (J43).
+        // Back (Escape) closes the overlay.
         Back();
         Assert.False(Visible("Mission_Objectives"));
         Assert.True(Program.IsInMenu());
@@ -179,7 +179,7 @@ public class MenuTests
         Assert.StartsWith("Come back in ", Text("Completed"));
     }
 
-    /// <summary>J43: a popup asked for before the popups register opens once they have.</summary>
+    /// <summary>A popup asked for before the popups register opens once they have.</summary>
     [Fact]
     public void APopupAskedForEarlyOpensOnceThePopupsRegister()
     {
@@ -201,8 +201,8 @@ public class MenuTests
         GameStart.Boot();
         Program.Wait(8.0f);
 
-        // J19 daily play is off, J20 no weekly popup without Facebook, J37 no studio message,
-        // J38 no ad ready: no video button; J21 not signed in: no highscore yet.
+        // Daily play is off, no weekly popup without Facebook, no studio message,
+        // no ad ready: no video button; not signed in: no highscore yet.
         cPopupManager popups = cPopupManager.GetInstance();
         Assert.True(popups.m_PopupsInitialised);
         Assert.True(cDailyPlayManager.IsDisabled());
@@ -213,7 +213,7 @@ public class MenuTests
         Assert.Equal(string.Empty, Text("Highscore"));
         Assert.Matches(new Regex("^[0-9]{2}:[0-9]{2}:[0-9]{2}:[0-9]{2}$"), Text("TournamentTimeLeft"));
 
-        // J42: nothing visited yet, so the Shop and tab badges show; a visit clears its tab's badge.
+        // Nothing visited yet, so the Shop and tab badges show; a visit clears its tab's badge.
         Assert.NotNull(GameObject.Find("ShopNew"));
         Press("Shop");
         Assert.NotNull(GameObject.Find("TabGadgetsNew"));
@@ -222,7 +222,7 @@ public class MenuTests
         Assert.Equal(1, cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_VISIT_STORE_PAGE_GADGETS, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME));
         Back();
 
-        // J43: popups show one at a time; back closes the top one and the queued one follows.
+        // Popups show one at a time; back closes the top one and the queued one follows.
         popups.OpenPopup("popup_RateMe");
         popups.OpenPopup("popup_LocalNotificationPermissions");
         popups.OpenPopup("popup_nonexistent");
@@ -254,11 +254,11 @@ public class MenuTests
         Press("SettingsCredits");
         Assert.True(Visible("Credits"));
 
-        // J45: not a low-end device: full quality, the effects kept.
+        // Not a low-end device: full quality, the effects kept.
         Assert.False(cGameManager.GetInstance().m_bLowQuality);
         Assert.Null(GameObject.Find("HUB/HighEndEffects").GetComponent<cDisableObjectForLowEndDevices>());
 
-        // J39/J33: the toggles were saved: the next start is silent.
+        // The toggles were saved: the next start is silent.
         GameStart.Restart();
         Assert.False(cGameManager.GetInstance().m_bMusicEnabled);
         Assert.False(cGameManager.GetInstance().m_bSoundEnabled);
@@ -280,7 +280,7 @@ public class MenuTests
             }
         }
 
-        // J21: the local highscore is kept and shown on the menu; J36: the rate-me prompt after six runs.
+        // The local highscore is kept and shown on the menu; the rate-me prompt after six runs.
         Assert.True(ZendeNor.cSocialPlayerManager.GetInstance().GetMe().GetHighscore("Main") > 0);
         Assert.True(popups.IsPopupActive("popup_RateMe"));
         Press("RateNoThanks");
@@ -290,7 +290,7 @@ public class MenuTests
         Program.Wait(3.0f);
         Assert.NotEqual(string.Empty, Text("Highscore"));
 
-        // J21: one follow button on the menu after every third run, Facebook and Twitter in turn
+        // One follow button on the menu after every third run, Facebook and Twitter in turn
         // (third run: Facebook, sixth: Twitter); pressing it hides it for good.
         Assert.Null(GameObject.Find("FacebookLike"));
         Assert.NotNull(GameObject.Find("TwitterFollow"));
@@ -298,7 +298,7 @@ public class MenuTests
         Assert.Null(GameObject.Find("TwitterFollow"));
         Assert.True(cSaveDataComponent_Player.GetInstance().GetSaveData().HasPressedTwitterSocialButton());
 
-        // J35: the notification prompt after the next run; allowing it is kept.
+        // The notification prompt after the next run; allowing it is kept.
         RunToResults();
         Assert.True(popups.IsPopupActive("popup_LocalNotificationPermissions"));
         Press("AllowNotifications");

@@ -1,4 +1,4 @@
-// The pause page (J15, J43) from the program's start: the back key on it resumes the run, as its Resume button does.
+// The pause page from the program's start: the back key on it resumes the run, as its Resume button does.
 using Xunit;
 
 public class PauseTests

@@ -1,4 +1,4 @@
-// J05-J07, the run meets its track: the engine stand-in's physics pass reports the contacts; the player reads `show`.
+// The run meets its track: the engine stand-in's physics pass reports the contacts; the player reads `show`.
 using System;
 using System.IO;
 using System.Linq;
@@ -74,7 +74,7 @@ public class PhysicsTests
         return obstacle == null || Metres(obstacle) > 25 || (passable && (Kind(obstacle) == "jump" || Kind(obstacle) == "slide"));
     }
 
-    /// <summary>J06, J07, J14: steered once into a lane whose first item is a gem, the runner collects it and dies at the first obstacle of that lane; the game-over page follows.</summary>
+    /// <summary>Steered once into a lane whose first item is a gem, the runner collects it and dies at the first obstacle of that lane; the game-over page follows.</summary>
     [Fact]
     public void ARunWithoutInputCollectsTheGemsInItsLaneAndDiesAtItsFirstObstacle()
     {
@@ -116,7 +116,7 @@ public class PhysicsTests
         Assert.False(Game.IsRunnerMode());
     }
 
-    /// <summary>J04, J05: a jump clears a jump obstacle, a slide passes under a slide obstacle; the rest is dodged by lane.</summary>
+    /// <summary>A jump clears a jump obstacle, a slide passes under a slide obstacle; the rest is dodged by lane.</summary>
     [Fact]
     public void AJumpClearsAJumpObstacleAndASlidePassesUnderASlideObstacle()
     {

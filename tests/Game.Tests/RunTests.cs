@@ -1,4 +1,4 @@
-// J03-J14, the run: booted and started through GameStart, played with the host's touch screen.
+// The run: booted and started through GameStart, played with the host's touch screen.
 using System;
 using System.Linq;
 using ElneRex;
@@ -75,7 +75,7 @@ public class RunTests
     /// <summary>The deadly collider of an obstacle on the track (one a drone can take).</summary>
     static GameObject Obstacle() { return OnTrack(go => go.CompareTag("Collision_Stumble_Obstacle") || go.CompareTag("Collision_Hit_Obstacle") || go.CompareTag("Collision_Laser_Obstacle")); }
 
-    /// <summary>J03: the run speeds up, counts distance and score, and the track fills from the collection sets.</summary>
+    /// <summary>The run speeds up, counts distance and score, and the track fills from the collection sets.</summary>
     [Fact]
     public void TheRunSpeedsUpScoresItsDistanceAndPlacesTheSets()
     {
@@ -98,7 +98,7 @@ public class RunTests
         Assert.True(Game.m_AudioManager.m_MusicSource[Game.m_AudioManager.m_CurrentMusicSource].isPlaying);
     }
 
-    /// <summary>J04: swipes change lane, jump and slide; a swipe into the wall is refused.</summary>
+    /// <summary>Swipes change lane, jump and slide; a swipe into the wall is refused.</summary>
     [Fact]
     public void SwipesChangeLaneJumpAndSlide()
     {
@@ -127,7 +127,7 @@ public class RunTests
         Assert.Equal(slideLeft - 0.5f, Game.GetAnimationController().m_fSlideTimer, 2);
     }
 
-    /// <summary>J05: a swipe in the turn window takes the turn; the runner comes out heading 90 degrees round.</summary>
+    /// <summary>A swipe in the turn window takes the turn; the runner comes out heading 90 degrees round.</summary>
     [Fact]
     public void ASwipeInTheTurnWindowTakesTheTurn()
     {
@@ -156,7 +156,7 @@ public class RunTests
         Assert.True(Game.IsRunnerAliveAndRunnerMode());
     }
 
-    /// <summary>J07: a gem scores and counts once; it is hidden once collected.</summary>
+    /// <summary>A gem scores and counts once; it is hidden once collected.</summary>
     [Fact]
     public void AGemIsCollectedOnce()
     {
@@ -174,7 +174,7 @@ public class RunTests
         Assert.True(Stat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED) >= score + cTweakables.m_WhiteGemsScore);
     }
 
-    /// <summary>J08: the track puts gadgets on its gadget spots; a magnet runs for its time and ends; a jetpack makes obstacles harmless.</summary>
+    /// <summary>The track puts gadgets on its gadget spots; a magnet runs for its time and ends; a jetpack makes obstacles harmless.</summary>
     [Fact]
     public void GadgetsRunForTheirTime()
     {
@@ -195,7 +195,7 @@ public class RunTests
         Assert.True(Game.IsRunnerAlive());
     }
 
-    /// <summary>J10: an owned drone is launched from the HUD and absorbs one hit.</summary>
+    /// <summary>An owned drone is launched from the HUD and absorbs one hit.</summary>
     [Fact]
     public void TheDroneAbsorbsAHit()
     {
@@ -220,7 +220,7 @@ public class RunTests
         Assert.Equal(0, cFatStoreManager.GetInstance().GetItemBalance(FatStore.STANDARD_DRONE_GOOD_ITEM_ID));
     }
 
-    /// <summary>J11: sliding into a crate smashes it for points.</summary>
+    /// <summary>Sliding into a crate smashes it for points.</summary>
     [Fact]
     public void SlidingSmashesACrate()
     {
@@ -240,7 +240,7 @@ public class RunTests
         Assert.True(Game.IsRunnerAlive());
     }
 
-    /// <summary>J12: at the villain base taps shoot it down; the run goes on into the next area.</summary>
+    /// <summary>At the villain base taps shoot it down; the run goes on into the next area.</summary>
     [Fact]
     public void ShootingDestroysTheBaseAndTheRunMovesToTheNextArea()
     {
@@ -263,7 +263,7 @@ public class RunTests
         Assert.True(Game.IsRunnerAliveAndRunnerMode());
     }
 
-    /// <summary>J13: no video ready (one button); an unaffordable continue opens the not-enough popup, then, paid, the run goes on, its one death counted once.</summary>
+    /// <summary>No video ready (one button); an unaffordable continue opens the not-enough popup, then, paid, the run goes on, its one death counted once.</summary>
     [Fact]
     public void AContinueBringsTheRunnerBack()
     {
@@ -292,7 +292,7 @@ public class RunTests
         Assert.True(Game.m_fDistancePerRun > distance);
     }
 
-    /// <summary>J06: after a death the Pause button has faded out, so the GameOver page's Pause and Home can't end the run a second time.</summary>
+    /// <summary>After a death the Pause button has faded out, so the GameOver page's Pause and Home can't end the run a second time.</summary>
     [Fact]
     public void NoSecondEndOfRunFromADeadRunsPause()
     {
@@ -341,7 +341,7 @@ public class RunTests
     }
 
     /// <summary>
-    /// J14: when the countdown ends the results bank the run's gems and submit its score; only a
+    /// When the countdown ends the results bank the run's gems and submit its score; only a
     /// better score replaces the highscore, and the results show it in a popup.
     /// </summary>
     [Fact]
@@ -374,7 +374,7 @@ public class RunTests
         Assert.Null(shown);
     }
 
-    /// <summary>J14: the results keep Home locked until they are processed, so Menu pressed as they show still banks the run's gems.</summary>
+    /// <summary>The results keep Home locked until they are processed, so Menu pressed as they show still banks the run's gems.</summary>
     [Fact]
     public void MenuPressedAsTheResultsShowStillBanksTheGems()
     {
@@ -390,7 +390,7 @@ public class RunTests
         Assert.True(Program.Press("Menu"));
     }
 
-    /// <summary>J26: an area score perk (+5) pays in its area (the jungle, where runs start) and not elsewhere.</summary>
+    /// <summary>An area score perk (+5) pays in its area (the jungle, where runs start) and not elsewhere.</summary>
     [Theory]
     [InlineData(cCharacterManager.eRunner.JoannaGoodtug_flying, "x6")]     // +5 in the jungle
     [InlineData(cCharacterManager.eRunner.DrQuantumFinger, "x1")]          // +5 in the town only
@@ -410,7 +410,7 @@ public class RunTests
         Assert.Equal(multiplier, GameObject.Find("InGame/InGame/Multiplier").GetComponent<TMPro.TextMeshProUGUI>().text);
     }
 
-    /// <summary>J29: a briefcase picked up in a run is banked and rolls its prize once when the run ends.</summary>
+    /// <summary>A briefcase picked up in a run is banked and rolls its prize once when the run ends.</summary>
     [Fact]
     public void OneBriefcaseOnePrize()
     {

@@ -1,4 +1,4 @@
-// J33 save and load (the save file and the store's balances across a restart), J16 missions: from the program's start.
+// Save and load (the save file and the store's balances across a restart), missions: from the program's start.
 using ElneRex;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J14 results texts: scene pieces the host adds (host/Menus.cs), from the program's start.
+// Results texts: scene pieces the host adds (host/Menus.cs), from the program's start.
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +14,7 @@ public class ScenePiecesTests
         return cSaveDataComponent_Stats.GetInstance().GetIntStat(stat, cStatsEnum.eStatPeriod.STATPERIOD_CURRENT_GAME);
     }
 
-    // J14: the results page shows the run's score, the highscore it set, the distance and the gems.
+    // The results page shows the run's score, the highscore it set, the distance and the gems.
     [Fact]
     public void TheResultsShowTheRun()
     {

@@ -1,4 +1,4 @@
-// J44: Screenshot.TakeScreenshot (a caller's API) numbers its files and scales the screen size.
+// Screenshot.TakeScreenshot (a caller's API) numbers its files and scales the screen size.
 using System.IO;
 using UnityEngine;
 using Xunit;

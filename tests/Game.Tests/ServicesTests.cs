@@ -1,4 +1,4 @@
-// J34 legacy save data: what the cloud database sends is checked and credited; J37 the studio's message: from the program's start.
+// Legacy save data: what the cloud database sends is checked and credited; the studio's message: from the program's start.
 using System;
 using System.IO;
 using ElneRex;

@@ -1,4 +1,4 @@
-// J20 weekly tournament, J21 social (a player signed in by the sign-in file), J34 cloud save sync (two data folders, one cloud file): from the program's start.
+// Weekly tournament, social (a player signed in by the sign-in file), cloud save sync (two data folders, one cloud file): from the program's start.
 using System;
 using System.IO;
 using UnityEngine;
@@ -28,14 +28,14 @@ public class SocialSyncTests : IDisposable
         int gems = cFatStoreManager.GetInstance().GetItemBalance(FatStore.GEMS_CURRENCY_ITEM_ID);
         Program.Wait(5.0f);
 
-        // J20: last week's board, best first; its refresh gives the winner the prize, paid when the popup closes.
+        // Last week's board, best first; its refresh gives the winner the prize, paid when the popup closes.
         Assert.True(cPopupManager.GetInstance().IsPopupActive("popup_WeeklyLeaderboard"));
         Assert.Equal("3000", Text("Weekly2Score"));
         Assert.Equal("You've won 1 Diamonds", Text("Reward"));
         Assert.True(Program.Press("WeeklyClose"));
         Program.Wait(2.0f);
         Assert.Equal(gems + 1, cFatStoreManager.GetInstance().GetItemBalance(FatStore.GEMS_CURRENCY_ITEM_ID));
-        // J21: the welcome with the Facebook first name.
+        // The welcome with the Facebook first name.
         Assert.Equal("Welcome Ann!", GameObject.Find("FacebookWelcomeNotification").GetComponent<cFacebookWelcomeNotification>().m_DescriptionText.text);
     }
 
@@ -50,7 +50,7 @@ public class SocialSyncTests : IDisposable
         GameStart.StartRun();
         Canvas chase = GameObject.Find("ScoreChase").GetComponent<Canvas>();
 
-        // J21: Cat, then Bob once Cat is passed, and nobody once Bob is passed.
+        // Cat, then Bob once Cat is passed, and nobody once Bob is passed.
         Assert.True(chase.enabled);
         Assert.Equal("Cat", Text("ChaseName"));
         ScoreUpTo(7001);

@@ -1,4 +1,4 @@
-// J09, J22-J25, J27-J32: the store's pages, items and offers as the program builds them (host/Store.cs), pressed from the main menu.
+// The store's pages, items and offers as the program builds them (host/Store.cs), pressed from the main menu.
 using System.IO;
 using ElneRex;
 using Soomla.Store;
@@ -64,7 +64,7 @@ public class StoreJobsTests
         }
     }
 
-    // J09: at the start of a run an owned +5 multiplier is used for free; a drone and an airdrop are
+    // At the start of a run an owned +5 multiplier is used for free; a drone and an airdrop are
     // bought with gems and used.
     [Fact]
     public void RunStartOffersUseAnOwnedMultiplierAndBuyADroneAndAnAirdrop()
@@ -99,7 +99,7 @@ public class StoreJobsTests
         Assert.False(PopupShown("popup_Wait"));
     }
 
-    // J22 + J31: short of gems, an item's buy button opens the top-up popup with packs that cover the
+    // Short of gems, an item's buy button opens the top-up popup with packs that cover the
     // shortfall; with gems it is bought. The third shop entry prompts the starter pack.
     [Fact]
     public void BuyingWithGemsAndTheNotEnoughPopupAndTheStarterPackPromptOnTheThirdShopEntry()
@@ -126,7 +126,7 @@ public class StoreJobsTests
         Assert.True(PopupShown("popup_StarterDeal"));
     }
 
-    // J23: the restore at the start found no paid deal; a real-money pack goes to the market, which
+    // The restore at the start found no paid deal; a real-money pack goes to the market, which
     // answers unpaid: nothing is credited.
     [Fact]
     public void NothingIsRestoredAndARealMoneyGemPackIsNotPaidAndCreditsNothing()
@@ -138,7 +138,7 @@ public class StoreJobsTests
         Assert.False(PopupShown("popup_Wait"));
     }
 
-    // J24: each press of the upgrade button buys the next level until it is fully upgraded.
+    // Each press of the upgrade button buys the next level until it is fully upgraded.
     [Fact]
     public void UpgradingAGadgetToItsLastLevelShowsFullyUpgraded()
     {
@@ -154,7 +154,7 @@ public class StoreJobsTests
         Assert.Equal("Fully Upgraded", Text("Price_" + FatStore.MAGNET_GOOD_ITEM_ID));
     }
 
-    // J25: pick a character in the carousel, buy it (it is equipped, the unlock popup shows), switch back.
+    // Pick a character in the carousel, buy it (it is equipped, the unlock popup shows), switch back.
     [Fact]
     public void BuyingACharacterEquipsItAndSwitchingBackEquipsTheOther()
     {
@@ -175,7 +175,7 @@ public class StoreJobsTests
         Assert.False(cCharacterManager.GetInstance().IsCharacterEquipped(cCharacterManager.eRunner.JoannaGoodtug));
     }
 
-    // J27: the jungle is the free default; the town is locked below x5 and unlocked with microfilms.
+    // The jungle is the free default; the town is locked below x5 and unlocked with microfilms.
     [Fact]
     public void ALockedStartingAreaIsUnlockedWithMicrofilmsAndEquipped()
     {
@@ -189,7 +189,7 @@ public class StoreJobsTests
         Assert.False(PopupShown("popup_Wait"));
     }
 
-    // J28: preview, buy (saved to the camera roll, goodie counted), and save again once owned for free.
+    // Preview, buy (saved to the camera roll, goodie counted), and save again once owned for free.
     [Fact]
     public void AWallpaperIsPreviewedBoughtAndSavedToTheCameraRoll()
     {
@@ -208,7 +208,7 @@ public class StoreJobsTests
         Assert.Equal(1, Stat(cStatsEnum.eIntStats.INTSTAT_PURCHASE_GOODIE));
     }
 
-    // J29: a bought briefcase opens in the menu: tap to open, the prize is granted, the box is used.
+    // A bought briefcase opens in the menu: tap to open, the prize is granted, the box is used.
     [Fact]
     public void ABoughtMysteryBoxOpensGrantsItsPrizeAndIsUsedUp()
     {
@@ -228,7 +228,7 @@ public class StoreJobsTests
         Assert.False(PopupShown("popup_MysteryBriefcase"));
     }
 
-    // J30: a deal card opens its purchase popup; unpaid nothing is given, paid (test's market) its bundle.
+    // A deal card opens its purchase popup; unpaid nothing is given, paid (test's market) its bundle.
     [Fact]
     public void ADealCardOpensItsPurchasePopupAndAPaidDealGivesItsBundle()
     {
@@ -249,7 +249,7 @@ public class StoreJobsTests
         Assert.Equal("Purchased", Text("Price_" + FatStore.VALUE_PACK_GOOD_ITEM_ID));
     }
 
-    // J32: after every second run a gadget upgrade is suggested in a popup that sells it.
+    // After every second run a gadget upgrade is suggested in a popup that sells it.
     [Fact]
     public void AfterTheSecondRunAGadgetUpgradeIsSuggestedAndCanBeBought()
     {
