@@ -174,14 +174,10 @@ public class cScrollBoxSnap : MonoBehaviour
                 m_Positions.Add( m_ScreensContainer.localPosition ); // grab the screen container's position
             }
 
+            // set our screen container position to our starting screen
             m_ScreensContainer.localPosition = m_Positions[m_CurrentScreen];
         }
 
-        // set our screen container position to our starting screen
-        if( m_Positions.Count > 0 )
-        {
-            m_ScreensContainer.localPosition = m_Positions[m_CurrentScreen];
-        }
         m_LerpTarget = m_ScreensContainer.localPosition;
         m_ScrollRect.verticalNormalizedPosition = (float)m_StartingScreen / (float)( m_NumScreens - 1 );
 
