@@ -272,7 +272,7 @@ public class cMissionEndGameChecks : MonoBehaviour
         {
             l_cAchievementManager.SetAchievementProgress(cAchievements.eAchievements.ACHIEVEMENT_WARM_UP, 1.0f, false);
         }
-        else if (l_cSaveDataComponent_Stats.GetIntStat(cStatsEnum.eIntStats.INTSTAT_DISTANCE_RUN, cStatsEnum.eStatPeriod.STATPERIOD_CURRENT_GAME) <= 500)
+        if (l_cSaveDataComponent_Stats.GetIntStat(cStatsEnum.eIntStats.INTSTAT_DISTANCE_RUN, cStatsEnum.eStatPeriod.STATPERIOD_CURRENT_GAME) >= 500)
         {
             l_cAchievementManager.SetAchievementProgress(cAchievements.eAchievements.ACHIEVEMENT_OOOOH_BETTY, 1.0f, false);
         }
@@ -352,10 +352,8 @@ public class cMissionEndGameChecks : MonoBehaviour
         if (_eEquippedCharacter == cCharacterManager.eRunner.AgentDash_Gold)
         {
             // GOLDFINGER is granted only while the gold Agent Dash variant is equipped, and only
-            // when the social "Main" high score is no greater than the lifetime points total. The
-            // comparison is against ALL_TIME points, so it has to run after EndGameStatsUpdate has
-            // added this run's points.
-            if (ZendeNor.cSocialPlayerManager.GetInstance().GetMe().GetHighscore("Main") <= l_cSaveDataComponent_Stats.GetIntStat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME))
+            // when this run's points reach the social "Main" high score.
+            if (ZendeNor.cSocialPlayerManager.GetInstance().GetMe().GetHighscore("Main") <= l_cSaveDataComponent_Stats.GetIntStat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED, cStatsEnum.eStatPeriod.STATPERIOD_CURRENT_GAME))
             {
                 l_cAchievementManager.SetAchievementProgress(cAchievements.eAchievements.ACHIEVEMENT_GOLDFINGER, 1.0f, false);
             }

@@ -118,6 +118,28 @@ public class MenuTests
         Assert.True(cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_DISTANCE_RUN, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME) >= run);
     }
 
+    // A short run quit with the gold agent, below the highscore though the lifetime points pass it.
+    [Fact]
+    public void AShortRunQuitEarnsNeitherTheLongRunNorTheHighscoreAchievement()
+    {
+        GameStart.FreshWorld();
+        Physics.autoSimulation = false;
+        GameStart.Boot();
+        ElneRex.cFatStoreManager.GetInstance().GiveItemForFree(ElneRex.FatStore.GOLDEN_DASH_GOOD_ITEM_ID, 1, "test");
+        cCharacterManager.GetInstance().EquipCharacter(cCharacterManager.eRunner.AgentDash_Gold);
+        ZendeNor.cSocialPlayerManager.GetInstance().UpdateMyScore(5000, "Main");
+        cSaveDataComponent_Stats.GetInstance().IncrementStat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME, 10000);
+        Program.Wait(1.0f);     // the new runner loads
+
+        Program.Tap();
+        Program.Wait(5.0f);
+        Assert.True(cGameManager.GetInstance().m_fDistancePerRun < 100);
+        Press("Pause");
+        Press("Home");
+        Assert.Equal(0.0f, cAchievementManager.GetInstance().GetAchievementProgress(cAchievements.eAchievements.ACHIEVEMENT_OOOOH_BETTY));
+        Assert.Equal(0.0f, cAchievementManager.GetInstance().GetAchievementProgress(cAchievements.eAchievements.ACHIEVEMENT_GOLDFINGER));
+    }
+
     [Fact]
     public void MissionScreenListsTheSetAndASkipCompletesAMissionForGems()
     {
