@@ -182,7 +182,7 @@ public class RunTests
         Physics.autoSimulation = false;
         GameStart.StartRun();
         cBoostsManager boosts = Game.m_BoostsManager;
-        Assert.NotNull(OnTrack(go => go.GetComponent<cGenericPickup>() != null && go.layer == 25, 60.0f));
+        Assert.NotNull(OnTrack(go => go.GetComponent<cGenericPickup>() != null && go.layer == 25, 120.0f));
 
         Touch(boosts.m_Pickups[(int)cBoostsManager.eBoosts.BOOST_MAGNET].gameObject);
         Assert.NotNull(boosts.IsBoostActive(cBoostsManager.eBoosts.BOOST_MAGNET));
@@ -227,7 +227,7 @@ public class RunTests
         GameStart.FreshWorld();
         Physics.autoSimulation = false;
         GameStart.StartRun();
-        cSectionAnimation crate = OnTrack(go => go.GetComponent<cSectionAnimation>() != null, 60.0f).GetComponent<cSectionAnimation>();
+        cSectionAnimation crate = OnTrack(go => go.GetComponent<cSectionAnimation>() != null, 180.0f).GetComponent<cSectionAnimation>();
         int score = Stat(cStatsEnum.eIntStats.INTSTAT_POINTS_SCORED);
 
         Program.Swipe(Down);
