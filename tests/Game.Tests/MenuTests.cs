@@ -118,7 +118,7 @@ public class MenuTests
         Assert.True(cSaveDataComponent_Stats.GetInstance().GetIntStat(cStatsEnum.eIntStats.INTSTAT_DISTANCE_RUN, cStatsEnum.eStatPeriod.STATPERIOD_ALL_TIME) >= run);
     }
 
-    // A short run quit with the gold agent, below the highscore though the lifetime points pass it.
+    /// <summary>A short run quit with the gold agent, below the highscore though the lifetime points pass it.</summary>
     [Fact]
     public void AShortRunQuitEarnsNeitherTheLongRunNorTheHighscoreAchievement()
     {
